@@ -1,0 +1,625 @@
+using Facebook.Unity;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public partial class GameManager : MonoBehaviour
+{
+	public void GetNewSale()
+	{
+		// The show time is stamped before any early return, so it is recorded even when the sale
+		// button ends up hidden.
+		dataConfig.timeShowSale = WriteTimestamp(UnbiasedTime.Instance.Now());
+		// For the first day after firstTime, the offer comes from the fixed branches below. After
+		// that it is drawn evenly from every offer the player still qualifies for.
+		if ((UnbiasedTime.Instance.Now() - ReadTimestamp(dataConfig.firstTime)).TotalDays >= 1.0)
+		{
+			List<int> list = new List<int>();
+			if (dataConfig.scaleSun == 2)
+			{
+				int item = 1;
+				list.Add(item);
+			}
+			if (dataConfig.scaleCloud == 2)
+			{
+				int item2 = 0;
+				list.Add(item2);
+			}
+			if (dataConfig.scaleLoa == 2)
+			{
+				int item3 = 10;
+				list.Add(item3);
+			}
+			if (listLock.Count > 0)
+			{
+				int item4 = 2;
+				list.Add(item4);
+			}
+			if (dataConfig.indexOpenLastGround >= 5)
+			{
+				if (!dataConfig.SunRain100)
+				{
+					int item5 = 3;
+					list.Add(item5);
+				}
+				int item6 = 4;
+				list.Add(item6);
+				int item7 = 5;
+				list.Add(item7);
+			}
+			if (dataConfig.indexOpenLastGround >= 9)
+			{
+				int item8 = 9;
+				list.Add(item8);
+			}
+			if (!dataConfig.buyMonthPack)
+			{
+				int item9 = 6;
+				list.Add(item9);
+			}
+			if (dataConfig.xOfflineProfit != 5)
+			{
+				int item10 = 7;
+				list.Add(item10);
+			}
+			if (!dataConfig.buyFullAds)
+			{
+				int item11 = 8;
+				list.Add(item11);
+			}
+			// With no qualifying offer the button is hidden and indexSale keeps its previous
+			// value.
+			if (list.Count == 0)
+			{
+				uIControl.saleBt.SetActive(value: false);
+				return;
+			}
+			Debug.Log("a.count : " + list.Count);
+			dataConfig.indexSale = list[UnityEngine.Random.Range(0, list.Count)];
+		}
+		else if (dataConfig.scaleSun == 2 && dataConfig.scaleCloud == 2 && dataConfig.scaleLoa == 2)
+		{
+			// Range(0, 100) % 4 splits the 100 values evenly, so 0, 1, 2 and 10 (from 3) each come
+			// up 25 times in 100.
+			int num = UnityEngine.Random.Range(0, 100) % 4;
+			if (num < 3)
+			{
+				dataConfig.indexSale = num;
+			}
+			else
+			{
+				dataConfig.indexSale = 10;
+			}
+		}
+		else if (dataConfig.scaleCloud == 4)
+		{
+			if (dataConfig.scaleLoa == 4 || dataConfig.scaleSun == 4)
+			{
+				if (dataConfig.scaleLoa == 4)
+				{
+					int num2 = UnityEngine.Random.Range(0, 100) % 2;
+					// When listLock is empty this half leaves indexSale unchanged from the last
+					// call.
+					if (num2 == 0)
+					{
+						if (listLock.Count > 0)
+						{
+							dataConfig.indexSale = 2;
+						}
+					}
+					else
+					{
+						dataConfig.indexSale = 1;
+					}
+				}
+				else
+				{
+					int num3 = UnityEngine.Random.Range(0, 100) % 2;
+					if (num3 == 0)
+					{
+						if (listLock.Count > 0)
+						{
+							dataConfig.indexSale = 2;
+						}
+					}
+					else
+					{
+						dataConfig.indexSale = 10;
+					}
+				}
+			}
+			else
+			{
+				// 100 values % 3 gives 34 zeros and 33 each of 1 and 2. Zero maps to offer 1, one
+				// to offer 2, and two to offer 10.
+				int num4 = UnityEngine.Random.Range(0, 100) % 3;
+				if (num4 < 2)
+				{
+					dataConfig.indexSale = num4 + 1;
+				}
+				else
+				{
+					dataConfig.indexSale = 10;
+				}
+			}
+		}
+		else if (dataConfig.scaleLoa == 4)
+		{
+			if (dataConfig.scaleSun == 2)
+			{
+				int num5 = UnityEngine.Random.Range(0, 100) % 3;
+				dataConfig.indexSale = num5;
+			}
+			else if (listLock.Count > 0)
+			{
+				dataConfig.indexSale = 2;
+			}
+		}
+		else
+		{
+			// Here 0 gets 34 of the 100 draws, 1 (mapped to 10) gets 33, and 2 gets 33.
+			int num6 = UnityEngine.Random.Range(0, 100) % 3;
+			if (num6 == 1)
+			{
+				dataConfig.indexSale = 10;
+			}
+			else
+			{
+				dataConfig.indexSale = num6;
+			}
+		}
+		switch (dataConfig.indexSale)
+		{
+		case 2:
+			// Offer 2 names one random still-locked product as its target.
+			dataConfig.idProfitsSale = listLock[UnityEngine.Random.Range(0, listLock.Count)].idProduct;
+			break;
+		case 5:
+			// The chained draws give each rarity one chance in four: legendary 1/4, rare 3/4 ×
+			// 1/3, common 3/4 × 2/3 × 1/2, and uncommon the remaining 1/4.
+			if (UnityEngine.Random.Range(0, 4) == 0)
+			{
+				dataConfig.idProfitsSale = listLegendary[UnityEngine.Random.Range(0, listLegendary.Count)].idProduct;
+			}
+			else if (UnityEngine.Random.Range(0, 3) == 0)
+			{
+				dataConfig.idProfitsSale = listRare[UnityEngine.Random.Range(0, listRare.Count)].idProduct;
+			}
+			else if (UnityEngine.Random.Range(0, 2) == 0)
+			{
+				dataConfig.idProfitsSale = listComon[UnityEngine.Random.Range(0, listComon.Count)].idProduct;
+			}
+			else
+			{
+				dataConfig.idProfitsSale = listUnComon[UnityEngine.Random.Range(0, listUnComon.Count)].idProduct;
+			}
+			break;
+		}
+	}
+
+	public void showRate()
+	{
+		popupRate.SetActive(value: true);
+	}
+
+	public void runInitCashLevelUp(Transform _transform)
+	{
+		StartCoroutine(runInitCash(_transform));
+	}
+
+	public IEnumerator runInitCoin()
+	{
+		int i = 0;
+		// This spawns six coins 0.1 s apart, so the burst takes about half a second.
+		while (i < 6)
+		{
+			InitCoin(tutorialUI.imgCoin.transform);
+			yield return new WaitForSeconds(0.1f);
+			int num = i + 1;
+			i = num;
+		}
+	}
+
+	public IEnumerator runInitCash(Transform _transform)
+	{
+		int i = 0;
+		while (i < 6)
+		{
+			InitGem(_transform);
+			yield return new WaitForSeconds(0.1f);
+			int num = i + 1;
+			i = num;
+		}
+	}
+
+	public void shareFB()
+	{
+		// The gem reward is paid only once, guarded by the saved flag. Later taps still share but
+		// grant nothing.
+		if (dataConfig.shareFB == 0)
+		{
+			Fbcontrol.Instance.ShareFb();
+			dataConfig.shareFB = 1;
+			Gem += 30.0;
+			// CashEarn records the same amount as Gem, so lifetime totals stay in step with the
+			// balance.
+			CashEarn += 30.0;
+			// The loop runs from 0 to 6 inclusive, so seven gem effects spawn at once.
+			for (int i = 0; i <= 6; i++)
+			{
+				InitGem(btnShareFB.transform);
+			}
+			btnShareFB.SetActive(value: false);
+		}
+		else
+		{
+			Fbcontrol.Instance.ShareFb();
+		}
+	}
+
+	public void likeFB()
+	{
+		if (dataConfig.likeFB == 0)
+		{
+			Application.OpenURL("https://www.facebook.com/example-game-page");
+			dataConfig.likeFB = 1;
+			Gem += 50.0;
+			CashEarn += 50.0;
+			for (int i = 0; i <= 6; i++)
+			{
+				InitGem(btnShareFB.transform);
+			}
+			btnLikeFB.SetActive(value: false);
+		}
+		else
+		{
+			Application.OpenURL("https://www.facebook.com/example-game-page");
+		}
+	}
+
+	public void yotube()
+	{
+		if (dataConfig.subYoutube == 0)
+		{
+			Application.OpenURL("https://www.youtube.com/channel/EXAMPLE_CHANNEL_ID");
+			dataConfig.subYoutube = 1;
+			Gem += 30.0;
+			CashEarn += 30.0;
+			for (int i = 0; i <= 6; i++)
+			{
+				InitGem(btnYoutube.transform);
+			}
+			btnYoutube.SetActive(value: false);
+		}
+		else
+		{
+			Application.OpenURL("https://www.youtube.com/channel/EXAMPLE_CHANNEL_ID");
+		}
+	}
+
+	public void showPanelTrangTri(GameObject panel)
+	{
+		// Toggling is ignored outside StateGame.Playing.
+		if (stateGame == StateGame.Playing)
+		{
+			if (panel.activeInHierarchy)
+			{
+				panel.SetActive(value: false);
+			}
+			else
+			{
+				panel.SetActive(value: true);
+				// If the shop is visible when this panel opens, OpenShop(0) is called.
+				if (shop.activeInHierarchy)
+				{
+					OpenShop(0);
+				}
+			}
+		}
+	}
+
+	public void hidePanelTrangTri(GameObject panel)
+	{
+		panel.SetActive(value: false);
+		ChangeActiveAnimationProduct(true);
+		if (!uIControl.obj.activeInHierarchy)
+		{
+			uIControl.obj.SetActive(value: true);
+		}
+		audioControl.OpenButtonBack();
+		if (!uIControl.gameplayObj.activeInHierarchy)
+		{
+			uIControl.gameplayObj.SetActive(value: true);
+		}
+		if (!uIControl.rainAskObj.activeInHierarchy)
+		{
+			uIControl.rainAskObj.SetActive(value: true);
+		}
+		if (!uIControl.loaAskObj.activeInHierarchy)
+		{
+			uIControl.loaAskObj.SetActive(value: true);
+		}
+		if (!uIControl.AirAskObj.activeInHierarchy)
+		{
+			uIControl.AirAskObj.SetActive(value: true);
+		}
+		if (!uIControl.btnHighObj.activeInHierarchy)
+		{
+			uIControl.btnHighObj.SetActive(value: true);
+		}
+	}
+
+	public void unlockAllCommon()
+	{
+		// The purchase callback applies the unlock. The sale panel below is hidden as soon as the
+		// purchase starts, whatever its outcome.
+		IapControl.Instance.BuyProductID("unlockallcommon", delegate
+		{
+			for (int i = 0; i < listLock.Count; i++)
+			{
+				if (GetBaseProduct(dataConfig.dataZiggProducts[i].idProduct).qualityItem == 0 && dataConfig.dataZiggProducts[i].index == 0)
+				{
+					listLock.RemoveAt(i);
+					dataConfig.dataZiggProducts[i].index = 1;
+				}
+			}
+			dataConfig.buyAllUncommon = true;
+			LogEventTop(0.0, 10.0);
+			LogEventIAP("unlockallcommon", 10);
+			audioControl.GoldReach(1);
+			uIControl.thankIap.SetActive(value: true);
+		});
+		panelSale.SetActive(value: false);
+	}
+
+	public void unlockAllUncommon()
+	{
+		IapControl.Instance.BuyProductID("unlockalluncommon", delegate
+		{
+			for (int i = 0; i < listLock.Count; i++)
+			{
+				if (GetBaseProduct(dataConfig.dataZiggProducts[i].idProduct).qualityItem == 1 && dataConfig.dataZiggProducts[i].index == 0)
+				{
+					listLock.RemoveAt(i);
+					dataConfig.dataZiggProducts[i].index = 1;
+				}
+			}
+			dataConfig.buyAllUncommon = true;
+			changeListProductZigg = false;
+			Instance.LogEventTop(0.0, 10.0);
+			LogEventIAP("unlockalluncommon", 10);
+			audioControl.GoldReach(1);
+			uIControl.thankIap.SetActive(value: true);
+		});
+		panelSale.SetActive(value: false);
+	}
+
+	public void buyRemoveAds()
+	{
+		IapControl.Instance.BuyProductID("removeads", delegate
+		{
+			Instance.dataConfig.buyFullAds = true;
+			Instance.LogEventTop(0.0, 3.0);
+			LogEventIAP("removeads", 3);
+			audioControl.GoldReach(1);
+			uIControl.thankIap.SetActive(value: true);
+		});
+	}
+
+	public void unlockAllVip()
+	{
+		IapControl.Instance.BuyProductID("unlockallvip", delegate
+		{
+			for (int i = 0; i < dataConfig.dataZiggProducts.Count; i++)
+			{
+				// The index < 2 guard skips items already at 2, so a repeat purchase changes
+				// nothing. Remove on listLock does nothing if the product is absent.
+				if (dataConfig.dataZiggProducts[i].index < 2 && GetBaseProduct(dataConfig.dataZiggProducts[i].idProduct).qualityItem == 4)
+				{
+					dataConfig.dataZiggProducts[i].index = 2;
+					listLock.Remove(GetBaseProduct(dataConfig.dataZiggProducts[i].idProduct));
+				}
+			}
+			dataConfig.buyAllvip = true;
+			changeListProductZigg = false;
+			Instance.LogEventTop(0.0, 40.0);
+			LogEventIAP("unlockallvip", 40);
+			audioControl.GoldReach(1);
+			uIControl.thankIap.SetActive(value: true);
+		});
+		panelSale.SetActive(value: false);
+	}
+
+	public void unlockAllGolden()
+	{
+		IapControl.Instance.BuyProductID("unlockallgoldenplantnew", delegate
+		{
+			for (int i = 0; i < dataConfig.dataZiggProducts.Count; i++)
+			{
+				// Golden items are matched by id substring, not by quality.
+				if (dataConfig.dataZiggProducts[i].index < 2 && dataConfig.dataZiggProducts[i].idProduct.Contains("golden"))
+				{
+					dataConfig.dataZiggProducts[i].index = 2;
+					listLock.Remove(GetBaseProduct(dataConfig.dataZiggProducts[i].idProduct));
+				}
+			}
+			dataConfig.buyGolden = true;
+			changeListProductZigg = false;
+			Instance.LogEventTop(0.0, 22.0);
+			LogEventIAP("unlockallgoldenplantnew", 22);
+			audioControl.GoldReach(1);
+			uIControl.thankIap.SetActive(value: true);
+		});
+		panelSale.SetActive(value: false);
+	}
+
+	public void buyGoldMember()
+	{
+		IapControl.Instance.BuyProductID("buygoldmembernew", delegate
+		{
+			for (int i = 0; i < dataConfig.listDecoration.Count; i++)
+			{
+				string id = dataConfig.listDecoration[i].id;
+				// Pets, fences, trash, house, TV and sofa decorations are left untouched by the
+				// membership.
+				if (!id.Contains("tivi") && !id.Contains("sofa") && id != "dog" && id != "cat" && id != "vet" && !id.Contains("hangrao") && !id.Contains("trash") && !id.Contains("house"))
+				{
+					// These six ids are forced to state 2 and shown. Any other eligible decoration
+					// already at 2 drops back to 1 and is hidden.
+					if (id == "dieuhoa2" || id == "pump2" || id == "car4" || id == "tuong4" || id == "dronex3" || id == "den2")
+					{
+						GetDataDecoration(id).unlockDecoration = 2;
+						ShowGameObjectDecoration(id);
+					}
+					else if (GetDataDecoration(id).unlockDecoration == 2)
+					{
+						HideGameObjectDecoration(id);
+						GetDataDecoration(id).unlockDecoration = 1;
+					}
+				}
+			}
+			// The offline earning multiplier is set to 3, and xpanelSub multiplies offline seconds
+			// by it.
+			dataConfig.xOfflineProfit = 3;
+			Gem += 1000.0;
+			for (int j = 0; j < 6; j++)
+			{
+				InitGem(panelSale.transform);
+			}
+			tuong.SetActive(value: false);
+			dataConfig.buyGoldMember = true;
+			LogEventTop(0.0, 20.0);
+			LogEventIAP("buygoldmembernew", 20);
+			audioControl.GoldReach(1);
+			uIControl.thankIap.SetActive(value: true);
+		});
+		panelSale.SetActive(value: false);
+	}
+
+	/// <summary>
+	/// This undoes the weekly VIP. car7 is moved to state 4 with double seed off, car1 returns to
+	/// state 2 and is shown, and ads return.
+	/// </summary>
+	public void unSubWeekly()
+	{
+		for (int i = 0; i < dataConfig.listDecoration.Count; i++)
+		{
+			string id = dataConfig.listDecoration[i].id;
+			if (id.Contains("car"))
+			{
+				if (id == "car7")
+				{
+					GetDataDecoration(id).unlockDecoration = 4;
+					Instance.dataConfig.x2Seed = false;
+					HideGameObjectDecoration(id);
+				}
+				else if (id == "car1")
+				{
+					ShowGameObjectDecoration(id);
+					GetDataDecoration(id).unlockDecoration = 2;
+				}
+			}
+		}
+		dataConfig.buyFullAds = false;
+		uIControl.khungAvaVip.SetActive(value: false);
+		uIControl.khungAvaVipStats.SetActive(value: false);
+		HideRainBowSub();
+	}
+
+	public void buySubWeekly()
+	{
+		panelSub2.SetActive(value: false);
+		IapControl.Instance.BuyProductID("vipmember", delegate
+		{
+			ShowRainBowSub();
+			LogEventTop(0.0, 7.0);
+			uIControl.ShowNoti(Instance.uIControl.likeSpr, "Welcome to Vip World", 1);
+			audioControl.GoldReach(1);
+			uIControl.thankIap.SetActive(value: true);
+			LogEventIAP("weeklysub", 7);
+			dataConfig.buyVipMember = true;
+			dataConfig.buyFullAds = true;
+			// car7 becomes the shown car with double seed. Any other car at state 2 is dropped to
+			// 1 and hidden.
+			for (int i = 0; i < dataConfig.listDecoration.Count; i++)
+			{
+				string id = dataConfig.listDecoration[i].id;
+				if (id.Contains("car"))
+				{
+					if (id == "car7")
+					{
+						GetDataDecoration(id).unlockDecoration = 2;
+						dataConfig.x2Seed = true;
+						ShowGameObjectDecoration(id);
+					}
+					else if (GetDataDecoration(id).unlockDecoration == 2)
+					{
+						HideGameObjectDecoration(id);
+						GetDataDecoration(id).unlockDecoration = 1;
+					}
+				}
+			}
+			uIControl.khungAvaVip.SetActive(value: true);
+			uIControl.khungAvaVipStats.SetActive(value: true);
+		});
+	}
+
+	public void xpanelSub()
+	{
+		double seconds = 0.0;
+		// An empty lastTime counts as zero offline seconds.
+		if (listGroundData.lastTime != string.Empty)
+		{
+			TimeSpan timeSpan = UnbiasedTime.Instance.Now() - ReadTimestamp(listGroundData.lastTime);
+			// Absences under a minute pay nothing, and anything over 8 hours is capped at 28800 s
+			// (8 × 3600).
+			if (timeSpan.TotalSeconds < 60.0)
+			{
+				seconds = 0.0;
+			}
+			else if (timeSpan.TotalHours > 8.0)
+			{
+				seconds = 28800.0;
+			}
+			else
+			{
+				seconds = timeSpan.TotalSeconds;
+			}
+		}
+		// lastTime is rewritten before payout, so the next call measures only from this moment.
+		listGroundData.lastTime = WriteTimestamp(UnbiasedTime.Instance.Now());
+		double num = 0.0;
+		for (int i = 0; i < listGroundData.data.Count; i++)
+		{
+			if (listGroundData.data[i].levelProduct > 0)
+			{
+				// productControl is indexed in parallel with listGroundData.data. For example, 3 h
+				// offline with xOfflineProfit 3 passes 10800 × 3 = 32400 s to each leveled
+				// product.
+				num += productControl[i].SetProfitAfterTime(seconds * dataConfig.xOfflineProfit);
+			}
+		}
+		// The offline popup and the open-game counters are updated only when some earning accrued.
+		if (num > 0.0)
+		{
+			uIControl.gameplayObj.SetActive(value: false);
+			uIControl.obj.SetActive(value: false);
+			CloseAllPopUp();
+			getOffline.Init(num);
+			dataConfig.timeOffline += num;
+			listGroundData.timeOffline += num;
+			dataConfig.countStartTime++;
+			listGroundData.timeOpen++;
+			LogEventOpenGame();
+		}
+		panelSub2.SetActive(value: false);
+		if (panelSale.activeInHierarchy)
+		{
+			panelSale.SetActive(value: false);
+		}
+	}
+}
