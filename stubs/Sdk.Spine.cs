@@ -1,0 +1,78 @@
+// Stands in for the Spine runtime (Spine, Spine.Unity): no skeleton is drawn; each animation lasts AnimationState.DefaultDuration seconds and raises Complete at its end (every loop when looping).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Spine
+{
+    public class TrackEntry
+    {
+        readonly string animationName;
+        public int TrackIndex { get; }
+        public bool Loop { get; }
+        public float AnimationEnd { get; }
+        public float TrackTime { get; internal set; }
+        public event AnimationState.TrackEntryDelegate Complete;
+        internal TrackEntry(int track, string name, bool loop, float end) { TrackIndex = track; animationName = name; Loop = loop; AnimationEnd = end; }
+        internal void OnComplete() { Complete?.Invoke(this); }
+        public override string ToString() => animationName;
+    }
+
+    public class AnimationState
+    {
+        /// <summary>Length in seconds of every animation (the stand-in has no skeleton data).</summary>
+        public static float DefaultDuration = 1f;
+        public delegate void TrackEntryDelegate(TrackEntry trackEntry);
+        public event TrackEntryDelegate Complete;
+        readonly List<TrackEntry> tracks = new List<TrackEntry>();
+
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
+        {
+            while (tracks.Count <= trackIndex) tracks.Add(null);
+            return tracks[trackIndex] = new TrackEntry(trackIndex, animationName, loop, DefaultDuration);
+        }
+
+        public TrackEntry GetCurrent(int trackIndex) => trackIndex < tracks.Count ? tracks[trackIndex] : null;
+
+        public void Update(float delta)
+        {
+            var completed = new List<TrackEntry>();
+            foreach (var e in tracks)
+            {
+                if (e == null) continue;
+                float before = e.TrackTime;
+                e.TrackTime += delta;
+                bool done = e.Loop ? Math.Floor(e.TrackTime / e.AnimationEnd) > Math.Floor(before / e.AnimationEnd) : before < e.AnimationEnd && e.TrackTime >= e.AnimationEnd;
+                if (done) completed.Add(e);
+            }
+            foreach (var e in completed)
+            {
+                e.OnComplete();
+                Complete?.Invoke(e);
+            }
+        }
+    }
+}
+
+namespace Spine.Unity
+{
+    public class SkeletonGraphic : MonoBehaviour
+    {
+        public string initialSkinName;
+        public string startingAnimation;
+        public bool startingLoop;
+        AnimationState state;
+
+        public AnimationState AnimationState { get { Initialize(false); return state; } }
+
+        public void Initialize(bool overwrite)
+        {
+            if (state != null && !overwrite) return;
+            state = new AnimationState();
+            if (!string.IsNullOrEmpty(startingAnimation)) state.SetAnimation(0, startingAnimation, startingLoop);
+        }
+
+        protected virtual void Awake() { Initialize(false); }
+        public virtual void Update() { state?.Update(Time.deltaTime); }
+    }
+}

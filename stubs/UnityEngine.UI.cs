@@ -1,0 +1,131 @@
+// Stand-in for the engine's UI: UnityEngine.Events, UnityEngine.EventSystems and UnityEngine.UI (Text, Image, Button, Toggle, Slider, ...).
+using System;
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        internal List<Delegate> calls = new List<Delegate>();
+        public void RemoveAllListeners() => calls.Clear();
+    }
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) => calls.Add(call);
+        public void RemoveListener(UnityAction call) => calls.Remove(call);
+        public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
+    }
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) => calls.Add(call);
+        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour { public bool IsActive() => isActiveAndEnabled; }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+
+    [RequireComponent(typeof(RectTransform))]
+    public abstract class Graphic : UIBehaviour
+    {
+        public virtual Color color { get; set; } = Color.white;
+        public bool raycastTarget { get; set; } = true;
+        Material mat;
+        public static Material defaultGraphicMaterial { get; } = new Material((Shader)null) { name = "Default UI Material" };
+        public virtual Material defaultMaterial => defaultGraphicMaterial;
+        public virtual Material material { get => mat ?? defaultMaterial; set => mat = value; }
+        public RectTransform rectTransform => transform as RectTransform;
+    }
+    public abstract class MaskableGraphic : Graphic { }
+
+    public class Text : MaskableGraphic
+    {
+        public virtual string text { get; set; } = "";
+        public Font font { get; set; }
+        public int fontSize { get; set; } = 14;
+        public FontStyle fontStyle { get; set; }
+        public TextAnchor alignment { get; set; }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        float fill = 1;
+        public Sprite sprite { get; set; }
+        public Type type { get; set; }
+        public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
+        public bool preserveAspect { get; set; }
+        public void SetNativeSize() { if (sprite != null) rectTransform.sizeDelta = sprite.rect.size; }
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable { get; set; } = true;
+        public Graphic targetGraphic { get; set; }
+    }
+
+    public class Button : Selectable
+    {
+        [Serializable] public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+    }
+
+    public class ToggleGroup : UIBehaviour
+    {
+        internal readonly List<Toggle> toggles = new List<Toggle>();
+        public bool allowSwitchOff { get; set; }
+    }
+
+    public class Toggle : Selectable
+    {
+        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
+        bool on = true;
+        ToggleGroup grp;
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        public Graphic graphic { get; set; }
+        public ToggleGroup group { get => grp; set { grp?.toggles.Remove(this); grp = value; grp?.toggles.Add(this); } }
+        public bool isOn { get => on; set => Set(value, true); }
+        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
+        void Set(bool value, bool notify)
+        {
+            if (on == value) return;
+            on = value;
+            if (value && grp != null) foreach (var t in grp.toggles.ToArray()) if (t != this) t.isOn = false;
+            if (graphic != null) graphic.enabled = value;
+            if (notify) onValueChanged.Invoke(value);
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        [Serializable] public class SliderEvent : UnityEvent<float> { }
+        float val;
+        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+        public float minValue { get; set; }
+        public float maxValue { get; set; } = 1;
+        public bool wholeNumbers { get; set; }
+        public float value { get => val; set => Set(value, true); }
+        public void SetValueWithoutNotify(float input) => Set(input, false);
+        void Set(float v, bool notify)
+        {
+            v = Mathf.Clamp(v, minValue, maxValue);
+            if (wholeNumbers) v = Mathf.Round(v);
+            if (val == v) return;
+            val = v;
+            if (notify) onValueChanged.Invoke(v);
+        }
+    }
+}
