@@ -18,7 +18,7 @@ public partial class GameManager : MonoBehaviour
 			this.audioControl.OpenButtonNormal();
 			this.audioControl.Discover(0);
 			this.uIControl.obj.SetActive(false);
-			this.uIControl.totalSeedReset.text = GameManager.GetTextUnit(this.GetSeedReset());
+			this.uIControl.totalSeedReset.text = GetTextUnit(this.GetSeedReset());
 		}
 		else
 		{
@@ -78,8 +78,8 @@ public partial class GameManager : MonoBehaviour
 			this.audioControl.OpenButtonNormal();
 			this.audioControl.Discover(0);
 			double seedReset = this.GetSeedReset();
-			this.uIControl.totalSeedReset.text = "+ " + GameManager.GetTextUnit(seedReset);
-			this.uIControl.txtbonusCoin.text = GameManager.GetTextUnit(seedReset * 2.0) + "%";
+			this.uIControl.totalSeedReset.text = "+ " + GetTextUnit(seedReset);
+			this.uIControl.txtbonusCoin.text = GetTextUnit(seedReset * 2.0) + "%";
 			// An empty timestamp, a time already passed, or VIP status all make the harvest free.
 			// Otherwise the countdown runs and the paid button shows.
 			if (this.dataConfig.timeHarvest == string.Empty || DateTime.Compare(GameManager.ReadTimestamp(this.dataConfig.timeHarvest), UnbiasedTime.Instance.Now()) <= 0 || this.dataConfig.buyVipMember)

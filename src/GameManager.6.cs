@@ -527,7 +527,7 @@ public partial class GameManager : MonoBehaviour
                 {
                     // A claimed slot with timeReset at or before now is ready for a new mission,
                     // so it shows red.
-                    if (DateTime.Compare(Instance.ReadTimestamp(Instance.dataConfig.listMission[i].timeReset), UnbiasedTime.Instance.Now()) <= 0)
+                    if (DateTime.Compare(ReadTimestamp(Instance.dataConfig.listMission[i].timeReset), UnbiasedTime.Instance.Now()) <= 0)
                     {
                         if (!uIControl.redDailyMission.activeSelf)
                         {

@@ -627,7 +627,7 @@ public partial class GameManager : MonoBehaviour
         return true;
     }
     /// <summary>
-    /// Opens a sale popup, hiding the shop first. Outside Gameplay state, only the shop is closed.
+    /// Opens a sale popup, hiding the shop first. Outside the normal state, only the shop is closed.
     /// </summary>
     public void CallSale()
     {
@@ -638,7 +638,7 @@ public partial class GameManager : MonoBehaviour
             uIControl.thanhTien.SetActive(false);
         }
 
-        if (stateGame == StateGame.Gameplay)
+        if (stateGame == StateGame.normal)
         {
             if (dataConfig.firstTime == string.Empty)
             {

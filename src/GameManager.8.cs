@@ -303,8 +303,8 @@ public partial class GameManager : MonoBehaviour
 
 	public void showPanelTrangTri(GameObject panel)
 	{
-		// Toggling is ignored outside StateGame.Playing.
-		if (stateGame == StateGame.Playing)
+		// Toggling is ignored outside StateGame.normal.
+		if (stateGame == StateGame.normal)
 		{
 			if (panel.activeInHierarchy)
 			{
@@ -367,7 +367,7 @@ public partial class GameManager : MonoBehaviour
 					dataConfig.dataZiggProducts[i].index = 1;
 				}
 			}
-			dataConfig.buyAllUncommon = true;
+			dataConfig.buyAllCommon = true;
 			LogEventTop(0.0, 10.0);
 			LogEventIAP("unlockallcommon", 10);
 			audioControl.GoldReach(1);

@@ -221,8 +221,8 @@ public partial class GameManager : MonoBehaviour
             listGroundData.profit = value;
             uIControl.ProfitTxt.text = GetTextUnit(value);
             uIControl.ProfitinShopTxt.text = GetTextUnit(value);
-            // Product lock states are refreshed only in the farm view.
-            if(stateGame == StateGame.farm)
+            // Product lock states are refreshed only in the normal view.
+            if(stateGame == StateGame.normal)
             {
                 for (int i = 0; i < productControl.Length; i++)
                 {
@@ -770,7 +770,7 @@ public partial class GameManager : MonoBehaviour
                     {
                         // The offline panel is skipped while the game is in the reset or high
                         // state. When the upgrade view is open, UpGradeButton is called first so
-                        // that xpanelSub runs from the farm view.
+                        // that xpanelSub runs from the normal view.
                         if (stateGame != StateGame.reset && stateGame != StateGame.high)
                         {
                             if (stateGame == StateGame.upgrade)

@@ -70,7 +70,7 @@ public class ShopDecoration : MonoBehaviour
                         if (decoration.id.Contains("trash"))
                         {
                             GameManager.Instance.dataConfig.timeThungRac =
-                                GameManager.Instance.WriteTimestamp(UnbiasedTime.Instance.Now());
+                                GameManager.WriteTimestamp(UnbiasedTime.Instance.Now());
                             GameManager.Instance.timeCountThungRac = TimeSpan.Zero;
                             GameManager.Instance.uIControl.timeThungRactxt.gameObject.SetActive(false);
                             PlayerPrefs.SetInt("trash", index);

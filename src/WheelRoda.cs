@@ -78,7 +78,7 @@ public class WheelRoda : MonoBehaviour
     private void OnEnable()
     {
         GameManager.Instance.LogEventSpin();
-        GameManager.Instance.dataConfig.timeSpin = GameManager.Instance.WriteTimestamp(UnbiasedTime.Instance.Now());
+        GameManager.Instance.dataConfig.timeSpin = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now());
     }
 
     void Start()
@@ -96,7 +96,7 @@ public class WheelRoda : MonoBehaviour
         // closer counts as finished.
         if (GameManager.Instance.dataConfig.timeSpin != string.Empty)
         {
-            System.TimeSpan value = GameManager.Instance.ReadTimestamp(GameManager.Instance.dataConfig.timeSpin).Subtract(UnbiasedTime.Instance.Now());
+            System.TimeSpan value = GameManager.ReadTimestamp(GameManager.Instance.dataConfig.timeSpin).Subtract(UnbiasedTime.Instance.Now());
             if(value.TotalSeconds>1)
             {
                 timeCountDown = value;
@@ -456,7 +456,7 @@ public class WheelRoda : MonoBehaviour
 
         if(GameManager.Instance.dataConfig.timeSpin!=string.Empty)
         {
-            if (UnbiasedTime.Instance.Now().Day != GameManager.Instance.ReadTimestamp(GameManager.Instance.dataConfig.timeSpin).Day)
+            if (UnbiasedTime.Instance.Now().Day != GameManager.ReadTimestamp(GameManager.Instance.dataConfig.timeSpin).Day)
             {
                 GameManager.Instance.dataConfig.indexLuotQuay += 1;
                 GameManager.Instance.dataConfig.buyLuotQuay = 0;
@@ -554,7 +554,7 @@ public class WheelRoda : MonoBehaviour
                 // Each rewarded ad adds a 2-hour cooldown. The stored timestamp lets Start resume
                 // it after the screen reopens.
                 timeCountDown = timeCountDown.Add(new TimeSpan(2, 0, 0));
-                GameManager.Instance.dataConfig.timeSpin = GameManager.Instance.WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(2, 0, 0)));
+                GameManager.Instance.dataConfig.timeSpin = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(2, 0, 0)));
                 txtTime.text = timeCountDown.Hours.ToString("00") + ":" + timeCountDown.Minutes.ToString("00") + ":" + timeCountDown.Seconds.ToString("00");
                 StartCoroutine("CountDownSpin");
 

@@ -1,0 +1,86 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One shop card. Gold and seed cards show entry index of the gold or seed offer list; gem and
+/// iap cards sell their BaseItem at basePrice. Iap items by idTypeItem: 31 gems (level[0]),
+/// 32 gold boxes (level[0] of them), 33 VIP box pack.
+/// </summary>
+public class ItemShopItem : MonoBehaviour
+{
+    public Text txtName, txtDescription, txtPrice;
+    BaseItem item;
+    BaseItem.State state;
+    StructItemList str;
+
+    public void Init(int index, BaseItem baseItem, BaseItem.State st)
+    {
+        ListGroundData lg = GameManager.Instance.listGroundData;
+        str = st == BaseItem.State.gold ? lg.structItemList[index] : lg.itemSeedList[index];
+        Show(baseItem, st, str.price);
+    }
+
+    public void Init(BaseItem baseItem, BaseItem.State st)
+    {
+        str = null;
+        Show(baseItem, st, baseItem.basePrice);
+    }
+
+    void Show(BaseItem baseItem, BaseItem.State st, double price)
+    {
+        item = baseItem;
+        state = st;
+        gameObject.SetActive(true);
+        txtName.text = item.nameItem;
+        txtDescription.text = item.description;
+        txtPrice.text = st == BaseItem.State.iap ? "$ " + price : GameManager.Instance.GetTextUnit(price);
+    }
+
+    public void Buy()
+    {
+        GameManager gm = GameManager.Instance;
+        switch (state)
+        {
+            case BaseItem.State.gold:
+                if (gm.Profit >= str.price) gm.buyItemGold(str);
+                else gm.OpenThieuCoin();
+                break;
+            case BaseItem.State.seed:
+                // Spending more than half of the seeds (and so of their profit bonus) asks first.
+                if (gm.Seed >= str.price)
+                {
+                    if (str.price > gm.Seed / 2) gm.BuyItemSeedOver50(str);
+                    else gm.buyItemSeed(str);
+                }
+                break;
+            case BaseItem.State.gem:
+                if (gm.Gem >= item.basePrice) gm.BuyItemGem(item.idTypeItem);
+                else gm.OpenThieuGem();
+                break;
+            case BaseItem.State.iap:
+                BaseItem b = item;
+                IapControl.Instance.BuyProductID(b.idProduct, () =>
+                {
+                    switch (b.idTypeItem)
+                    {
+                        case 31:
+                            gm.Gem += b.level[0];
+                            gm.CashPurchase += b.level[0];
+                            break;
+                        case 32:
+                            gm.BuyGoldBoxIAP((int)b.level[0]);
+                            break;
+                        case 33:
+                            gm.BuyVipBoxIAP();
+                            break;
+                    }
+                    gm.dataConfig.countIap++;
+                    gm.LogEventTop(0, b.basePrice);
+                    gm.LogEventIAP(b.idProduct, (int)b.basePrice);
+                    gm.audioControl.GoldReach(1);
+                    gm.uIControl.thankIap.SetActive(true);
+                });
+                break;
+        }
+    }
+}
