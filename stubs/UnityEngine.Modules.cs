@@ -48,7 +48,7 @@ public static class Debug
     static void W(LogType t, object m, string stack = "")
     {
         var s = m?.ToString() ?? "Null";
-        Console.Error.WriteLine(t == LogType.Log ? s : t + ": " + s);
+        Console.Error.WriteLine((t == LogType.Log ? s : t + ": " + s) + (t == LogType.Exception ? "\n" + stack : ""));
         Application.Log(s, stack, t);
     }
     public static void Log(object message, Object context = null) => W(LogType.Log, message);

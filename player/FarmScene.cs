@@ -1,0 +1,117 @@
+// Scene 1, the farm: the objects, prefabs and layouts that the game's scripts expect from the scene.
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    /// <summary>Decoration objects, named after the decoration ids (27..29 are the offline x2, x3, x5 drones).</summary>
+    public static readonly string[] Decorations = ("car1 car2 car3 car4 car5 car6 car7 tuong1 tuong2 tuong3 tuong4 den1 den2 pump1 pump2 " +
+        "dieuhoa1 dieuhoa2 tivi1 tivi2 sofa1 sofa2 hangrao1 hangrao2 house1 house2 dog cat dronex2 dronex3 dronex5 chicken vet ban1 trash1 trash2 trash3").Split(' ');
+
+    public static void BuildFarm()
+    {
+        var cam = Add<Camera>("Main Camera");
+        cam.tag = "MainCamera";
+        cam.orthographicSize = 8;
+        cam.transform.position = new Vector3(0, -4, -10);
+        Add<takeData>("takeData");
+        Add<Fbcontrol>("Fbcontrol");
+        Add<AdsControl>("AdsControl");
+        Add<IapControl>("IapControl");
+        Add<SaveGame>("SaveGame");
+        Add<TestFilesDownloadAudio>("TestFilesDownloadAudio");
+        Add<ReloadControl>("ReloadControl");
+        Add<AudioControl>("AudioControl");
+        var gm = Add<GameManager>("GameManager");
+        var ui = Add<UIControl>("UIControl");
+        JsonUtility.FromJsonOverwrite(File.ReadAllText(DataFile), gm);
+
+        // Screens of the HUD.
+        Add<controllPanelShop>("controllPanelShop", ui.transform).gameObject.SetActive(false);
+        Add<ControlPanelRank>("ControlPanelRank", ui.transform).gameObject.SetActive(false);
+        var wheel = Add<WheelRoda>("WheelRoda", ui.transform);
+        wheel.gameObject.SetActive(false);
+        wheel.itemController = Add<ItemController>("itemController", wheel.transform);
+        wheel.itemController.Item = Enumerable.Range(0, 18).Select(i => new ItemController.Slot()).ToArray();
+        var shop = Add<ShopDecoration>("ShopDecoration", ui.transform);
+        shop.salePlant = Add<SalePlant>("SalePlant", shop.transform);
+        shop.gameObject.SetActive(false);
+        ui.levelUpObj = Add<FarmLevelUp>("levelUpObj", ui.transform);
+        ui.levelUpObj.gameObject.SetActive(false);
+        gm.rewardOpenBox = Add<UIRewardOpenBox>("UIRewardOpenBox", ui.transform);
+        gm.rewardOpenBox.gameObject.SetActive(false);
+
+        // Child layouts that the code looks up by index or through a parent.
+        foreach (var name in new[] { "rainCountObj", "loaCountObj" }) Set(ui, name, Holder(name, ui.transform, typeof(Text)));
+        foreach (var name in new[] { "txtCountNotiBox", "txtTimeHigh", "txtScaleHarvest" }) Set(ui, name, Add<Text>(name, Make(name + "Panel", ui.transform).transform));
+        ui.loadingThungRac = Add<Image>("loadingThungRac", Make("loadingThungRacPanel", ui.transform).transform);
+        Make("seedIcon", ui.txtScaleHarvest.transform.parent);
+        Make("seedTarget", ui.txtScaleHarvest.transform.parent);
+        ui.buttonTur = Add<buttonTur>("buttonTur", ui.transform);
+        Make("hand", ui.buttonTur.transform);
+        Make("arrow", ui.buttonTur.transform);
+        ui.notiObj = Enumerable.Range(0, 3).Select(i => Holder("notiObj" + i, ui.transform, typeof(Image), typeof(Text))).ToArray();
+        ui.collectedDaily = Enumerable.Range(0, 24).Select(i => Make("collected", Add<DailyBonusItem>("day" + (i + 1), ui.transform).transform)).ToArray();
+        Many<missionUI>(ui, "missionUI", 6);
+
+        // Grounds, decorations, trash bins and the truck.
+        var farm = Make("Farm").transform;
+        gm.positionGround = new Transform[10];
+        gm.productControl = new ProductControl[10];
+        for (int i = 0; i < 10; i++)
+        {
+            gm.positionGround[i] = Make("positionGround" + i, farm).transform;
+            gm.positionGround[i].position = new Vector3(i % 2 * 4 - 2, -i / 2 * 2.5f, 0);
+            gm.productControl[i] = Add<ProductControl>("ground" + i, farm);
+            gm.productControl[i].gameObject.AddComponent<BoxCollider2D>();
+        }
+        gm.listGameObjectDecoration = Decorations.Select(d => Make(d, farm)).ToArray();
+        gm.ThungRac = new thungRac[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var bin = gm.listGameObjectDecoration[Decorations.Length - 3 + i];
+            var anim = bin.AddComponent<Animator>();
+            anim.AddClip("Appear", 1, "chuyenAnimThungRac:1");
+            anim.AddClip("Type=1", 1, "EndAnim");
+            bin.AddComponent<thungRacControl>().anim = anim;
+            gm.ThungRac[i] = bin.AddComponent<thungRac>();
+            gm.ThungRac[i].anim = anim;
+            bin.SetActive(false);
+        }
+        var truck = Make("truck", farm);
+        gm.animXe = truck.AddComponent<Animation>();
+        gm.animXe.AddClip("xeout", 2, "EndMove");
+        var xe = truck.AddComponent<XeControl>();
+        xe.nameCar = Decorations.Take(7).ToArray();
+        xe.anim = xe.nameCar.Select(n => Scenes.Find(n).AddComponent<Animator>()).ToArray();
+        truck.SetActive(false);
+        Add<cirQuay>("windmill", farm).speed = 90;
+
+        // Prefabs: inactive templates that the code instantiates.
+        var prefabs = Make("Prefabs", null, false).transform;
+        gm.coinFly = Add<CoinFly>("coinFly", prefabs).gameObject;
+        gm.expFly = Add<ExpFly>("expFly", prefabs).gameObject;
+        gm.gemFly = Add<GemFly>("gemFly", prefabs).gameObject;
+        gm.boxFly = Add<BoxFly>("boxFly", prefabs).gameObject;
+        gm.seedFly = Add<SeedFly>("seedFly", prefabs).gameObject;
+        gm.resetObjFly = Add<ResetObjControl>("resetObjFly", prefabs).gameObject;
+        gm.item = Add<ItemChoseProduct>("itemChoseProduct", prefabs);
+        wheel.objFly = Add<objFly>("objFly", prefabs).gameObject;
+        gm.rewardOpenBox.manhCrops = Add<manhOpenBox>("manhOpenBox", prefabs);
+        for (int i = 0; i <= 10; i++)
+            Set(gm, "sale" + i, Add(typeof(GameManager).Assembly.GetType("Sale" + i), "sale" + i, prefabs).gameObject);
+        FillAll();
+    }
+
+    static void Set(object owner, string field, object value) => owner.GetType().GetField(field).SetValue(owner, value);
+
+    /// <summary>An object whose children hold one component each, in order.</summary>
+    static GameObject Holder(string name, Transform parent, params System.Type[] children)
+    {
+        var go = Make(name, parent);
+        for (int i = 0; i < children.Length; i++) Add(children[i], name + "_" + i, go.transform);
+        return go;
+    }
+}

@@ -1,0 +1,42 @@
+// What every test shares: a fresh engine, a temporary persistentDataPath and the player's scenes.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class FarmTest : IDisposable
+{
+    protected readonly string dir = Directory.CreateTempSubdirectory("farm").FullName;
+
+    protected FarmTest()
+    {
+        EngineLoop.Clear();
+        Application.persistentDataPath = dir;
+        GameManager.isReset = false;
+        Time.timeScale = 1;
+        Scenes.Install();
+    }
+
+    protected static GameManager Gm => GameManager.Instance;
+
+    /// <summary>Builds a scene as the player does and runs its first frame.</summary>
+    protected void Load(int scene = 1)
+    {
+        Scenes.Build(scene);
+        EngineLoop.Tick(0.02f);
+    }
+
+    /// <summary>Runs the given seconds of frames at the game's frame rate.</summary>
+    protected static void Run(float seconds) => Program.Wait(seconds);
+
+    /// <summary>Typed input, as the user would give it to the player.</summary>
+    protected static void Input(string line) => Program.Run(line);
+
+    public void Dispose()
+    {
+        EngineLoop.Clear();
+        Directory.Delete(dir, true);
+    }
+}
