@@ -10,6 +10,11 @@ public static partial class Scenes
     public static readonly string[] Decorations = ("car1 car2 car3 car4 car5 car6 car7 tuong1 tuong2 tuong3 tuong4 den1 den2 pump1 pump2 " +
         "dieuhoa1 dieuhoa2 tivi1 tivi2 sofa1 sofa2 hangrao1 hangrao2 house1 house2 dog cat dronex2 dronex3 dronex5 chicken vet ban1 trash1 trash2 trash3").Split(' ');
 
+    /// <summary>The decoration shop's pages, by the index that controllPanelShop opens (4 is the trash bins).</summary>
+    public static readonly string[] ShopPages = { "pump1 pump2", "dieuhoa1 dieuhoa2", "car1 car2 car3 car4 car5 car6 car7", "tivi1 tivi2",
+        "trash1 trash2 trash3", "sofa1 sofa2 ban1", "den1 den2", "dronex2 dronex3 dronex5", "house1 house2", "tuong1 tuong2 tuong3 tuong4",
+        "hangrao1 hangrao2", "dog cat chicken vet" };
+
     public static void BuildFarm()
     {
         var cam = Add<Camera>("Main Camera");
@@ -29,15 +34,31 @@ public static partial class Scenes
         JsonUtility.FromJsonOverwrite(File.ReadAllText(DataFile), gm);
 
         // Screens of the HUD.
-        Add<controllPanelShop>("controllPanelShop", ui.transform).gameObject.SetActive(false);
-        Add<ControlPanelRank>("ControlPanelRank", ui.transform).gameObject.SetActive(false);
+        gm.panelRank = Add<ControlPanelRank>("ControlPanelRank", ui.transform).gameObject;
+        gm.panelRank.SetActive(false);
+        var sale = Add<SalePlant>("SalePlant", ui.transform);
+        Many<GameObject>(sale, "panel", 6);
+        Many<Image>(sale, "dot", 6);
+        sale.gameObject.SetActive(false);
+        var panel = Add<controllPanelShop>("controllPanelShop", ui.transform);
+        gm.panelDecoration = panel.gameObject;
+        panel.panelShop = ShopPages.Select((ids, i) =>
+        {
+            var page = Add<ShopDecoration>("shop" + i, panel.transform);
+            page.salePlant = sale;
+            page.itemDecoration = ids.Split(' ').Select(id => Add<itemShopDecoration>(id + "Card", page.transform)).ToArray();
+            foreach (var card in page.itemDecoration) card.nameclass = card.name.Replace("Card", "");
+            page.gameObject.SetActive(false);
+            return page.gameObject;
+        }).ToArray();
+        Many<Toggle>(panel, "toggle", ShopPages.Length);
+        Many<GameObject>(panel, "panelToggle", 4);
+        Many<Toggle>(panel, "toggleMayBom", 4);
+        panel.gameObject.SetActive(false);
         var wheel = Add<WheelRoda>("WheelRoda", ui.transform);
         wheel.gameObject.SetActive(false);
         wheel.itemController = Add<ItemController>("itemController", wheel.transform);
         wheel.itemController.Item = Enumerable.Range(0, 18).Select(i => new ItemController.Slot()).ToArray();
-        var shop = Add<ShopDecoration>("ShopDecoration", ui.transform);
-        shop.salePlant = Add<SalePlant>("SalePlant", shop.transform);
-        shop.gameObject.SetActive(false);
         ui.levelUpObj = Add<FarmLevelUp>("levelUpObj", ui.transform);
         ui.levelUpObj.gameObject.SetActive(false);
         gm.rewardOpenBox = Add<UIRewardOpenBox>("UIRewardOpenBox", ui.transform);
