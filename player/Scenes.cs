@@ -84,7 +84,7 @@ public static partial class Scenes
     {
         for (; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly) yield return f;
+                if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly) yield return f;
     }
 
     static void Fill(object owner, Transform at, HashSet<object> seen)
@@ -164,7 +164,7 @@ public static partial class Scenes
         follow.offset = new Vector3(0, 1, -10);
         follow.min = new Vector3(-20, -5, -10);
         follow.max = new Vector3(20, 5, -10);
-        Add<Spine.Unity.Examples.DraggableTransform>("draggable");
+        Add<Spine.Unity.Examples.DraggableTransform>("draggable").gameObject.AddComponent<BoxCollider2D>();
         FillAll();
     }
 }
