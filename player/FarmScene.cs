@@ -123,7 +123,21 @@ public static partial class Scenes
         gm.rewardOpenBox.manhCrops = Add<manhOpenBox>("manhOpenBox", prefabs);
         for (int i = 0; i <= 10; i++)
             Set(gm, "sale" + i, Add(typeof(GameManager).Assembly.GetType("Sale" + i), "sale" + i, prefabs).gameObject);
+        // The item shop (closed): the home tab's cards (gold, seed, gem, iap) and the list tab's cards.
+        gm.shop = Make("shop", ui.transform, false);
+        gm.shopItemNormal = Make("shopItemNormal", gm.shop.transform);
+        gm.shopItem = Make("shopItem", gm.shop.transform);
+        Many<ItemShopItem>(gm, "itemShopNormal", 4, gm.shopItemNormal.transform);
+        Many<ItemShopItem>(gm, "itemShopItems", 5, gm.shopItem.transform);
         FillAll();
+        // Popups start hidden, as the scene has them.
+        foreach (var name in "getOffline choseProductControl thieuCoinObj confirmMarketObj resetObj highObj endHarvest endHighObj txtTimeHighPanel".Split(' ')) Find(name).SetActive(false);
+        // The HUD's panels start hidden; an open popup keeps Back from opening the exit panel.
+        ui.popUps = new[] { ui.settingObj, ui.statsObj, ui.panelFeedBack, ui.seedInfo };
+        foreach (var p in ui.popUps.Append(ui.panelExitGame).Append(gm.popupUpdateGame)) p.SetActive(false);
+        // The settings sliders call the game manager on every change, as their events are set in the scene.
+        ui.musicSlider.onValueChanged.AddListener(v => gm.ChangeMusic());
+        ui.soundSlider.onValueChanged.AddListener(v => gm.ChangeSound());
     }
 
     static void Set(object owner, string field, object value) => owner.GetType().GetField(field).SetValue(owner, value);

@@ -829,7 +829,7 @@ public partial class GameManager : MonoBehaviour
                 // the cycle and the level table entry. For example, maxIndexScaleAllProfitSeed 15
                 // gives index 2.
                 int index = listGroundData.maxIndexScaleAllProfitSeed % 13;
-                x1.idItem = baseItemScaleAllProfit.idTypeItem;
+                x1.idItem = baseScaleAllProfitsSeed.idTypeItem;
                 x1.state = BaseItem.State.seed;
                 // The exponent skips one step from index 6 and two from index 10, so with
                 // scaleValue s the price at index 6 is basePrice times s to the power of the cycle
