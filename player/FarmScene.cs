@@ -28,7 +28,9 @@ public static partial class Scenes
         Add<SaveGame>("SaveGame");
         Add<TestFilesDownloadAudio>("TestFilesDownloadAudio");
         Add<ReloadControl>("ReloadControl");
-        Add<AudioControl>("AudioControl");
+        var audio = Add<AudioControl>("AudioControl");
+        // Sound sets picked by index: discover 0, gold 0..2, truck 0..1, box piece tiers 0..4.
+        foreach (var (field, n) in new[] { ("discover", 1), ("goldReach", 3), ("oto", 2), ("piece", 5) }) Many<AudioClip>(audio, field, n);
         var gm = Add<GameManager>("GameManager");
         var ui = Add<UIControl>("UIControl");
         JsonUtility.FromJsonOverwrite(File.ReadAllText(DataFile), gm);

@@ -49,6 +49,7 @@ public static class Program
             switch (w[0])
             {
                 case "wait": Wait(F(1)); return;
+                case "print" when w.Length > 1: foreach (var n in w.Skip(1)) Console.WriteLine(n + ": " + Scenes.Find(n).transform.position); return;
                 case "print": foreach (var t in Object.FindObjectsOfType<Text>().Where(t => t.gameObject.activeInHierarchy && t.text != "")) Console.WriteLine(t.name + ": " + t.text); return;
                 case "pause": EngineLoop.SendApplicationPause(true); return;
                 case "resume": EngineLoop.SendApplicationPause(false); return;

@@ -164,7 +164,9 @@ public static partial class Scenes
         follow.offset = new Vector3(0, 1, -10);
         follow.min = new Vector3(-20, -5, -10);
         follow.max = new Vector3(20, 5, -10);
-        Add<Spine.Unity.Examples.DraggableTransform>("draggable").gameObject.AddComponent<BoxCollider2D>();
+        var drag = Add<Spine.Unity.Examples.DraggableTransform>("draggable");
+        drag.transform.position = new Vector3(3, 2, 0);
+        drag.gameObject.AddComponent<BoxCollider2D>();
         FillAll();
     }
 }

@@ -24,6 +24,8 @@ namespace UnityEngine
         public static void Tick(float deltaTime)
         {
             Time.Advance(deltaTime);
+            // A press picks the collider under the pointer, as the engine's mouse events do.
+            if (Input.GetMouseButtonDown(0) && Camera.main != null) Input.dragTarget = Hit(Camera.main.ScreenToWorldPoint(Input.mousePosition)) ?? Input.dragTarget;
             var drag = Input.dragTarget;
             if (drag != null && drag.activeInHierarchy && drag.GetComponent<Collider2D>() is Collider2D col && col.enabled)
             {
@@ -60,6 +62,9 @@ namespace UnityEngine
             pendingScene = -1; SceneManager.active = 0; quitRequested = false;
             Time.Reset(); Input.Reset(); PlayerPrefs.cache = null;
         }
+
+        static GameObject Hit(Vector3 p) => GameObject.all.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.GetComponent<BoxCollider2D>() is BoxCollider2D c && c.enabled
+            && Mathf.Abs(p.x - g.transform.position.x - c.offset.x) <= c.size.x * g.transform.lossyScale.x / 2 && Mathf.Abs(p.y - g.transform.position.y - c.offset.y) <= c.size.y * g.transform.lossyScale.y / 2);
 
         public static void SendApplicationPause(bool pause)
         {

@@ -1,68 +1,41 @@
-// Stands in for the Spine example asset SpineboyBeginnerModel: the state of the example character that SpineboyBeginnerInput drives.
-using System;
-using System.Collections;
+// Stands in for the Spine example asset SpineboyBeginnerModel: the example character that SpineboyBeginnerInput drives.
 using UnityEngine;
 
 namespace Spine.Unity.Examples
 {
-    public enum SpineBeginnerBodyState { Idle, Running, Jumping }
-
     public class SpineboyBeginnerModel : MonoBehaviour
     {
-        public SpineBeginnerBodyState state;
-        public bool facingLeft;
-        public float currentSpeed;
-        public float runSpeed = 5f;
-        public float shootInterval = 0.12f;
+        public float speed = 5f;
+        public float jumpSpeed = 8f;
+        public float gravity = 20f;
+        public int shots;
+        float move, rise, ground;
+        bool jumping;
 
-        float lastShootTime = float.NegativeInfinity;
-        public event Action ShootEvent;
+        public void TryMove(float input) { move = input; }
 
-        public void TryJump() { StartCoroutine(JumpRoutine()); }
+        public void TryShoot() { shots++; }
 
-        public void TryShoot()
+        public void TryJump()
         {
-            float currentTime = Time.time;
-            if (currentTime - lastShootTime > shootInterval)
-            {
-                lastShootTime = currentTime;
-                ShootEvent?.Invoke();
-            }
+            if (jumping) return;
+            jumping = true;
+            ground = transform.position.y;
+            rise = jumpSpeed;
         }
 
-        public void TryMove(float speed)
-        {
-            currentSpeed = speed;
-            if (speed != 0) facingLeft = speed < 0f;
-            if (state != SpineBeginnerBodyState.Jumping)
-                state = speed == 0 ? SpineBeginnerBodyState.Idle : SpineBeginnerBodyState.Running;
-        }
-
+        // Walks at speed times the input; a jump rises and falls back to where it started.
         void Update()
         {
-            transform.Translate(Vector3.right * (currentSpeed * runSpeed * Time.deltaTime));
-        }
-
-        IEnumerator JumpRoutine()
-        {
-            if (state == SpineBeginnerBodyState.Jumping) yield break;
-            state = SpineBeginnerBodyState.Jumping;
-            // Rises for half the jump time, then falls back to the starting height.
-            const float half = 0.6f, jumpPower = 20f;
-            float startY = transform.localPosition.y;
-            for (float t = 0; t < half; t += Time.deltaTime)
+            Vector3 p = transform.position;
+            p.x += move * speed * Time.deltaTime;
+            if (jumping)
             {
-                transform.Translate(Vector3.up * (jumpPower * (half - t) * Time.deltaTime));
-                yield return null;
+                p.y += rise * Time.deltaTime;
+                rise -= gravity * Time.deltaTime;
+                if (p.y <= ground) { p.y = ground; jumping = false; }
             }
-            for (float t = 0; t < half; t += Time.deltaTime)
-            {
-                transform.Translate(Vector3.down * (jumpPower * t * Time.deltaTime));
-                yield return null;
-            }
-            var p = transform.localPosition;
-            transform.localPosition = new Vector3(p.x, startY, p.z);
-            state = currentSpeed == 0 ? SpineBeginnerBodyState.Idle : SpineBeginnerBodyState.Running;
+            transform.position = p;
         }
     }
 }
