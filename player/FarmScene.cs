@@ -33,12 +33,20 @@ public static partial class Scenes
         foreach (var (field, n) in new[] { ("discover", 1), ("goldReach", 3), ("oto", 2), ("piece", 5) }) Many<AudioClip>(audio, field, n);
         var gm = Add<GameManager>("GameManager");
         var ui = Add<UIControl>("UIControl");
+        // Sprite pairs picked by index: upgrade button on/off, upgrade size one/ten/max, rainbow checks and button on/off.
+        foreach (var (field, n) in new[] { ("sprUpgradeBt", 2), ("upgradeTypeSpr", 3), ("checkRainbowSpr", 2), ("rainbowSpr", 2) }) Many<Sprite>(ui, field, n);
         JsonUtility.FromJsonOverwrite(File.ReadAllText(DataFile), gm);
+        Many<Sprite>(gm, "profitXe", 5); // the truck's load, a sprite a stage
 
         // Screens of the HUD.
         gm.panelRank = Add<ControlPanelRank>("ControlPanelRank", ui.transform).gameObject;
         gm.panelRank.SetActive(false);
+        // A leaderboard row: the Texts for rank, name and value.
+        var row = Holder("itemRank", gm.panelRank.transform, typeof(Text), typeof(Text), typeof(Text));
+        row.SetActive(false);
+        gm.panelRank.GetComponent<ControlPanelRank>().itemRank = row;
         var sale = Add<SalePlant>("SalePlant", ui.transform);
+        gm.panelSale = sale.gameObject;
         Many<GameObject>(sale, "panel", 6);
         Many<Image>(sale, "dot", 6);
         sale.gameObject.SetActive(false);
@@ -50,6 +58,9 @@ public static partial class Scenes
             page.salePlant = sale;
             page.itemDecoration = ids.Split(' ').Select(id => Add<itemShopDecoration>(id + "Card", page.transform)).ToArray();
             foreach (var card in page.itemDecoration) card.nameclass = card.name.Replace("Card", "");
+            // Buy button colours (selected, select, members only) and currency icons (gem, coin).
+            Many<Sprite>(page, "sprBtnBuy", 3);
+            Many<Sprite>(page, "sprBtnIcon", 2);
             page.gameObject.SetActive(false);
             return page.gameObject;
         }).ToArray();
@@ -62,6 +73,9 @@ public static partial class Scenes
         wheel.itemController = Add<ItemController>("itemController", wheel.transform);
         wheel.itemController.Item = Enumerable.Range(0, 18).Select(i => new ItemController.Slot()).ToArray();
         ui.levelUpObj = Add<FarmLevelUp>("levelUpObj", ui.transform);
+        // What each level from 2 to 9 brings (entry 5 also shows from level 10 on).
+        ui.levelUpObj.strNewItem = "Upgrades,Water pump,Speaker,Trash bin,Dog house,Mystery boxes,Air conditioner,Light up".Split(',');
+        Many<Sprite>(ui.levelUpObj, "sprNewItem", 8);
         ui.levelUpObj.gameObject.SetActive(false);
         gm.rewardOpenBox = Add<UIRewardOpenBox>("UIRewardOpenBox", ui.transform);
         gm.rewardOpenBox.gameObject.SetActive(false);
@@ -78,6 +92,10 @@ public static partial class Scenes
         ui.notiObj = Enumerable.Range(0, 3).Select(i => Holder("notiObj" + i, ui.transform, typeof(Image), typeof(Text))).ToArray();
         ui.collectedDaily = Enumerable.Range(0, 24).Select(i => Make("collected", Add<DailyBonusItem>("day" + (i + 1), ui.transform).transform)).ToArray();
         Many<missionUI>(ui, "missionUI", 6);
+        Many<Image>(ui, "imgRainbow", 6);
+        Many<Sprite>(ui, "boxSpr", 2);
+        Many<Sprite>(gm, "frameSpr", 3);
+        foreach (var n in Many<GameObject>(ui, "notiBuy", 2)) n.SetActive(false);
 
         // Grounds, decorations, trash bins and the truck.
         var farm = Make("Farm").transform;
@@ -92,9 +110,13 @@ public static partial class Scenes
         }
         gm.listGameObjectDecoration = Decorations.Select(d => Make(d, farm)).ToArray();
         gm.ThungRac = new thungRac[3];
+        // The bins stand in the scenery's bin corner, which checkLevel shows from level 5.
+        gm.bgInGame = Add<BGingame>("bgInGame", farm);
+        gm.bgInGame.bg_thungrac = Make("bg_thungrac", farm);
         for (int i = 0; i < 3; i++)
         {
             var bin = gm.listGameObjectDecoration[Decorations.Length - 3 + i];
+            bin.transform.SetParent(gm.bgInGame.bg_thungrac.transform, false);
             var anim = bin.AddComponent<Animator>();
             anim.AddClip("Appear", 1, "chuyenAnimThungRac:1");
             anim.AddClip("Type=1", 1, "EndAnim");
@@ -122,6 +144,7 @@ public static partial class Scenes
         gm.resetObjFly = Add<ResetObjControl>("resetObjFly", prefabs).gameObject;
         gm.item = Add<ItemChoseProduct>("itemChoseProduct", prefabs);
         wheel.objFly = Add<objFly>("objFly", prefabs).gameObject;
+        wheel.objFly.AddComponent<Image>();
         gm.rewardOpenBox.manhCrops = Add<manhOpenBox>("manhOpenBox", prefabs);
         for (int i = 0; i <= 10; i++)
             Set(gm, "sale" + i, Add(typeof(GameManager).Assembly.GetType("Sale" + i), "sale" + i, prefabs).gameObject);
@@ -133,7 +156,9 @@ public static partial class Scenes
         Many<ItemShopItem>(gm, "itemShopItems", 5, gm.shopItem.transform);
         FillAll();
         // Popups start hidden, as the scene has them.
-        foreach (var name in "getOffline choseProductControl thieuCoinObj confirmMarketObj resetObj highObj endHarvest endHighObj txtTimeHighPanel".Split(' ')) Find(name).SetActive(false);
+        foreach (var name in "getOffline choseProductControl thieuCoinObj thieuGemObj thankIap panelReward popupBuy confirmMarketObj resetObj highObj endHarvest endHighObj txtTimeHighPanel".Split(' ')) Find(name).SetActive(false);
+        // The boost asks, purchase confirms, daily bonus, missions and the tutorial panel (shown once the first crop is chosen) too.
+        foreach (var name in "rainAskObj loaAskObj AirAskObj confirmGemObj confirmSeedObj dailyBonusObj missionObj tutorialUI".Split(' ')) Find(name).SetActive(false);
         // The HUD's panels start hidden; an open popup keeps Back from opening the exit panel.
         ui.popUps = new[] { ui.settingObj, ui.statsObj, ui.panelFeedBack, ui.seedInfo };
         foreach (var p in ui.popUps.Append(ui.panelExitGame).Append(gm.popupUpdateGame)) p.SetActive(false);

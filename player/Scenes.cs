@@ -23,6 +23,8 @@ public static partial class Scenes
     public static void Build(int index)
     {
         SceneManager.sceneBuilder = Build;
+        // Started straight at a scene, the player loads it through the engine's loop, which makes it the active scene.
+        if (SceneManager.GetActiveScene().buildIndex != index) { SceneManager.LoadScene(index); EngineLoop.Tick(0); return; }
         shared.Clear();
         root = new GameObject("Scene " + index);
         root.SetActive(false);

@@ -1,6 +1,7 @@
 // What every test shares: a fresh engine, a temporary persistentDataPath and the player's scenes.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,7 @@ public abstract class FarmTest : IDisposable
         Application.persistentDataPath = dir;
         GameManager.isReset = false;
         Time.timeScale = 1;
+        UnbiasedTime.Instance.timeOffset = 0;
         Scenes.Install();
     }
 
@@ -31,8 +33,13 @@ public abstract class FarmTest : IDisposable
     /// <summary>Runs the given seconds of frames at the game's frame rate.</summary>
     protected static void Run(float seconds) => Program.Wait(seconds);
 
-    /// <summary>Typed input, as the user would give it to the player.</summary>
-    protected static void Input(string line) => Program.Run(line);
+    /// <summary>Typed input, as the user would give it to the player; a click that throws fails the test.</summary>
+    protected static void Input(string line)
+    {
+        var w = line.Split(' ');
+        if (w[0].Contains('.')) Program.Call(w[0], w.Skip(1).ToArray());
+        else Program.Run(line);
+    }
 
     public void Dispose()
     {

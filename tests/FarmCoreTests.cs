@@ -1,0 +1,319 @@
+// Core jobs of the farm: new game and save, grounds, profit, upgrades, offline earnings, harvest season, high mode, rainbow.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class FarmCoreTests : FarmTest
+{
+    public FarmCoreTests() => UnityEngine.Random.InitState(7);
+
+    static ProductControl G(int i) => Gm.productControl[i];
+    static string Unit(double x) => Gm.GetTextUnit(x);
+    // A button's click; unlike typed input, a failing call fails the test.
+    static void Click(string target) => Program.Call(target);
+
+    // A tap on the ground's lock, then on the first product card (the ground's own crop).
+    static void Plant(int i)
+    {
+        G(i).OnClickLock();
+        Gm.choseProductControl.itemChoseProducts[0].ClickMe();
+    }
+
+    // The finger on the ground's screen point for a few frames.
+    static void Swipe(int i)
+    {
+        var p = Camera.main.WorldToScreenPoint(G(i).transform.position);
+        Input($"mouse {p.x} {p.y}");
+        Input("mousedown");
+        Run(0.05f);
+        Input("mouseup");
+        Run(0.02f);
+    }
+
+    // Ends the session (pause or quit saves), shifts the saved lastTime back, and starts the farm again.
+    void Reopen(double secondsAway, bool quit = false)
+    {
+        if (quit) EngineLoop.SendApplicationQuit();
+        else Input("pause");
+        var d = JsonUtility.FromJson<ListGroundData>(PlayerPrefs.GetString("data"));
+        d.lastTime = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().AddSeconds(-secondsAway));
+        PlayerPrefs.SetString("data", JsonUtility.ToJson(d));
+        PlayerPrefs.Save();
+        EngineLoop.Clear();
+        Application.persistentDataPath = dir;
+        Load();
+    }
+
+    [Fact]
+    public void NewGameOffersGroundZeroOnly()
+    {
+        Load();
+        Assert.Equal(1, Gm.dataConfig.level);
+        Assert.Equal(10, Gm.listGroundData.data.Count);
+        Assert.All(Gm.listGroundData.data, d => Assert.Equal(0, d.levelProduct));
+        Assert.True(G(0).lockObj.activeSelf);
+        Assert.Equal("0", G(0).txtPriceUnlock.text);
+        Assert.All(Gm.productControl.Skip(1), g => Assert.False(g.lockObj.activeSelf));
+        Assert.False(Gm.getOffline.gameObject.activeSelf);
+        Assert.Equal("0", Gm.uIControl.ProfitTxt.text);
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void PauseOrQuitSavesAndTheNextStartRestores(bool quit)
+    {
+        Load();
+        Plant(0);
+        Gm.Profit = 50;
+        Reopen(0, quit);
+        Assert.Equal(Gm.baseProducts[0], G(0).baseProduct);
+        Assert.Equal(1, Gm.listGroundData.data[0].levelProduct);
+        Assert.Equal(50, Gm.Profit);
+        Assert.Equal("50", Gm.uIControl.ProfitTxt.text);
+        Assert.True(G(1).lockObj.activeSelf);
+        Assert.Equal("60", G(1).txtPriceUnlock.text);
+    }
+
+    [Fact]
+    public void PlantGroundZeroAndUnlockGroundOne()
+    {
+        Load();
+        G(0).OnClickLock();
+        Assert.True(Gm.choseProductControl.gameObject.activeSelf);
+        Gm.choseProductControl.itemChoseProducts[0].ClickMe();
+        Assert.False(Gm.choseProductControl.gameObject.activeSelf);
+        Assert.Equal(Gm.baseProducts[0].idProduct, Gm.listGroundData.data[0].idProduct);
+        Assert.True(G(0).sprProduct.gameObject.activeSelf);
+        Assert.False(G(0).lockObj.activeSelf);
+
+        G(1).OnClickLock();
+        Assert.True(Gm.uIControl.thieuCoinObj.activeSelf);
+        Assert.False(Gm.choseProductControl.gameObject.activeSelf);
+        Click("GameManager.CloseThieuCoin");
+
+        Gm.Profit = 100;
+        Plant(1);
+        Assert.Equal(40, Gm.Profit);
+        Assert.Equal(Gm.baseProducts[8], G(1).baseProduct);
+        Assert.Equal(1, Gm.dataConfig.indexOpenLastGround);
+        Assert.True(G(2).lockObj.activeSelf);
+        Assert.Equal("720", G(2).txtPriceUnlock.text);
+    }
+
+    [Fact]
+    public void UnlockPriceIsCheckedAgainAtPlantingAndOnlyTheNextGroundSells()
+    {
+        Load();
+        Plant(0);
+        Gm.Profit = 1000;
+        G(2).OnClickLock();
+        Assert.False(Gm.choseProductControl.gameObject.activeSelf);
+        G(1).OnClickLock();
+        Assert.True(Gm.choseProductControl.gameObject.activeSelf);
+        Gm.Profit = 59;
+        Gm.choseProductControl.itemChoseProducts[0].ClickMe();
+        Assert.True(Gm.uIControl.thieuCoinObj.activeSelf);
+        Assert.Null(G(1).baseProduct);
+        Assert.Equal(0, Gm.listGroundData.data[1].levelProduct);
+        Assert.Equal(59, Gm.Profit);
+    }
+
+    [Fact]
+    public void RipeCropIsCollectedBySwipeAndAutoGroundCollectsItself()
+    {
+        Load();
+        Plant(0);
+        Assert.Equal("1/s", Gm.uIControl.txtProfitsPerSeconds.text);
+        Swipe(0);
+        Assert.Equal(0, Gm.Profit);
+        Run(1f);
+        Swipe(1);
+        Assert.Equal(0, Gm.Profit);
+        Swipe(0);
+        Assert.Equal(1, Gm.Profit);
+        Assert.Equal("1", Gm.uIControl.ProfitTxt.text);
+        Assert.Equal(5, Gm.dataConfig.exp);
+
+        Gm.listGroundData.data[0].isAuto = true;
+        Run(3.05f);
+        Assert.Equal(4, Gm.Profit);
+        Assert.Equal("4", Gm.uIControl.ProfitTxt.text);
+    }
+
+    // Price of n levels from level l of ground 0 (basePrice 4, scalePrice 1.07).
+    static double Price(int l, int n) => 4 * Math.Pow(1.07, l) * (Math.Pow(1.07, n) - 1) / 0.07;
+
+    [Fact]
+    public void UpgradeModeBuysOneTenAndMaxLevels()
+    {
+        Load();
+        Plant(0);
+        Gm.Profit = 1000;
+        Click("GameManager.UpGradeButton");
+        Assert.Equal(GameManager.StateGame.upgrade, Gm.stateGame);
+        Assert.True(G(0).upgradeObj.activeSelf);
+        Assert.Equal("Lv.1", G(0).txtLevel.text);
+        Click("GameManager.ChangeTypeUpgrade");
+        Assert.Equal(GameManager.StateUpgrade.one, Gm.stateUpgrade);
+
+        G(0).OnClickUpgrade();
+        Assert.Equal(2, Gm.listGroundData.data[0].levelProduct);
+        Assert.Equal(1000 - Price(1, 1), Gm.Profit, 6);
+        Assert.Equal(2, G(0).profit);
+
+        Gm.dataConfig.level = 11;
+        Click("GameManager.ChangeTypeUpgrade");
+        Assert.Equal("Lv.2 +10", G(0).txtLevel.text);
+        double before = Gm.Profit;
+        G(0).OnClickUpgrade();
+        Assert.Equal(12, Gm.listGroundData.data[0].levelProduct);
+        Assert.Equal(before - Price(2, 10), Gm.Profit, 6);
+
+        Click("GameManager.ChangeTypeUpgrade");
+        Assert.Equal(GameManager.StateUpgrade.max, Gm.stateUpgrade);
+        before = Gm.Profit;
+        int n = Enumerable.Range(1, 100).Last(k => Price(12, k) <= before);
+        G(0).OnClickUpgrade();
+        Assert.Equal(12 + n, Gm.listGroundData.data[0].levelProduct);
+        Assert.Equal(before - Price(12, n), Gm.Profit, 6);
+
+        Click("GameManager.UpGradeButton");
+        Assert.Equal(GameManager.StateGame.normal, Gm.stateGame);
+        Assert.False(G(0).upgradeObj.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(GameManager.StateUpgrade.ten, 5, 0)]
+    [InlineData(GameManager.StateUpgrade.max, 7, 7)]
+    [InlineData(GameManager.StateUpgrade.max, 0, 0)]
+    public void UpgradeBuysTheLevelsTheCoinsAllow(GameManager.StateUpgrade mode, int affordable, int bought)
+    {
+        Load();
+        Plant(0);
+        Gm.dataConfig.level = 11;
+        Click("GameManager.UpGradeButton");
+        while (Gm.stateUpgrade != mode) Click("GameManager.ChangeTypeUpgrade");
+        double coins = Price(1, affordable) + Price(1 + affordable, 1) / 2;
+        Gm.Profit = coins;
+        G(0).OnClickUpgrade();
+        Assert.Equal(1 + bought, Gm.listGroundData.data[0].levelProduct);
+        Assert.Equal(coins - Price(1, bought), Gm.Profit, 6);
+        Assert.Equal(bought == 0, Gm.uIControl.thieuCoinObj.activeSelf);
+    }
+
+    [Fact]
+    public void OfflineEarningsAreShownCollectedAndDoubledByAd()
+    {
+        Load();
+        Plant(0);
+        Gm.listGroundData.data[0].isAuto = true;
+        Reopen(7200);
+        Assert.True(Gm.getOffline.gameObject.activeSelf);
+        Assert.False(Gm.uIControl.gameplayObj.activeSelf);
+        string shown = Gm.getOffline.txtProfit.text;
+        Click("GetOffline.Collect");
+        Assert.False(Gm.getOffline.gameObject.activeSelf);
+        Assert.True(Gm.uIControl.gameplayObj.activeSelf);
+        Assert.InRange(Gm.Profit, 7200, 7205);
+        Assert.Equal(Unit(Gm.Profit), shown);
+
+        double first = Gm.Profit;
+        Reopen(3600);
+        Assert.Equal(first, Gm.Profit);
+        Click("GameManager.ShowAdsx2Start");
+        Assert.False(Gm.getOffline.gameObject.activeSelf);
+        Assert.InRange(Gm.Profit - first, 7200, 7210);
+    }
+
+    [Theory]
+    [InlineData(3, 0)]
+    [InlineData(10 * 3600, 8 * 3600)]
+    public void OfflineTimeIsClamped(double away, double paid)
+    {
+        Load();
+        Plant(0);
+        Gm.listGroundData.data[0].isAuto = true;
+        Reopen(away);
+        Assert.Equal(paid > 0, Gm.getOffline.gameObject.activeSelf);
+        if (paid > 0) Click("GetOffline.Collect");
+        Assert.Equal(paid, Gm.Profit);
+    }
+
+    [Fact]
+    public void HarvestSeasonSellsToTheMarketAndReloadsTheFarm()
+    {
+        Load();
+        Gm.Profit = 2e6;
+        for (int i = 0; i < 6; i++) Plant(i);
+        Input("pause");
+        Input("resume");
+        Assert.True(Gm.animXe.gameObject.activeSelf);
+        Gm.ProfitTotal = 4e8;
+        Click("GameManager.ResetObj");
+        Assert.True(Gm.uIControl.resetObj.activeSelf);
+        Assert.Equal("+ 20", Gm.uIControl.totalSeedReset.text);
+        Click("GameManager.HarvestNow");
+        Assert.Equal(GameManager.StateGame.reset, Gm.stateGame);
+        Run(1.2f);
+        Assert.True(Gm.uIControl.confirmMarketObj.activeSelf);
+        Assert.Equal("20", Gm.uIControl.txtConfirmToMarket.text);
+
+        var old = Gm;
+        Click("GameManager.ConfirmMarket");
+        Run(2.2f);
+        Assert.NotSame(old, Gm);
+        Assert.True(GameManager.isReset);
+        Assert.Equal(20, Gm.Seed);
+        Assert.Equal(1, Gm.dataConfig.countReset);
+        Assert.All(Gm.productControl, g => Assert.Null(g.baseProduct));
+        Assert.All(Gm.listGroundData.data, d => Assert.Equal(0, d.levelProduct));
+        Assert.Equal(0, Gm.Profit);
+        Assert.True(Gm.uIControl.endHarvest.gameObject.activeSelf);
+        Assert.Equal("Harvest Season #1", Gm.uIControl.txtCountHarvest.text);
+        Assert.True(G(0).lockObj.activeSelf);
+    }
+
+    [Fact]
+    public void HighModeSavesHarvestsAndPaysThemAtTheEnd()
+    {
+        Load();
+        Plant(0);
+        Click("GameManager.CallToHigh");
+        Assert.True(Gm.uIControl.highObj.activeSelf);
+        Click("GameManager.ChangeToHigh");
+        Assert.Equal(GameManager.StateGame.high, Gm.stateGame);
+        Assert.Equal("20s", Gm.uIControl.txtTimeHigh.text);
+        Swipe(0);
+        Assert.Equal(1, Gm.totalProfitHigh);
+        Assert.Equal(0, Gm.Profit);
+        Run(20.1f);
+        Assert.Equal(GameManager.StateGame.normal, Gm.stateGame);
+        Assert.True(Gm.uIControl.endHighObj.gameObject.activeSelf);
+        Run(2.5f);
+        Assert.Equal(2, Gm.Profit);
+        Assert.Equal("2", Gm.uIControl.txtEndHigh.text);
+        Assert.Equal("2", Gm.uIControl.ProfitTxt.text);
+    }
+
+    [Fact]
+    public void RainbowSpeedsCropsThreeTimesForADay()
+    {
+        Load();
+        Plant(0);
+        Click("GameManager.ShowRainBow");
+        Assert.Equal(3, Gm.scaleRainbow);
+        Assert.Equal(1 / 3f, G(0).coolDown, 5);
+        Assert.Equal("3/s", Gm.uIControl.txtProfitsPerSeconds.text);
+        Assert.True(Gm.rainbowObj.activeSelf);
+        Assert.False(Gm.uIControl.rainBowBt.interactable);
+        var end = GameManager.ReadTimestamp(Gm.dataConfig.timeRainBow);
+        Assert.InRange((end - UnbiasedTime.Instance.Now()).TotalHours, 23.99, 24);
+        Run(1.05f);
+        Assert.Equal("23:59:59", Gm.uIControl.txtTimeRainBow.text);
+        Click("GameManager.ShowRainBow");
+        Assert.Equal(end.AddHours(24), GameManager.ReadTimestamp(Gm.dataConfig.timeRainBow));
+        Assert.Equal(3, Gm.scaleRainbow);
+    }
+}
