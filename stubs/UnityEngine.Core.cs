@@ -29,7 +29,6 @@ public class Object
     internal bool destroyed;
     string nm = "";
     public virtual string name { get => nm; set => nm = value; }
-    public int GetInstanceID() => id;
     public override string ToString() => $"{name} ({GetType().FullName})";
     public override bool Equals(object o) => (o == null || o is Object) && this == (Object)o;
     public override int GetHashCode() => id;
@@ -39,8 +38,6 @@ public class Object
     public static implicit operator bool(Object o) => Alive(o);
 
     public static void Destroy(Object obj, float t = 0) { if ((object)obj != null) EngineLoop.destroys.Add((obj, Time.time + t)); }
-    public static void DestroyImmediate(Object obj) => EngineLoop.Kill(obj);
-    public static void DontDestroyOnLoad(Object target) { var g = target as GameObject ?? (target as Component)?.gameObject; if (g != null) g.transform.root.gameObject.ddol = true; }
     public static T FindObjectOfType<T>(bool includeInactive = false) where T : Object => (T)FindObjectOfType(typeof(T), includeInactive);
     public static Object FindObjectOfType(Type type, bool includeInactive = false) => Found(type, includeInactive).FirstOrDefault();
     public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object => Found(typeof(T), includeInactive).Cast<T>().ToArray();
@@ -138,7 +135,7 @@ public sealed class GameObject : Object
 {
     internal static readonly List<GameObject> all = new List<GameObject>();
     internal readonly List<Component> comps = new List<Component>();
-    internal bool self = true, ddol;
+    internal bool self = true;
     public Transform transform { get; internal set; }
     public string tag { get; set; } = "Untagged";
     public int layer { get; set; }
@@ -171,9 +168,7 @@ public sealed class GameObject : Object
         }
         return all.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
     }
-    public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
     public static GameObject FindGameObjectWithTag(string tag) => all.FirstOrDefault(g => !g.destroyed && g.tag == tag && g.activeInHierarchy);
-    public static GameObject[] FindGameObjectsWithTag(string tag) => all.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
 
     public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
     public Component AddComponent(Type t)
@@ -271,7 +266,6 @@ public class MonoBehaviour : Behaviour
     public void StopCoroutine(Coroutine routine) => EngineLoop.StopCo(this, c => c == routine);
     public void StopAllCoroutines() => EngineLoop.StopCo(this, c => true);
     public void Invoke(string methodName, float time) => EngineLoop.invokes.Add(new EngineLoop.Inv { b = this, m = methodName, due = Time.time + time });
-    public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineLoop.invokes.Add(new EngineLoop.Inv { b = this, m = methodName, due = Time.time + time, rate = repeatRate });
     public void CancelInvoke() => EngineLoop.invokes.RemoveAll(i => i.b == (object)this);
     public void CancelInvoke(string methodName) => EngineLoop.invokes.RemoveAll(i => i.b == (object)this && i.m == methodName);
     public bool IsInvoking() => EngineLoop.invokes.Any(i => i.b == (object)this);
@@ -285,9 +279,7 @@ public class Transform : Component, IEnumerable
     internal Transform p;
     internal List<Transform> ch = new List<Transform>();
     public Vector3 localPosition { get => lp; set => lp = value; }
-    public Quaternion localRotation { get => lr; set => lr = value; }
     public Vector3 localScale { get => ls; set => ls = value; }
-    public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
     public Vector3 position { get => p == null ? lp : p.TransformPoint(lp); set => lp = p == null ? value : p.InverseTransformPoint(value); }
     public Quaternion rotation { get => p == null ? lr : p.rotation * lr; set => lr = p == null ? value : Quaternion.Inverse(p.rotation) * value; }
     public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
@@ -303,8 +295,6 @@ public class Transform : Component, IEnumerable
     static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(Div(a.x, b.x), Div(a.y, b.y), Div(a.z, b.z));
     public Vector3 TransformPoint(Vector3 v) { v = lp + lr * Vector3.Scale(ls, v); return p == null ? v : p.TransformPoint(v); }
     public Vector3 InverseTransformPoint(Vector3 v) { if (p != null) v = p.InverseTransformPoint(v); return Div(Quaternion.Inverse(lr) * (v - lp), ls); }
-    public Vector3 TransformDirection(Vector3 d) => rotation * d;
-    public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
     public void SetParent(Transform parent) => SetParent(parent, true);
     public void SetParent(Transform parent, bool worldPositionStays)
     {
@@ -320,11 +310,7 @@ public class Transform : Component, IEnumerable
         foreach (var part in n.Split('/')) { t = t.ch.FirstOrDefault(c => c.name == part); if (t == null) return null; }
         return t;
     }
-    public bool IsChildOf(Transform parent) { for (var t = this; t != null; t = t.p) if (t == parent) return true; return false; }
-    public int GetSiblingIndex() => p == null ? 0 : p.ch.IndexOf(this);
     public void SetSiblingIndex(int index) { if (p == null) return; p.ch.Remove(this); p.ch.Insert(Mathf.Clamp(index, 0, p.ch.Count), this); }
-    public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-    public void SetAsFirstSibling() => SetSiblingIndex(0);
     public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) { var q = Quaternion.Euler(eulers); if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation; }
     public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
     public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) { var q = Quaternion.AngleAxis(angle, axis); if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation; }
@@ -343,6 +329,5 @@ public sealed class RectTransform : Transform
     Vector2 ParentSize => p is RectTransform r ? r.rect.size : Vector2.zero;
     public Rect rect { get { var s = sizeDelta + Vector2.Scale(anchorMax - anchorMin, ParentSize); return new Rect(-pivot.x * s.x, -pivot.y * s.y, s.x, s.y); } }
     Vector2 AnchorRef { get { if (!(p is RectTransform r)) return Vector2.zero; var pr = r.rect; return pr.position + Vector2.Scale(pr.size, anchorMin + Vector2.Scale(anchorMax - anchorMin, pivot)); } }
-    public Vector2 anchoredPosition { get => (Vector2)lp - AnchorRef; set { var v = AnchorRef + value; lp = new Vector3(v.x, v.y, lp.z); } }
     public void SetSizeWithCurrentAnchors(Axis axis, float size) { int i = (int)axis; var d = sizeDelta; d[i] = size - (anchorMax - anchorMin)[i] * ParentSize[i]; sizeDelta = d; }
 }

@@ -81,8 +81,8 @@ namespace UnityEngine
         static void LoadScene()
         {
             int i = pendingScene; pendingScene = -1;
-            foreach (var g in GameObject.all.ToArray()) if (!g.destroyed && g.transform.p == null && !g.ddol) Kill(g);
-            SceneManager.active = i; Time.levelStart = Time.time;
+            foreach (var g in GameObject.all.ToArray()) if (!g.destroyed && g.transform.p == null) Kill(g);
+            SceneManager.active = i;
             SceneManager.sceneBuilder?.Invoke(i);
         }
 
@@ -205,32 +205,29 @@ namespace UnityEngine
 
     public static class Time
     {
-        static float dt, udt, sdt;
-        internal static float levelStart;
+        static float dt, sdt;
         public static float deltaTime => dt;
-        public static float unscaledDeltaTime => udt;
         public static float smoothDeltaTime => sdt;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - levelStart;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
         internal static void Advance(float d)
         {
-            udt = d; dt = d * timeScale; sdt = frameCount == 0 ? dt : sdt + (dt - sdt) * 0.2f;
+            dt = d * timeScale; sdt = frameCount == 0 ? dt : sdt + (dt - sdt) * 0.2f;
             time += dt; unscaledTime += d; frameCount++;
         }
-        internal static void Reset() { dt = udt = sdt = levelStart = 0; time = unscaledTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
+        internal static void Reset() { dt = sdt = 0; time = unscaledTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
     }
 
     public static class Input
     {
         static Vector3 mouse;
         static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
-        static readonly HashSet<string> buttons = new HashSet<string>(), buttonsDown = new HashSet<string>(), buttonsUp = new HashSet<string>();
+        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
+        static readonly HashSet<string> buttons = new HashSet<string>(), buttonsDown = new HashSet<string>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         // The object the player's finger drags: it gets OnMouseDown/OnMouseDrag/OnMouseUp while button 0 acts.
         public static GameObject dragTarget;
@@ -238,16 +235,11 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => held[button];
         public static bool GetMouseButtonDown(int button) => down[button];
         public static bool GetMouseButtonUp(int button) => up[button];
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0;
         public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         public static bool GetButton(string buttonName) => buttons.Contains(buttonName);
         public static bool GetButtonDown(string buttonName) => buttonsDown.Contains(buttonName);
-        public static bool GetButtonUp(string buttonName) => buttonsUp.Contains(buttonName);
-        public static bool anyKey => keys.Count > 0 || buttons.Count > 0;
-        public static bool anyKeyDown => keysDown.Count > 0 || buttonsDown.Count > 0;
 
         public static void SetMousePosition(Vector3 position) => mouse = position;
         public static void SetMouseButton(int button, bool pressed)
@@ -256,13 +248,13 @@ namespace UnityEngine
             held[button] = pressed; (pressed ? down : up)[button] = true;
             SetKey(KeyCode.Mouse0 + button, pressed);
         }
-        public static void SetKey(KeyCode key, bool pressed) { if (pressed ? keys.Add(key) : keys.Remove(key)) (pressed ? keysDown : keysUp).Add(key); }
+        public static void SetKey(KeyCode key, bool pressed) { if (!pressed) keys.Remove(key); else if (keys.Add(key)) keysDown.Add(key); }
         public static void SetAxis(string axisName, float value) => axes[axisName] = value;
-        public static void SetButton(string buttonName, bool pressed) { if (pressed ? buttons.Add(buttonName) : buttons.Remove(buttonName)) (pressed ? buttonsDown : buttonsUp).Add(buttonName); }
+        public static void SetButton(string buttonName, bool pressed) { if (!pressed) buttons.Remove(buttonName); else if (buttons.Add(buttonName)) buttonsDown.Add(buttonName); }
         internal static void EndFrame()
         {
             Array.Clear(down, 0, 3); Array.Clear(up, 0, 3);
-            keysDown.Clear(); keysUp.Clear(); buttonsDown.Clear(); buttonsUp.Clear();
+            keysDown.Clear(); buttonsDown.Clear();
         }
         internal static void Reset() { EndFrame(); Array.Clear(held, 0, 3); keys.Clear(); buttons.Clear(); axes.Clear(); mouse = Vector3.zero; dragTarget = null; }
     }
@@ -367,7 +359,6 @@ namespace UnityEngine.SceneManagement
         internal int index;
         public int buildIndex => index;
         public string name => index < SceneManager.sceneNames.Length ? SceneManager.sceneNames[index] : "";
-        public bool isLoaded => true;
     }
     public static class SceneManager
     {
@@ -375,7 +366,6 @@ namespace UnityEngine.SceneManagement
         // The player builds scene i in code; LoadScene runs it at the end of the frame.
         public static Action<int> sceneBuilder;
         public static string[] sceneNames = new string[0];
-        public static int sceneCountInBuildSettings => sceneNames.Length;
         public static Scene GetActiveScene() => new Scene { index = active };
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => EngineLoop.pendingScene = sceneBuildIndex;
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)

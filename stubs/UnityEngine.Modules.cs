@@ -37,10 +37,9 @@ public static class Application
 
 public static class Screen
 {
-    public static int width { get; private set; } = 1080;
-    public static int height { get; private set; } = 1920;
+    public static int width { get; } = 1080;
+    public static int height { get; } = 1920;
     public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-    public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
 }
 
 public static class Debug
@@ -55,8 +54,6 @@ public static class Debug
     public static void LogWarning(object message, Object context = null) => W(LogType.Warning, message);
     public static void LogError(object message, Object context = null) => W(LogType.Error, message);
     public static void LogException(Exception exception, Object context = null) => W(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
-    public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-    public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
 }
 
 public static class PlayerPrefs
@@ -82,8 +79,6 @@ public static class PlayerPrefs
     public static void SetFloat(string key, float value) => D[key] = value;
     public static void SetString(string key, string value) => D[key] = value;
     public static bool HasKey(string key) => D.ContainsKey(key);
-    public static void DeleteKey(string key) => D.Remove(key);
-    public static void DeleteAll() => D.Clear();
     public static void Save()
     {
         if (cache == null) return;
@@ -314,9 +309,6 @@ public class Material : Object
     public Material(Shader shader) { this.shader = shader; }
     public Material(Material source) { shader = source.shader; props = new Dictionary<string, object>(source.props); name = source.name; }
     T Get<T>(string k, T d) => props.TryGetValue(k, out var v) ? (T)v : d;
-    public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-    public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
-    public Vector2 mainTextureScale { get => GetTextureScale("_MainTex"); set => SetTextureScale("_MainTex", value); }
     public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
     public void SetTexture(string name, Texture value) => props[name] = value;
     public Texture GetTexture(string name) => Get<Texture>(name, null);
@@ -337,15 +329,12 @@ public class Renderer : Component
     public Material sharedMaterial { get; set; }
     public Material material { get => mat ??= sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null); set => mat = value; }
     public int sortingOrder { get; set; }
-    public string sortingLayerName { get; set; } = "Default";
 }
 public class MeshRenderer : Renderer { }
 public sealed class SpriteRenderer : Renderer
 {
     public Sprite sprite { get; set; }
     public Color color { get; set; } = Color.white;
-    public bool flipX { get; set; }
-    public bool flipY { get; set; }
 }
 // Keeps the points its object passed through in the last `time` seconds while it emits.
 public sealed class TrailRenderer : Renderer
@@ -353,8 +342,6 @@ public sealed class TrailRenderer : Renderer
     internal List<(Vector3 p, float t)> points = new List<(Vector3, float)>();
     public float time { get; set; } = 5;
     public bool emitting { get; set; } = true;
-    public int positionCount => points.Count;
-    public Vector3 GetPosition(int index) => points[index].p;
     public void AddPosition(Vector3 position) => points.Add((position, Time.time));
     public void Clear() => points.Clear();
     internal void Advance()
@@ -368,8 +355,6 @@ public sealed class ParticleSystem : Component
 {
     bool playing, paused;
     public bool isPlaying => playing && !paused;
-    public bool isPaused => paused;
-    public bool isStopped => !playing;
     ParticleSystem[] All(bool children) => children ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
     public void Play(bool withChildren = true) { foreach (var p in All(withChildren)) { p.playing = true; p.paused = false; } }
     public void Stop(bool withChildren = true) { foreach (var p in All(withChildren)) p.playing = p.paused = false; }
@@ -392,9 +377,7 @@ public sealed class AudioSource : Behaviour
     public AudioClip clip { get; set; }
     public float volume { get; set; } = 1;
     public float pitch { get; set; } = 1;
-    public bool mute { get; set; }
     public bool loop { get; set; }
-    public bool playOnAwake { get; set; } = true;
     public bool isPlaying => playing && !paused && (loop || Time.unscaledTime - start < clip.length) || Time.unscaledTime < oneShotEnd;
     public void Play() { if (clip == null || !isActiveAndEnabled) return; playing = true; paused = false; start = Time.unscaledTime; }
     public void Stop() { playing = paused = false; oneShotEnd = 0; }
@@ -451,14 +434,11 @@ public class Animator : Behaviour
     public bool GetBool(string name) => Get<bool>(name);
     public void SetFloat(string name, float value) => Set(name, value);
     public float GetFloat(string name) => Get<float>(name);
-    public void SetTrigger(string name) => Set(name, true, true);
-    public void ResetTrigger(string name) => pars[name] = false;
 }
 public class Animation : Behaviour
 {
     internal ClipSet clips = new ClipSet();
     public bool isPlaying => clips.running;
-    public bool IsPlaying(string name) => clips.running && clips.current == name;
     public void AddClip(string state, float length, params string[] events) => clips.clips[state] = (length, events);
     public bool Play() => Play(clips.clips.Keys.FirstOrDefault() ?? "");
     public bool Play(string animation) => isActiveAndEnabled && clips.Play(animation);
@@ -490,10 +470,9 @@ public sealed class Camera : Behaviour
 public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 public sealed class Canvas : Behaviour
 {
-    public RenderMode renderMode { get; set; }
     public int sortingOrder { get; set; }
 }
-public class Collider2D : Behaviour { public bool isTrigger { get; set; } public Vector2 offset { get; set; } }
+public class Collider2D : Behaviour { public Vector2 offset { get; set; } }
 public class BoxCollider2D : Collider2D { public Vector2 size { get; set; } = Vector2.one; }
 public sealed class Font : Object { }
 public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }

@@ -11,7 +11,6 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal List<Delegate> calls = new List<Delegate>();
-        public void RemoveAllListeners() => calls.Clear();
     }
     [Serializable]
     public class UnityEvent : UnityEventBase
@@ -31,7 +30,7 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public class UIBehaviour : MonoBehaviour { public bool IsActive() => isActiveAndEnabled; }
+    public class UIBehaviour : MonoBehaviour { }
 }
 
 namespace UnityEngine.UI
@@ -42,7 +41,6 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
         Material mat;
         public static Material defaultGraphicMaterial { get; } = new Material((Shader)null) { name = "Default UI Material" };
         public virtual Material defaultMaterial => defaultGraphicMaterial;
@@ -54,9 +52,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public virtual string text { get; set; } = "";
-        public Font font { get; set; }
-        public int fontSize { get; set; } = 14;
-        public FontStyle fontStyle { get; set; }
         public TextAnchor alignment { get; set; }
     }
 
@@ -67,14 +62,11 @@ namespace UnityEngine.UI
         public Sprite sprite { get; set; }
         public Type type { get; set; }
         public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
-        public bool preserveAspect { get; set; }
-        public void SetNativeSize() { if (sprite != null) rectTransform.sizeDelta = sprite.rect.size; }
     }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
     }
 
     public class Button : Selectable
@@ -86,7 +78,6 @@ namespace UnityEngine.UI
     public class ToggleGroup : UIBehaviour
     {
         internal readonly List<Toggle> toggles = new List<Toggle>();
-        public bool allowSwitchOff { get; set; }
     }
 
     public class Toggle : Selectable
@@ -98,7 +89,6 @@ namespace UnityEngine.UI
         public Graphic graphic { get; set; }
         public ToggleGroup group { get => grp; set { grp?.toggles.Remove(this); grp = value; grp?.toggles.Add(this); } }
         public bool isOn { get => on; set => Set(value, true); }
-        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
         void Set(bool value, bool notify)
         {
             if (on == value) return;
@@ -118,7 +108,6 @@ namespace UnityEngine.UI
         public float maxValue { get; set; } = 1;
         public bool wholeNumbers { get; set; }
         public float value { get => val; set => Set(value, true); }
-        public void SetValueWithoutNotify(float input) => Set(input, false);
         void Set(float v, bool notify)
         {
             v = Mathf.Clamp(v, minValue, maxValue);

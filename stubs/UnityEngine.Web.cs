@@ -99,19 +99,14 @@ namespace UnityEngine.Networking
         public string method { get; set; } = kHttpVerbGET;
         public DownloadHandler downloadHandler { get; set; }
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri) { downloadHandler = new DownloadHandlerBuffer() };
-        public void SetRequestHeader(string name, string value) => headers[name] = value;
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             task = HttpResult.Send(method, url, null, headers).ContinueWith(t => { if (downloadHandler != null) downloadHandler.bytes = t.Result.body; return t.Result; });
             return new UnityWebRequestAsyncOperation { webRequest = this };
         }
         public bool isDone => R != null;
-        public long responseCode => R?.code ?? 0;
         public string error => R?.error;
         public Result result => R == null ? Result.InProgress : R.code == 0 ? Result.ConnectionError : R.code >= 400 ? Result.ProtocolError : Result.Success;
-        public bool isNetworkError => result == Result.ConnectionError;
-        public bool isHttpError => result == Result.ProtocolError;
-        public float downloadProgress => isDone ? 1 : 0;
         public void Dispose() { }
     }
 }
