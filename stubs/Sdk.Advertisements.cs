@@ -9,7 +9,6 @@ namespace UnityEngine.Advertisements
     public class ShowOptions
     {
         public Action<ShowResult> resultCallback { get; set; }
-        public string gamerSid { get; set; }
     }
 
     public interface IUnityAdsListener
@@ -24,7 +23,6 @@ namespace UnityEngine.Advertisements
     {
         static readonly List<IUnityAdsListener> listeners = new List<IUnityAdsListener>();
         public static bool isInitialized { get; private set; }
-        public static bool isSupported => true;
 
         public static void Initialize(string gameId, bool testMode = false)
         {
@@ -33,7 +31,6 @@ namespace UnityEngine.Advertisements
         }
 
         public static void AddListener(IUnityAdsListener listener) { listeners.Add(listener); }
-        public static void RemoveListener(IUnityAdsListener listener) { listeners.Remove(listener); }
 
         public static bool IsReady() => isInitialized;
         public static bool IsReady(string placementId) => isInitialized;

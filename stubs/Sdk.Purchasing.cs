@@ -23,7 +23,6 @@ namespace UnityEngine.Purchasing
     {
         public decimal localizedPrice { get; }
         public string localizedPriceString { get; }
-        public string isoCurrencyCode => "USD";
         public ProductMetadata(decimal price) { localizedPrice = price; localizedPriceString = "$" + price.ToString("0.00", CultureInfo.InvariantCulture); }
     }
 

@@ -32,7 +32,6 @@ namespace Spine
             return tracks[trackIndex] = new TrackEntry(trackIndex, animationName, loop, DefaultDuration);
         }
 
-        public TrackEntry GetCurrent(int trackIndex) => trackIndex < tracks.Count ? tracks[trackIndex] : null;
 
         public void Update(float delta)
         {

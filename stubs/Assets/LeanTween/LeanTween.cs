@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { linear, easeOutQuad, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInSine, easeOutSine, easeInOutSine, easeInBack, easeOutBack }
+public enum LeanTweenType { linear, easeOutQuad, easeInQuad }
 
 public class LeanTween
 {
@@ -30,12 +30,6 @@ public class LeanTween
         return Add(gameObject, time, () => { var from = tr.position; return r => tr.position = from + (to - from) * r; });
     }
 
-    public static LTDescr moveLocal(GameObject gameObject, Vector3 to, float time)
-    {
-        var tr = gameObject.transform;
-        return Add(gameObject, time, () => { var from = tr.localPosition; return r => tr.localPosition = from + (to - from) * r; });
-    }
-
     public static LTDescr scale(GameObject gameObject, Vector3 to, float time)
     {
         var tr = gameObject.transform;
@@ -46,11 +40,4 @@ public class LeanTween
     {
         return Add(gameObject, time, () => r => callOnUpdate(from + (to - from) * r));
     }
-
-    public static void cancel(GameObject gameObject)
-    {
-        tweens.RemoveAll(t => t.obj == gameObject);
-    }
-
-    public static bool isTweening(GameObject gameObject) => tweens.Exists(t => t.obj == gameObject);
 }

@@ -11,11 +11,6 @@ namespace Assets.SimpleAndroidNotifications
         /// <summary>Notifications waiting to be shown, by id.</summary>
         public static readonly Dictionary<int, NotificationParams> Scheduled = new Dictionary<int, NotificationParams>();
 
-        public static int Send(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon = 0)
-        {
-            return SendCustom(new NotificationParams { Delay = delay, Title = title, Message = message, Ticker = message, SmallIcon = smallIcon, SmallIconColor = smallIconColor, LargeIcon = "" });
-        }
-
         public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon = 0)
         {
             return SendCustom(new NotificationParams { Delay = delay, Title = title, Message = message, Ticker = message, SmallIcon = smallIcon, SmallIconColor = smallIconColor, LargeIcon = "app_icon" });
@@ -32,7 +27,5 @@ namespace Assets.SimpleAndroidNotifications
         }
 
         public static void Cancel(int id) { Scheduled.Remove(id); }
-
-        public static void CancelAll() { Scheduled.Clear(); }
     }
 }
