@@ -15,8 +15,7 @@ public static class Program
     public static int Main(string[] args)
     {
         int scene = args.Length > 0 ? int.Parse(args[0]) : 0;
-        Scenes.Install();
-        Scenes.Build(scene);
+        Scenes.Start(scene);
         var lines = new BlockingCollection<string>();
         new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();
         while (!EngineLoop.quitRequested)

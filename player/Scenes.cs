@@ -18,13 +18,16 @@ public static partial class Scenes
     static GameObject root;
     static readonly Dictionary<Type, Component> shared = new Dictionary<Type, Component>();
 
-    public static void Install() => SceneManager.sceneBuilder = Build;
+    /// <summary>Starts at a scene as the player does: it loads through the engine's loop, which makes it the active scene.</summary>
+    public static void Start(int index)
+    {
+        SceneManager.sceneBuilder = Build;
+        SceneManager.LoadScene(index);
+        EngineLoop.Tick(0);
+    }
 
     public static void Build(int index)
     {
-        SceneManager.sceneBuilder = Build;
-        // Started straight at a scene, the player loads it through the engine's loop, which makes it the active scene.
-        if (SceneManager.GetActiveScene().buildIndex != index) { SceneManager.LoadScene(index); EngineLoop.Tick(0); return; }
         shared.Clear();
         root = new GameObject("Scene " + index);
         root.SetActive(false);

@@ -18,7 +18,6 @@ public abstract class FarmTest : IDisposable
         GameManager.isReset = false;
         Time.timeScale = 1;
         UnbiasedTime.Instance.timeOffset = 0;
-        Scenes.Install();
     }
 
     protected static GameManager Gm => GameManager.Instance;
@@ -26,7 +25,7 @@ public abstract class FarmTest : IDisposable
     /// <summary>Builds a scene as the player does and runs its first frame.</summary>
     protected void Load(int scene = 1)
     {
-        Scenes.Build(scene);
+        Scenes.Start(scene);
         EngineLoop.Tick(0.02f);
     }
 
