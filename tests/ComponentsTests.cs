@@ -250,8 +250,9 @@ public class ComponentsTests : FarmTest
         Gm.InitSeed(from);
         var seed = Gm.GetComponentInChildren<SeedFly>(true);
         Assert.DoesNotContain(seed, Gm.seedFlyList);
+        var start = Vector3.Distance(seed.transform.position, target.position);
         Run(0.5f);
-        Assert.InRange(Vector3.Distance(seed.transform.position, target.position), 0.5f, 5.5f);
+        Assert.InRange(Vector3.Distance(seed.transform.position, target.position), 0.5f, start - 0.5f);
         Run(0.7f);
         Assert.True(Vector3.Distance(target.position, seed.transform.position) < 1e-4f);
         Assert.False(seed.gameObject.activeSelf);

@@ -6,8 +6,6 @@ using Xunit;
 
 public class FarmCoreTests : FarmTest
 {
-    public FarmCoreTests() => UnityEngine.Random.InitState(7);
-
     static ProductControl G(int i) => Gm.productControl[i];
     static string Unit(double x) => Gm.GetTextUnit(x);
     // A button's click; unlike typed input, a failing call fails the test.

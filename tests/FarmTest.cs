@@ -18,6 +18,8 @@ public abstract class FarmTest : IDisposable
         GameManager.isReset = false;
         Time.timeScale = 1;
         UnbiasedTime.Instance.timeOffset = 0;
+        // The game's random draws (where a seed flies from, which piece a box gives) repeat from run to run.
+        UnityEngine.Random.InitState(7);
     }
 
     protected static GameManager Gm => GameManager.Instance;
