@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult { Failed, Skipped, Finished }
+    public enum ShowResult { Failed, Finished }
 
     public class ShowOptions
     {
@@ -13,7 +13,6 @@ namespace UnityEngine.Advertisements
 
     public interface IUnityAdsListener
     {
-        void OnUnityAdsReady(string placementId);
         void OnUnityAdsDidError(string message);
         void OnUnityAdsDidStart(string placementId);
         void OnUnityAdsDidFinish(string placementId, ShowResult showResult);
@@ -30,14 +29,9 @@ namespace UnityEngine.Advertisements
             Debug.Log("Ads: initialized " + gameId + (testMode ? " (test mode)" : ""));
         }
 
-        public static void AddListener(IUnityAdsListener listener) { listeners.Add(listener); }
 
-        public static bool IsReady() => isInitialized;
         public static bool IsReady(string placementId) => isInitialized;
 
-        public static void Show() { Show("video", null); }
-        public static void Show(ShowOptions showOptions) { Show("video", showOptions); }
-        public static void Show(string placementId) { Show(placementId, null); }
 
         public static void Show(string placementId, ShowOptions showOptions)
         {

@@ -10,28 +10,20 @@ namespace Facebook.Unity
     public delegate void InitDelegate();
     public delegate void HideUnityDelegate(bool isUnityShown);
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET }
 
     public interface IResult
     {
-        string Error { get; }
         IDictionary<string, object> ResultDictionary { get; }
-        string RawResult { get; }
-        bool Cancelled { get; }
     }
-    public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
+    public interface ILoginResult : IResult { }
     public interface IGraphResult : IResult { }
-    public interface IShareResult : IResult { string PostId { get; } }
+    public interface IShareResult : IResult { }
 
     class Result : ILoginResult, IGraphResult, IShareResult
     {
-        public string Error { get; set; }
         public IDictionary<string, object> ResultDictionary { get; set; } = new Dictionary<string, object>();
-        public string RawResult => "{" + string.Join(",", ResultDictionary.Select(p => "\"" + p.Key + "\":\"" + p.Value + "\"")) + "}";
-        public bool Cancelled { get; set; }
-        public AccessToken AccessToken { get; set; }
-        public string PostId { get; set; }
-        public override string ToString() => GetType().Name + ": Error=" + Error + " Cancelled=" + Cancelled + " RawResult=" + RawResult;
+        public override string ToString() => GetType().Name + ": {" + string.Join(",", ResultDictionary.Select(p => "\"" + p.Key + "\":\"" + p.Value + "\"")) + "}";
     }
 
     public class AccessToken
@@ -75,7 +67,7 @@ namespace Facebook.Unity
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllLines(SessionFile, perms);
             var t = AccessToken.CurrentAccessToken;
-            var r = new Result { AccessToken = t };
+            var r = new Result();
             r.ResultDictionary["user_id"] = t.UserId;
             r.ResultDictionary["access_token"] = t.TokenString;
             r.ResultDictionary["granted_permissions"] = string.Join(",", t.Permissions);
@@ -91,8 +83,7 @@ namespace Facebook.Unity
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
         {
             var r = new Result();
-            if (!IsLoggedIn) r.Error = "An active access token must be used to query information about the current user.";
-            else
+            if (IsLoggedIn)
             {
                 int f = query.IndexOf("fields=");
                 var fields = f < 0 ? new[] { "id", "name" } : query.Substring(f + 7).Split('&')[0].Split(',');
@@ -105,8 +96,8 @@ namespace Facebook.Unity
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
         {
-            var r = new Result { PostId = (AccessToken.CurrentAccessToken?.UserId ?? UserIdSetting) + "_" + DateTime.Now.Ticks };
-            r.ResultDictionary["postId"] = r.PostId;
+            var r = new Result();
+            r.ResultDictionary["postId"] = (AccessToken.CurrentAccessToken?.UserId ?? UserIdSetting) + "_" + DateTime.Now.Ticks;
             Debug.Log("FB: shared " + contentURL);
             callback?.Invoke(r);
         }

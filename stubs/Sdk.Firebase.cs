@@ -12,7 +12,6 @@ namespace Firebase.Analytics
         public object Value { get; }
         public Parameter(string parameterName, string parameterValue) { Name = parameterName; Value = parameterValue; }
         public Parameter(string parameterName, long parameterValue) { Name = parameterName; Value = parameterValue; }
-        public Parameter(string parameterName, double parameterValue) { Name = parameterName; Value = parameterValue; }
         public override string ToString() => Name + "=" + System.Convert.ToString(Value, CultureInfo.InvariantCulture);
     }
 

@@ -7,9 +7,9 @@ using System.Linq;
 namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum PurchaseProcessingResult { Complete }
+    public enum PurchaseFailureReason { UserCancelled, PaymentDeclined }
+    public enum InitializationFailureReason { NoProductsAvailable }
 
     public class ProductDefinition
     {
@@ -62,12 +62,10 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
     }
 
     public interface IStoreExtension { }
     public interface IAppleExtensions : IStoreExtension { void RestoreTransactions(Action<bool> callback); }
-    public interface IGooglePlayStoreExtensions : IStoreExtension { void RestoreTransactions(Action<bool> callback); }
     public interface IExtensionProvider { T GetExtension<T>() where T : IStoreExtension; }
 
     public interface IPurchasingModule { }
@@ -114,13 +112,12 @@ namespace UnityEngine.Purchasing
             EngineLoop.frameUpdate += h;
         }
 
-        internal class Store : IStoreController, IExtensionProvider, IAppleExtensions, IGooglePlayStoreExtensions
+        internal class Store : IStoreController, IExtensionProvider, IAppleExtensions
         {
             readonly IStoreListener listener;
             public ProductCollection products { get; }
             public Store(IStoreListener l, ProductCollection p) { listener = l; products = p; }
             public T GetExtension<T>() where T : IStoreExtension => (T)(object)this;
-            public void InitiatePurchase(string productId) { InitiatePurchase(products.WithID(productId)); }
 
             public void InitiatePurchase(Product product)
             {

@@ -8,11 +8,6 @@ using System.Reflection;
 namespace UnityEngine;
 
 [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-public sealed class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-public sealed class TooltipAttribute : Attribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-public sealed class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-public sealed class SpaceAttribute : Attribute { public readonly float height; public SpaceAttribute(float height = 8) { this.height = height; } }
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 public sealed class RequireComponent : Attribute
 {
@@ -35,7 +30,6 @@ public class Object
     static bool Alive(Object o) => (object)o != null && !o.destroyed;
     public static bool operator ==(Object a, Object b) { bool x = Alive(a), y = Alive(b); return x && y ? ReferenceEquals(a, b) : x == y; }
     public static bool operator !=(Object a, Object b) => !(a == b);
-    public static implicit operator bool(Object o) => Alive(o);
 
     public static void Destroy(Object obj, float t = 0) { if ((object)obj != null) EngineLoop.destroys.Add((obj, Time.time + t)); }
     public static T FindObjectOfType<T>(bool includeInactive = false) where T : Object => (T)FindObjectOfType(typeof(T), includeInactive);
@@ -51,7 +45,6 @@ public class Object
             }
     }
 
-    public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, true, null, null);
     public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace = false) where T : Object => (T)Clone(original, parent, instantiateInWorldSpace, null, null);
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object => (T)Clone(original, parent, true, position, rotation);
 
@@ -139,12 +132,10 @@ public sealed class GameObject : Object
     public Transform transform { get; internal set; }
     public string tag { get; set; } = "Untagged";
     public int layer { get; set; }
-    public GameObject() : this("New Game Object") { }
     public GameObject(string name)
     {
         this.name = name; transform = new Transform { go = this }; comps.Add(transform); all.Add(this);
     }
-    public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
     public GameObject gameObject => this;
     public bool activeSelf => self;
     public bool activeInHierarchy => self && (transform.p == null || transform.p.gameObject.activeInHierarchy);
@@ -155,20 +146,7 @@ public sealed class GameObject : Object
         bool was = activeInHierarchy; self = value;
         if (was != activeInHierarchy) EngineLoop.Activate(this, value);
     }
-    public bool CompareTag(string t) => tag == t;
 
-    public static GameObject Find(string name)
-    {
-        if (name.Contains('/'))
-        {
-            var parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-            foreach (var g in all) if (!g.destroyed && g.transform.p == null && g.name == parts[0] && g.activeInHierarchy)
-                { var t = parts.Length > 1 ? g.transform.Find(parts[1]) : g.transform; if (t != null && t.gameObject.activeInHierarchy) return t.gameObject; }
-            return null;
-        }
-        return all.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
-    }
-    public static GameObject FindGameObjectWithTag(string tag) => all.FirstOrDefault(g => !g.destroyed && g.tag == tag && g.activeInHierarchy);
 
     public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
     public Component AddComponent(Type t)
@@ -197,11 +175,9 @@ public sealed class GameObject : Object
     }
     public T GetComponent<T>() { foreach (var c in comps) if (c is T t) return t; return default; }
     public Component GetComponent(Type type) { foreach (var c in comps) if (type.IsInstanceOfType(c)) return c; return null; }
-    public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
     public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
     public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(this, includeInactive).SelectMany(g => g.comps.OfType<T>()).ToArray();
-    public T GetComponentInParent<T>() { for (var t = transform; t != null; t = t.p) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; } return default; }
     static IEnumerable<GameObject> Tree(GameObject g, bool inactive)
     {
         if (!inactive && !g.activeInHierarchy) yield break;
@@ -215,11 +191,6 @@ public sealed class GameObject : Object
             foreach (var b in comps.OfType<MonoBehaviour>().ToArray()) got |= EngineLoop.Call(b, methodName, value, true);
         if (!got && options == SendMessageOptions.RequireReceiver) Debug.LogError($"SendMessage {methodName} has no receiver!");
     }
-    public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-    public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-    {
-        foreach (var g in Tree(this, false)) g.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-    }
 }
 
 public class Component : Object
@@ -231,15 +202,8 @@ public class Component : Object
     public string tag { get => go.tag; set => go.tag = value; }
     public bool CompareTag(string t) => go.tag == t;
     public T GetComponent<T>() => go.GetComponent<T>();
-    public Component GetComponent(Type type) => go.GetComponent(type);
-    public bool TryGetComponent<T>(out T component) => go.TryGetComponent(out component);
-    public T[] GetComponents<T>() => go.GetComponents<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-    public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-    public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
-    public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, null, options);
-    public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.BroadcastMessage(methodName, parameter, options);
 }
 
 public class Behaviour : Component
@@ -252,7 +216,6 @@ public class Behaviour : Component
 public class MonoBehaviour : Behaviour
 {
     internal bool awoken, live, started;
-    public static void print(object message) => Debug.Log(message);
     public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartCo(this, routine, null);
     public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
     public Coroutine StartCoroutine(string methodName, object value)
@@ -262,14 +225,8 @@ public class MonoBehaviour : Behaviour
         return EngineLoop.StartCo(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null), methodName);
     }
     public void StopCoroutine(string methodName) => EngineLoop.StopCo(this, c => c.name == methodName);
-    public void StopCoroutine(IEnumerator routine) => EngineLoop.StopCo(this, c => c.root == routine);
-    public void StopCoroutine(Coroutine routine) => EngineLoop.StopCo(this, c => c == routine);
     public void StopAllCoroutines() => EngineLoop.StopCo(this, c => true);
     public void Invoke(string methodName, float time) => EngineLoop.invokes.Add(new EngineLoop.Inv { b = this, m = methodName, due = Time.time + time });
-    public void CancelInvoke() => EngineLoop.invokes.RemoveAll(i => i.b == (object)this);
-    public void CancelInvoke(string methodName) => EngineLoop.invokes.RemoveAll(i => i.b == (object)this && i.m == methodName);
-    public bool IsInvoking() => EngineLoop.invokes.Any(i => i.b == (object)this);
-    public bool IsInvoking(string methodName) => EngineLoop.invokes.Any(i => i.b == (object)this && i.m == methodName);
 }
 
 public class Transform : Component, IEnumerable
@@ -284,11 +241,7 @@ public class Transform : Component, IEnumerable
     public Quaternion rotation { get => p == null ? lr : p.rotation * lr; set => lr = p == null ? value : Quaternion.Inverse(p.rotation) * value; }
     public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
     public Vector3 lossyScale => p == null ? ls : Vector3.Scale(p.lossyScale, ls);
-    public Vector3 right => rotation * Vector3.right;
-    public Vector3 up => rotation * Vector3.up;
-    public Vector3 forward => rotation * Vector3.forward;
     public Transform parent { get => p; set => SetParent(value, true); }
-    public Transform root => p == null ? this : p.root;
     public int childCount => ch.Count;
     public Transform GetChild(int index) => ch[index];
     static float Div(float a, float b) => b == 0 ? 0 : a / b;
@@ -304,18 +257,9 @@ public class Transform : Component, IEnumerable
         if (worldPositionStays) { position = wp; rotation = wr; ls = parent == null ? ws : Div(ws, parent.lossyScale); }
         if (was != go.activeInHierarchy) EngineLoop.Activate(go, !was);
     }
-    public Transform Find(string n)
-    {
-        var t = this;
-        foreach (var part in n.Split('/')) { t = t.ch.FirstOrDefault(c => c.name == part); if (t == null) return null; }
-        return t;
-    }
-    public void SetSiblingIndex(int index) { if (p == null) return; p.ch.Remove(this); p.ch.Insert(Mathf.Clamp(index, 0, p.ch.Count), this); }
     public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) { var q = Quaternion.Euler(eulers); if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation; }
     public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-    public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) { var q = Quaternion.AngleAxis(angle, axis); if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation; }
     public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += relativeTo == Space.World ? translation : rotation * translation;
-    public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
     public IEnumerator GetEnumerator() => ch.ToArray().GetEnumerator();
 }
 
@@ -328,6 +272,5 @@ public sealed class RectTransform : Transform
     public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
     Vector2 ParentSize => p is RectTransform r ? r.rect.size : Vector2.zero;
     public Rect rect { get { var s = sizeDelta + Vector2.Scale(anchorMax - anchorMin, ParentSize); return new Rect(-pivot.x * s.x, -pivot.y * s.y, s.x, s.y); } }
-    Vector2 AnchorRef { get { if (!(p is RectTransform r)) return Vector2.zero; var pr = r.rect; return pr.position + Vector2.Scale(pr.size, anchorMin + Vector2.Scale(anchorMax - anchorMin, pivot)); } }
     public void SetSizeWithCurrentAnchors(Axis axis, float size) { int i = (int)axis; var d = sizeDelta; d[i] = size - (anchorMax - anchorMin)[i] * ParentSize[i]; sizeDelta = d; }
 }

@@ -210,7 +210,6 @@ namespace UnityEngine
         public static float smoothDeltaTime => sdt;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
@@ -259,17 +258,7 @@ namespace UnityEngine
         internal static void Reset() { EndFrame(); Array.Clear(held, 0, 3); keys.Clear(); buttons.Clear(); axes.Clear(); mouse = Vector3.zero; dragTarget = null; }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Pause = 19, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Delete = 127,
-        Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9, KeypadEnter = 271,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt, Menu = 319,
-        Mouse0 = 323, Mouse1, Mouse2
-    }
+    public enum KeyCode { Escape = 27, Mouse0 = 323, Mouse1, Mouse2 }
 
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
@@ -283,29 +272,10 @@ namespace UnityEngine
         public bool MoveNext() => keepWaiting;
         public virtual void Reset() { }
     }
-    public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> f; public WaitUntil(Func<bool> predicate) { f = predicate; } public override bool keepWaiting => !f(); }
-    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> f; public WaitWhile(Func<bool> predicate) { f = predicate; } public override bool keepWaiting => f(); }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float until = -1;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (until < 0) until = Time.realtimeSinceStartup + waitTime;
-                bool wait = Time.realtimeSinceStartup < until;
-                if (!wait) until = -1;
-                return wait;
-            }
-        }
-    }
 
     public class AsyncOperation : YieldInstruction
     {
         public virtual bool isDone => false;
-        public virtual float progress => isDone ? 1 : 0;
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -353,26 +323,17 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
     public struct Scene
     {
         internal int index;
         public int buildIndex => index;
-        public string name => index < SceneManager.sceneNames.Length ? SceneManager.sceneNames[index] : "";
     }
     public static class SceneManager
     {
         internal static int active;
         // The player builds scene i in code; LoadScene runs it at the end of the frame.
         public static Action<int> sceneBuilder;
-        public static string[] sceneNames = new string[0];
         public static Scene GetActiveScene() => new Scene { index = active };
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => EngineLoop.pendingScene = sceneBuildIndex;
-        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
-        {
-            int i = Array.IndexOf(sceneNames, sceneName);
-            if (i < 0) Debug.LogError($"Scene '{sceneName}' couldn't be loaded because it has not been added to the build settings");
-            else LoadScene(i);
-        }
+        public static void LoadScene(int sceneBuildIndex) => EngineLoop.pendingScene = sceneBuildIndex;
     }
 }

@@ -10,9 +10,8 @@ using System.Text;
 
 namespace UnityEngine;
 
-public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-public enum LogType { Error, Assert, Warning, Log, Exception }
+public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+public enum LogType { Error, Warning, Log, Exception }
 public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
 public static class Application
@@ -28,9 +27,6 @@ public static class Application
     }
     public static int targetFrameRate { get; set; } = -1;
     public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-    public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-    public static bool isPlaying => true;
-    public static string version { get; set; } = "1.0";
     public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
     public static void Quit() => EngineLoop.quitRequested = true;
 }
@@ -264,23 +260,10 @@ public static class JsonUtility
     }
 }
 
-public class TextAsset : Object
-{
-    readonly byte[] data;
-    public TextAsset() : this("") { }
-    public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
-    internal TextAsset(byte[] bytes) { data = bytes; }
-    public string text => new StreamReader(new MemoryStream(data), Encoding.UTF8).ReadToEnd();
-    public byte[] bytes => data;
-    public override string ToString() => text;
-}
-
-public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 public class Texture : Object { public virtual int width { get; set; } public virtual int height { get; set; } }
 public class Texture2D : Texture
 {
     public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
     // Reads the size from a PNG's header; other data is not decoded.
     public bool LoadImage(byte[] data, bool markNonReadable = false)
     {
@@ -301,36 +284,22 @@ public sealed class Sprite : Object
         => new Sprite { texture = texture, rect = rect, pivot = Vector2.Scale(pivot, rect.size), pixelsPerUnit = pixelsPerUnit };
 }
 
-public sealed class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
+public sealed class Shader : Object { }
 public class Material : Object
 {
     readonly Dictionary<string, object> props = new Dictionary<string, object>();
     public Shader shader { get; set; }
     public Material(Shader shader) { this.shader = shader; }
     public Material(Material source) { shader = source.shader; props = new Dictionary<string, object>(source.props); name = source.name; }
-    T Get<T>(string k, T d) => props.TryGetValue(k, out var v) ? (T)v : d;
-    public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
     public void SetTexture(string name, Texture value) => props[name] = value;
-    public Texture GetTexture(string name) => Get<Texture>(name, null);
     public void SetTextureOffset(string name, Vector2 value) => props[name + "#offset"] = value;
-    public Vector2 GetTextureOffset(string name) => Get(name + "#offset", Vector2.zero);
     public void SetTextureScale(string name, Vector2 value) => props[name + "#scale"] = value;
-    public Vector2 GetTextureScale(string name) => Get(name + "#scale", Vector2.one);
-    public void SetColor(string name, Color value) => props[name] = value;
-    public Color GetColor(string name) => Get(name, Color.white);
-    public void SetFloat(string name, float value) => props[name] = value;
-    public float GetFloat(string name) => Get(name, 0f);
 }
 
 public class Renderer : Component
 {
-    Material mat;
     public bool enabled { get; set; } = true;
-    public Material sharedMaterial { get; set; }
-    public Material material { get => mat ??= sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null); set => mat = value; }
-    public int sortingOrder { get; set; }
 }
-public class MeshRenderer : Renderer { }
 public sealed class SpriteRenderer : Renderer
 {
     public Sprite sprite { get; set; }
@@ -354,22 +323,13 @@ public sealed class TrailRenderer : Renderer
 public sealed class ParticleSystem : Component
 {
     bool playing, paused;
-    public bool isPlaying => playing && !paused;
     ParticleSystem[] All(bool children) => children ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
     public void Play(bool withChildren = true) { foreach (var p in All(withChildren)) { p.playing = true; p.paused = false; } }
     public void Stop(bool withChildren = true) { foreach (var p in All(withChildren)) p.playing = p.paused = false; }
-    public void Pause(bool withChildren = true) { foreach (var p in All(withChildren)) p.paused = p.playing; }
 }
 
-public sealed class AudioClip : Object
-{
-    public int samples { get; private set; }
-    public int channels { get; private set; }
-    public int frequency { get; private set; }
-    public float length => frequency > 0 ? (float)samples / frequency : 0;
-    public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        => new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
-}
+// A blank clip: the stand-in has no sound data, so a clip lasts no time.
+public sealed class AudioClip : Object { public float length => 0; }
 // Playback follows the clock: a clip plays for its length (for ever when looping).
 public sealed class AudioSource : Behaviour
 {
@@ -421,7 +381,6 @@ public class Animator : Behaviour
     public float speed { get; set; } = 1;
     public void AddClip(string state, float length, params string[] events) => clips.clips[state] = (length, events);
     public void Play(string stateName, int layer = -1, float normalizedTime = 0) => clips.Play(stateName, normalizedTime);
-    public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1) => Play(stateName);
     void Set(string n, object v, bool always = false)
     {
         pars.TryGetValue(n, out var old); pars[n] = v;
@@ -432,19 +391,12 @@ public class Animator : Behaviour
     public int GetInteger(string name) => Get<int>(name);
     public void SetBool(string name, bool value) => Set(name, value);
     public bool GetBool(string name) => Get<bool>(name);
-    public void SetFloat(string name, float value) => Set(name, value);
-    public float GetFloat(string name) => Get<float>(name);
 }
 public class Animation : Behaviour
 {
     internal ClipSet clips = new ClipSet();
-    public bool isPlaying => clips.running;
     public void AddClip(string state, float length, params string[] events) => clips.clips[state] = (length, events);
-    public bool Play() => Play(clips.clips.Keys.FirstOrDefault() ?? "");
     public bool Play(string animation) => isActiveAndEnabled && clips.Play(animation);
-    public bool CrossFade(string animation, float fadeLength = 0.3f) => Play(animation);
-    public void Stop() => clips.running = false;
-    public void Stop(string name) { if (clips.current == name) clips.running = false; }
 }
 
 public sealed class Camera : Behaviour
@@ -467,13 +419,5 @@ public sealed class Camera : Behaviour
     }
 }
 
-public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-public sealed class Canvas : Behaviour
-{
-    public int sortingOrder { get; set; }
-}
 public class Collider2D : Behaviour { public Vector2 offset { get; set; } }
 public class BoxCollider2D : Collider2D { public Vector2 size { get; set; } = Vector2.one; }
-public sealed class Font : Object { }
-public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }

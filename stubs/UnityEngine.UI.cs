@@ -1,7 +1,6 @@
-// Stand-in for the engine's UI: UnityEngine.Events, UnityEngine.EventSystems and UnityEngine.UI (Text, Image, Button, Toggle, Slider, ...).
+// Stand-in for the engine's UI: UnityEngine.Events and UnityEngine.UI (Text, Image, Button, Toggle, Slider, ...).
 using System;
 using System.Collections.Generic;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
@@ -13,24 +12,11 @@ namespace UnityEngine.Events
         internal List<Delegate> calls = new List<Delegate>();
     }
     [Serializable]
-    public class UnityEvent : UnityEventBase
-    {
-        public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
-    }
-    [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
     }
-}
-
-namespace UnityEngine.EventSystems
-{
-    public class UIBehaviour : MonoBehaviour { }
 }
 
 namespace UnityEngine.UI
@@ -38,44 +24,37 @@ namespace UnityEngine.UI
     using UnityEngine.Events;
 
     [RequireComponent(typeof(RectTransform))]
-    public abstract class Graphic : UIBehaviour
+    public abstract class Graphic : MonoBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
         Material mat;
         public static Material defaultGraphicMaterial { get; } = new Material((Shader)null) { name = "Default UI Material" };
         public virtual Material defaultMaterial => defaultGraphicMaterial;
         public virtual Material material { get => mat ?? defaultMaterial; set => mat = value; }
-        public RectTransform rectTransform => transform as RectTransform;
     }
-    public abstract class MaskableGraphic : Graphic { }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public virtual string text { get; set; } = "";
-        public TextAnchor alignment { get; set; }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         float fill = 1;
         public Sprite sprite { get; set; }
-        public Type type { get; set; }
         public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
     }
 
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable { get; set; } = true;
     }
 
     public class Button : Selectable
     {
-        [Serializable] public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
     }
 
-    public class ToggleGroup : UIBehaviour
+    public class ToggleGroup : MonoBehaviour
     {
         internal readonly List<Toggle> toggles = new List<Toggle>();
     }
@@ -87,7 +66,6 @@ namespace UnityEngine.UI
         ToggleGroup grp;
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
         public Graphic graphic { get; set; }
-        public ToggleGroup group { get => grp; set { grp?.toggles.Remove(this); grp = value; grp?.toggles.Add(this); } }
         public bool isOn { get => on; set => Set(value, true); }
         void Set(bool value, bool notify)
         {

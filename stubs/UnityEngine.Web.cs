@@ -44,7 +44,6 @@ namespace UnityEngine
     {
         readonly List<string> fields = new List<string>();
         public void AddField(string fieldName, string value) => fields.Add(WebUtility.UrlEncode(fieldName) + "=" + WebUtility.UrlEncode(value));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
         public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", fields));
         public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
     }
@@ -62,9 +61,7 @@ namespace UnityEngine
         public float progress => isDone ? 1 : 0;
         public override bool keepWaiting => !isDone;
         public byte[] bytes => R?.body ?? new byte[0];
-        public string text => Encoding.UTF8.GetString(bytes);
         public string error => R?.error;
-        public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
         public void Dispose() { }
     }
 }
@@ -75,8 +72,6 @@ namespace UnityEngine.Networking
     {
         internal byte[] bytes;
         public byte[] data => bytes;
-        public string text => bytes == null ? null : Encoding.UTF8.GetString(bytes);
-        public bool isDone => bytes != null;
         public void Dispose() { }
     }
     public sealed class DownloadHandlerBuffer : DownloadHandler { }
@@ -88,12 +83,10 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequest : IDisposable
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
         public const string kHttpVerbGET = "GET";
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         Task<HttpResult> task;
         HttpResult R => task != null && task.IsCompleted ? task.Result : null;
-        public UnityWebRequest() { }
         public UnityWebRequest(string url, string method = kHttpVerbGET) { this.url = url; this.method = method; }
         public string url { get; set; }
         public string method { get; set; } = kHttpVerbGET;
@@ -106,7 +99,6 @@ namespace UnityEngine.Networking
         }
         public bool isDone => R != null;
         public string error => R?.error;
-        public Result result => R == null ? Result.InProgress : R.code == 0 ? Result.ConnectionError : R.code >= 400 ? Result.ProtocolError : Result.Success;
         public void Dispose() { }
     }
 }

@@ -30,12 +30,6 @@ public class LeanTween
         return Add(gameObject, time, () => { var from = tr.position; return r => tr.position = from + (to - from) * r; });
     }
 
-    public static LTDescr scale(GameObject gameObject, Vector3 to, float time)
-    {
-        var tr = gameObject.transform;
-        return Add(gameObject, time, () => { var from = tr.localScale; return r => tr.localScale = from + (to - from) * r; });
-    }
-
     public static LTDescr value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time)
     {
         return Add(gameObject, time, () => r => callOnUpdate(from + (to - from) * r));

@@ -1,5 +1,5 @@
 // Stands in for the Simple Android Notifications plug-in's small icon choice.
 namespace Assets.SimpleAndroidNotifications
 {
-    public enum NotificationIcon { Bell, Clock, Event, Heart, Message, Star }
+    public enum NotificationIcon { Message }
 }
