@@ -57,7 +57,7 @@ namespace UnityEngine
 
         public static void Clear()
         {
-            foreach (var g in GameObject.all.ToArray()) if (!g.destroyed && g.transform.p == null) Kill(g);
+            KillRoots();
             GameObject.all.Clear(); behaviours.Clear(); animators.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
             pendingScene = -1; SceneManager.active = 0; quitRequested = false;
             Time.Reset(); Input.Reset(); PlayerPrefs.cache = null;
@@ -81,10 +81,12 @@ namespace UnityEngine
         static void LoadScene()
         {
             int i = pendingScene; pendingScene = -1;
-            foreach (var g in GameObject.all.ToArray()) if (!g.destroyed && g.transform.p == null) Kill(g);
+            KillRoots();
             SceneManager.active = i;
             SceneManager.sceneBuilder?.Invoke(i);
         }
+
+        static void KillRoots() { foreach (var g in GameObject.all.ToArray()) if (!g.destroyed && g.transform.p == null) Kill(g); }
 
         static void RunCoroutines(bool end)
         {
