@@ -4,8 +4,6 @@ using System;
 [Serializable]
 public class ListTopIAP
 {
-    public string facebook_id;
     public string user_name;
     public string dollar;
-    public string country;
 }
