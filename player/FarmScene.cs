@@ -106,7 +106,6 @@ public static partial class Scenes
             gm.positionGround[i] = Make("positionGround" + i, farm).transform;
             gm.positionGround[i].position = new Vector3(i % 2 * 4 - 2, -i / 2 * 2.5f, 0);
             gm.productControl[i] = Add<ProductControl>("ground" + i, farm);
-            gm.productControl[i].gameObject.AddComponent<BoxCollider2D>();
         }
         gm.listGameObjectDecoration = Decorations.Select(d => Make(d, farm)).ToArray();
         gm.ThungRac = new thungRac[3];

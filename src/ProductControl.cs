@@ -208,11 +208,6 @@ public class ProductControl : MonoBehaviour
         if (upgradeObj.activeSelf) CheckColorUpgrade();
     }
 
-    void OnMouseDrag()
-    {
-        if (Ripe && !Data.isAuto && CanSwipe) Collect(1, true);
-    }
-
     void Collect(int n, bool swipe)
     {
         double x = profit * n;
