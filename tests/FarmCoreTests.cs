@@ -8,16 +8,6 @@ public class FarmCoreTests : FarmTest
 {
     static ProductControl G(int i) => Gm.productControl[i];
     static string Unit(double x) => Gm.GetTextUnit(x);
-    // A button's click; unlike typed input, a failing call fails the test.
-    static void Click(string target) => Program.Call(target);
-
-    // A tap on the ground's lock, then on the first product card (the ground's own crop).
-    static void Plant(int i)
-    {
-        G(i).OnClickLock();
-        Gm.choseProductControl.itemChoseProducts[0].ClickMe();
-    }
-
     // The finger on the ground's screen point for a few frames.
     static void Swipe(int i)
     {
@@ -89,7 +79,7 @@ public class FarmCoreTests : FarmTest
         G(1).OnClickLock();
         Assert.True(Gm.uIControl.thieuCoinObj.activeSelf);
         Assert.False(Gm.choseProductControl.gameObject.activeSelf);
-        Click("GameManager.CloseThieuCoin");
+        Input("GameManager.CloseThieuCoin");
 
         Gm.Profit = 100;
         Plant(1);
@@ -149,11 +139,11 @@ public class FarmCoreTests : FarmTest
         Load();
         Plant(0);
         Gm.Profit = 1000;
-        Click("GameManager.UpGradeButton");
+        Input("GameManager.UpGradeButton");
         Assert.Equal(GameManager.StateGame.upgrade, Gm.stateGame);
         Assert.True(G(0).upgradeObj.activeSelf);
         Assert.Equal("Lv.1", G(0).txtLevel.text);
-        Click("GameManager.ChangeTypeUpgrade");
+        Input("GameManager.ChangeTypeUpgrade");
         Assert.Equal(GameManager.StateUpgrade.one, Gm.stateUpgrade);
 
         G(0).OnClickUpgrade();
@@ -162,14 +152,14 @@ public class FarmCoreTests : FarmTest
         Assert.Equal(2, G(0).profit);
 
         Gm.dataConfig.level = 11;
-        Click("GameManager.ChangeTypeUpgrade");
+        Input("GameManager.ChangeTypeUpgrade");
         Assert.Equal("Lv.2 +10", G(0).txtLevel.text);
         double before = Gm.Profit;
         G(0).OnClickUpgrade();
         Assert.Equal(12, Gm.listGroundData.data[0].levelProduct);
         Assert.Equal(before - Price(2, 10), Gm.Profit, 6);
 
-        Click("GameManager.ChangeTypeUpgrade");
+        Input("GameManager.ChangeTypeUpgrade");
         Assert.Equal(GameManager.StateUpgrade.max, Gm.stateUpgrade);
         before = Gm.Profit;
         int n = Enumerable.Range(1, 100).Last(k => Price(12, k) <= before);
@@ -177,7 +167,7 @@ public class FarmCoreTests : FarmTest
         Assert.Equal(12 + n, Gm.listGroundData.data[0].levelProduct);
         Assert.Equal(before - Price(12, n), Gm.Profit, 6);
 
-        Click("GameManager.UpGradeButton");
+        Input("GameManager.UpGradeButton");
         Assert.Equal(GameManager.StateGame.normal, Gm.stateGame);
         Assert.False(G(0).upgradeObj.activeSelf);
     }
@@ -191,8 +181,8 @@ public class FarmCoreTests : FarmTest
         Load();
         Plant(0);
         Gm.dataConfig.level = 11;
-        Click("GameManager.UpGradeButton");
-        while (Gm.stateUpgrade != mode) Click("GameManager.ChangeTypeUpgrade");
+        Input("GameManager.UpGradeButton");
+        while (Gm.stateUpgrade != mode) Input("GameManager.ChangeTypeUpgrade");
         double coins = Price(1, affordable) + Price(1 + affordable, 1) / 2;
         Gm.Profit = coins;
         G(0).OnClickUpgrade();
@@ -211,7 +201,7 @@ public class FarmCoreTests : FarmTest
         Assert.True(Gm.getOffline.gameObject.activeSelf);
         Assert.False(Gm.uIControl.gameplayObj.activeSelf);
         string shown = Gm.getOffline.txtProfit.text;
-        Click("GetOffline.Collect");
+        Input("GetOffline.Collect");
         Assert.False(Gm.getOffline.gameObject.activeSelf);
         Assert.True(Gm.uIControl.gameplayObj.activeSelf);
         Assert.InRange(Gm.Profit, 7200, 7205);
@@ -220,7 +210,7 @@ public class FarmCoreTests : FarmTest
         double first = Gm.Profit;
         Reopen(3600);
         Assert.Equal(first, Gm.Profit);
-        Click("GameManager.ShowAdsx2Start");
+        Input("GameManager.ShowAdsx2Start");
         Assert.False(Gm.getOffline.gameObject.activeSelf);
         Assert.InRange(Gm.Profit - first, 7200, 7210);
     }
@@ -235,7 +225,7 @@ public class FarmCoreTests : FarmTest
         Gm.listGroundData.data[0].isAuto = true;
         Reopen(away);
         Assert.Equal(paid > 0, Gm.getOffline.gameObject.activeSelf);
-        if (paid > 0) Click("GetOffline.Collect");
+        if (paid > 0) Input("GetOffline.Collect");
         Assert.Equal(paid, Gm.Profit);
     }
 
@@ -249,17 +239,17 @@ public class FarmCoreTests : FarmTest
         Input("resume");
         Assert.True(Gm.animXe.gameObject.activeSelf);
         Gm.ProfitTotal = 4e8;
-        Click("GameManager.ResetObj");
+        Input("GameManager.ResetObj");
         Assert.True(Gm.uIControl.resetObj.activeSelf);
         Assert.Equal("+ 20", Gm.uIControl.totalSeedReset.text);
-        Click("GameManager.HarvestNow");
+        Input("GameManager.HarvestNow");
         Assert.Equal(GameManager.StateGame.reset, Gm.stateGame);
         Run(1.2f);
         Assert.True(Gm.uIControl.confirmMarketObj.activeSelf);
         Assert.Equal("20", Gm.uIControl.txtConfirmToMarket.text);
 
         var old = Gm;
-        Click("GameManager.ConfirmMarket");
+        Input("GameManager.ConfirmMarket");
         Run(2.2f);
         Assert.NotSame(old, Gm);
         Assert.True(GameManager.isReset);
@@ -278,9 +268,9 @@ public class FarmCoreTests : FarmTest
     {
         Load();
         Plant(0);
-        Click("GameManager.CallToHigh");
+        Input("GameManager.CallToHigh");
         Assert.True(Gm.uIControl.highObj.activeSelf);
-        Click("GameManager.ChangeToHigh");
+        Input("GameManager.ChangeToHigh");
         Assert.Equal(GameManager.StateGame.high, Gm.stateGame);
         Assert.Equal("20s", Gm.uIControl.txtTimeHigh.text);
         Swipe(0);
@@ -300,7 +290,7 @@ public class FarmCoreTests : FarmTest
     {
         Load();
         Plant(0);
-        Click("GameManager.ShowRainBow");
+        Input("GameManager.ShowRainBow");
         Assert.Equal(3, Gm.scaleRainbow);
         Assert.Equal(1 / 3f, G(0).coolDown, 5);
         Assert.Equal("3/s", Gm.uIControl.txtProfitsPerSeconds.text);
@@ -310,7 +300,7 @@ public class FarmCoreTests : FarmTest
         Assert.InRange((end - UnbiasedTime.Instance.Now()).TotalHours, 23.99, 24);
         Run(1.05f);
         Assert.Equal("23:59:59", Gm.uIControl.txtTimeRainBow.text);
-        Click("GameManager.ShowRainBow");
+        Input("GameManager.ShowRainBow");
         Assert.Equal(end.AddHours(24), GameManager.ReadTimestamp(Gm.dataConfig.timeRainBow));
         Assert.Equal(3, Gm.scaleRainbow);
     }

@@ -42,6 +42,13 @@ public abstract class FarmTest : IDisposable
         else Program.Run(line);
     }
 
+    /// <summary>A tap on the ground's lock, then on the first product card (the ground's own crop).</summary>
+    protected static void Plant(int i)
+    {
+        Input($"ground{i}.OnClickLock");
+        Gm.choseProductControl.itemChoseProducts[0].ClickMe();
+    }
+
     public void Dispose()
     {
         EngineLoop.Clear();

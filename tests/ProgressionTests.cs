@@ -9,13 +9,6 @@ public class ProgressionTests : FarmTest
 {
     static UIControl Ui => Gm.uIControl;
 
-    // A tap on the first ground's lock, then on the first crop of the choice.
-    static void PlantFirstGround()
-    {
-        Input("ground0.OnClickLock");
-        Gm.choseProductControl.itemChoseProducts[0].ClickMe();
-    }
-
     static void SetNow(DateTime now) => UnbiasedTime.Instance.timeOffset = now.Ticks - DateTime.Now.Ticks;
 
     static int PiecesCollected() => Gm.dataConfig.dataZiggProducts.Sum(d => d.normal.Sum() + d.gold.Sum() + d.blue.Sum() + d.blue1.Sum() + d.index);
@@ -242,7 +235,7 @@ public class ProgressionTests : FarmTest
     public void TrashBinFromLevelFivePaysThenCountsDown()
     {
         Load();
-        PlantFirstGround();
+        Plant(0);
         var bin = Gm.ThungRac[0];
         Gm.dataConfig.level = 4;
         Gm.CollectExp(Gm.transform, 280);
@@ -285,7 +278,7 @@ public class ProgressionTests : FarmTest
     public void GoldOffersSortCheapestFirstAndProfitForAllCyclesEvery25()
     {
         Load();
-        PlantFirstGround();
+        Plant(0);
         var gold = Gm.listGroundData.structItemList;
         Assert.Equal(gold.Select(x => x.price).OrderBy(x => x), gold.Select(x => x.price));
         Assert.Equal(1000, gold[0].price);
