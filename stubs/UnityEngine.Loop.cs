@@ -211,16 +211,14 @@ namespace UnityEngine
         public static float deltaTime => dt;
         public static float smoothDeltaTime => sdt;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
         internal static void Advance(float d)
         {
             dt = d * timeScale; sdt = frameCount == 0 ? dt : sdt + (dt - sdt) * 0.2f;
-            time += dt; unscaledTime += d; frameCount++;
+            time += dt; frameCount++;
         }
-        internal static void Reset() { dt = sdt = 0; time = unscaledTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
+        internal static void Reset() { dt = sdt = 0; time = 0; frameCount = 0; timeScale = 1; }
     }
 
     public static class Input

@@ -328,22 +328,22 @@ public sealed class ParticleSystem : Component
     public void Stop(bool withChildren = true) { foreach (var p in All(withChildren)) p.playing = p.paused = false; }
 }
 
-// A blank clip: the stand-in has no sound data, so a clip lasts no time.
-public sealed class AudioClip : Object { public float length => 0; }
-// Playback follows the clock: a clip plays for its length (for ever when looping).
+// A blank clip: the stand-in has no sound data.
+public sealed class AudioClip : Object { }
+// No sound device: a blank clip ends as soon as it starts, unless it loops.
 public sealed class AudioSource : Behaviour
 {
-    bool playing, paused; float start, oneShotEnd;
+    bool playing, paused;
     public AudioClip clip { get; set; }
     public float volume { get; set; } = 1;
     public float pitch { get; set; } = 1;
     public bool loop { get; set; }
-    public bool isPlaying => playing && !paused && (loop || Time.unscaledTime - start < clip.length) || Time.unscaledTime < oneShotEnd;
-    public void Play() { if (clip == null || !isActiveAndEnabled) return; playing = true; paused = false; start = Time.unscaledTime; }
-    public void Stop() { playing = paused = false; oneShotEnd = 0; }
+    public bool isPlaying => playing && !paused && loop;
+    public void Play() { if (clip == null || !isActiveAndEnabled) return; playing = true; paused = false; }
+    public void Stop() { playing = paused = false; }
     public void Pause() => paused = true;
     public void UnPause() => paused = false;
-    public void PlayOneShot(AudioClip clip, float volumeScale = 1) { if (clip != null && isActiveAndEnabled) oneShotEnd = Math.Max(oneShotEnd, Time.unscaledTime + clip.length); }
+    public void PlayOneShot(AudioClip clip, float volumeScale = 1) { } // over at once
 }
 
 [Serializable]
