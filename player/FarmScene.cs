@@ -19,9 +19,8 @@ public static partial class Scenes
     {
         var cam = Add<Camera>("Main Camera");
         cam.tag = "MainCamera";
-        cam.orthographicSize = 8;
-        cam.transform.position = new Vector3(0, -4, -10);
-        Add<takeData>("takeData");
+        cam.transform.position = new Vector3(0, 1, -10); // where OutHigh returns it, at the default size 5
+        Add<takeData>("takeData").indexUpdate = 1; // this build's update number
         Add<Fbcontrol>("Fbcontrol");
         Add<AdsControl>("AdsControl");
         Add<IapControl>("IapControl");
@@ -44,7 +43,11 @@ public static partial class Scenes
         // A leaderboard row: the Texts for rank, name and value.
         var row = Holder("itemRank", gm.panelRank.transform, typeof(Text), typeof(Text), typeof(Text));
         row.SetActive(false);
-        gm.panelRank.GetComponent<ControlPanelRank>().itemRank = row;
+        var rank = gm.panelRank.GetComponent<ControlPanelRank>();
+        rank.itemRank = row;
+        // Each tab holds its list of rows; the dollars tab starts hidden.
+        rank.contentTopUser = Make("contentTopUser", (rank.objTopUser = Make("objTopUser", rank.transform)).transform).transform;
+        rank.contentTopIAP = Make("contentTopIAP", (rank.objTopIAP = Make("objTopIAP", rank.transform, false)).transform).transform;
         var sale = Add<SalePlant>("SalePlant", ui.transform);
         gm.panelSale = sale.gameObject;
         Many<GameObject>(sale, "panel", 6);
@@ -81,7 +84,13 @@ public static partial class Scenes
         gm.rewardOpenBox.gameObject.SetActive(false);
 
         // Child layouts that the code looks up by index or through a parent.
-        foreach (var name in new[] { "rainCountObj", "loaCountObj" }) Set(ui, name, Holder(name, ui.transform, typeof(Text)));
+        // A boost's counter: its first child the multiplier label, then its countdown.
+        foreach (var (name, time) in new[] { ("rainCountObj", "rainTimeTxt"), ("loaCountObj", "loaTimeTxt"), ("AirCountObj", "airTimeTxt") })
+        {
+            var counter = Holder(name, ui.transform, typeof(Text));
+            Set(ui, name, counter);
+            Set(ui, time, Add<Text>(time, counter.transform));
+        }
         foreach (var name in new[] { "txtCountNotiBox", "txtTimeHigh", "txtScaleHarvest" }) Set(ui, name, Add<Text>(name, Make(name + "Panel", ui.transform).transform));
         ui.loadingThungRac = Add<Image>("loadingThungRac", Make("loadingThungRacPanel", ui.transform).transform);
         Make("seedIcon", ui.txtScaleHarvest.transform.parent);
@@ -104,8 +113,13 @@ public static partial class Scenes
         for (int i = 0; i < 10; i++)
         {
             gm.positionGround[i] = Make("positionGround" + i, farm).transform;
-            gm.positionGround[i].position = new Vector3(i % 2 * 4 - 2, -i / 2 * 2.5f, 0);
-            gm.productControl[i] = Add<ProductControl>("ground" + i, farm);
+            gm.positionGround[i].position = new Vector3(i % 2 * 2.8f - 1.4f, 4.5f - i / 2 * 2, 0);
+            var g = gm.productControl[i] = Add<ProductControl>("ground" + i, farm);
+            // The price shows on the lock, the level and its price on the upgrade sign.
+            g.txtPriceUnlock = Add<Text>("txtPriceUnlock", (g.lockObj = Make("lockObj", g.transform)).transform);
+            g.upgradeObj = Make("upgradeObj", g.transform);
+            g.txtLevel = Add<Text>("txtLevel", g.upgradeObj.transform);
+            g.txtPriceUpgrade = Add<Text>("txtPriceUpgrade", g.upgradeObj.transform);
         }
         gm.listGameObjectDecoration = Decorations.Select(d => Make(d, farm)).ToArray();
         gm.ThungRac = new thungRac[3];
@@ -126,7 +140,7 @@ public static partial class Scenes
         }
         var truck = Make("truck", farm);
         gm.animXe = truck.AddComponent<Animation>();
-        gm.animXe.AddClip("xeout", 2, "EndMove");
+        gm.animXe.AddClip("xeout", 2, "PlayRun@0", "PlayIdle", "EndMove");
         var xe = truck.AddComponent<XeControl>();
         xe.nameCar = Decorations.Take(7).ToArray();
         xe.anim = xe.nameCar.Select(n => Scenes.Find(n).AddComponent<Animator>()).ToArray();
@@ -145,6 +159,7 @@ public static partial class Scenes
         wheel.objFly = Add<objFly>("objFly", prefabs).gameObject;
         wheel.objFly.AddComponent<Image>();
         gm.rewardOpenBox.manhCrops = Add<manhOpenBox>("manhOpenBox", prefabs);
+        gm.rewardOpenBox.manhCrops.itemChoseProduct = Add<ItemChoseProduct>("pieceCard", gm.rewardOpenBox.manhCrops.transform);
         for (int i = 0; i <= 10; i++)
             Set(gm, "sale" + i, Add(typeof(GameManager).Assembly.GetType("Sale" + i), "sale" + i, prefabs).gameObject);
         // The item shop (closed): the home tab's cards (gold, seed, gem, iap) and the list tab's cards.
@@ -158,6 +173,13 @@ public static partial class Scenes
         foreach (var name in "getOffline choseProductControl thieuCoinObj thieuGemObj thankIap panelReward popupBuy confirmMarketObj resetObj highObj endHarvest endHighObj txtTimeHighPanel".Split(' ')) Find(name).SetActive(false);
         // The boost asks, purchase confirms, daily bonus, missions and the tutorial panel (shown once the first crop is chosen) too.
         foreach (var name in "rainAskObj loaAskObj AirAskObj confirmGemObj confirmSeedObj dailyBonusObj missionObj tutorialUI".Split(' ')) Find(name).SetActive(false);
+        // And what the code shows when its time comes: the harvest button (with the truck), the boost and high buttons
+        // (by level), the daily panel, the bin's hold bar and the level-up popup's close button (once its reward is paid).
+        foreach (var o in new[] { ui.btnResetObj, ui.btnRainObj, ui.btnLoaObj, ui.btnHighObj, gm.panelDaily, ui.loadingThungRac.transform.parent.gameObject, ui.levelUpObj.btnClose }) o.SetActive(false);
+        // The wheel's labels: what WheelRoda pays for each slot (slot 0 is Item[0], slot i is Item[18 - i]).
+        var rewards = ("+300% coins,3 spins,+25% seeds,50 gems,5 wooden boxes,1 gold box,+500% coins,2 spins,100 gems,Nothing," +
+            "3 wooden boxes,+50% seeds,+1000% coins,2 wooden boxes,500 gems,20 gems,1 spin,+100% seeds").Split(',');
+        for (int i = 0; i < 18; i++) wheel.itemController.Item[i == 0 ? 0 : 18 - i].txtCount.text = rewards[i];
         // The HUD's panels start hidden; an open popup keeps Back from opening the exit panel.
         ui.popUps = new[] { ui.settingObj, ui.statsObj, ui.panelFeedBack, ui.seedInfo };
         foreach (var p in ui.popUps.Append(ui.panelExitGame).Append(gm.popupUpdateGame)) p.SetActive(false);

@@ -22,7 +22,7 @@ public static class Program
         {
             if (lines.TryTake(out var line, 0)) { Run(line); continue; }
             if (lines.IsCompleted) break;
-            EngineLoop.Tick(FrameTime);
+            if (!EngineLoop.paused) EngineLoop.Tick(FrameTime);
             Thread.Sleep(TimeSpan.FromSeconds(FrameTime));
         }
         EngineLoop.SendApplicationQuit();
@@ -31,10 +31,10 @@ public static class Program
 
     static float FrameTime => 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
 
-    /// <summary>Runs N seconds of frames at the game's frame rate.</summary>
+    /// <summary>Runs N seconds of frames at the game's frame rate (none while the application is paused).</summary>
     public static void Wait(float seconds)
     {
-        for (float t = 0; t < seconds && !EngineLoop.quitRequested; t += FrameTime) EngineLoop.Tick(FrameTime);
+        for (float t = 0; t < seconds && !EngineLoop.quitRequested && !EngineLoop.paused; t += FrameTime) EngineLoop.Tick(FrameTime);
     }
 
     /// <summary>One line of typed input, as the user's finger would act.</summary>
@@ -48,7 +48,10 @@ public static class Program
             switch (w[0])
             {
                 case "wait": Wait(F(1)); return;
-                case "print" when w.Length > 1: foreach (var n in w.Skip(1)) Console.WriteLine(n + ": " + Scenes.Find(n).transform.position); return;
+                case "print" when w.Length > 1:
+                    // The rest of the line is one name when it names an object ("Main Camera"), else a list of names.
+                    var rest = string.Join(" ", w.Skip(1));
+                    foreach (var n in Scenes.Find(rest, false) != null ? new[] { rest } : w.Skip(1)) Console.WriteLine(n + ": " + Scenes.Find(n).transform.position); return;
                 case "print": foreach (var t in Object.FindObjectsOfType<Text>().Where(t => t.gameObject.activeInHierarchy && t.text != "")) Console.WriteLine(t.name + ": " + t.text); return;
                 case "pause": EngineLoop.SendApplicationPause(true); return;
                 case "resume": EngineLoop.SendApplicationPause(false); return;

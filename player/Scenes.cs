@@ -145,7 +145,7 @@ public static partial class Scenes
 
     public static void BuildSplash()
     {
-        Add<takeData>("takeData");
+        Add<takeData>("takeData").indexUpdate = 1;
         Add<Fbcontrol>("Fbcontrol");
         Add<SaveGame>("SaveGame");
         Add<TestFilesDownloadAudio>("TestFilesDownloadAudio");
@@ -170,7 +170,7 @@ public static partial class Scenes
         follow.min = new Vector3(-20, -5, -10);
         follow.max = new Vector3(20, 5, -10);
         var drag = Add<Spine.Unity.Examples.DraggableTransform>("draggable");
-        drag.transform.position = new Vector3(3, 2, 0);
+        drag.transform.position = new Vector3(1.5f, 2, 0);
         drag.gameObject.AddComponent<BoxCollider2D>();
         FillAll();
     }

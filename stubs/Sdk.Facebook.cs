@@ -29,14 +29,12 @@ namespace Facebook.Unity
     public class AccessToken
     {
         public static AccessToken CurrentAccessToken { get; private set; }
-        public string TokenString { get; private set; }
         public string UserId { get; private set; }
-        public DateTime ExpirationTime { get; private set; }
         public IEnumerable<string> Permissions { get; private set; }
 
         internal static void SignIn(IEnumerable<string> permissions)
         {
-            CurrentAccessToken = new AccessToken { UserId = FB.UserIdSetting, TokenString = Guid.NewGuid().ToString("N"), ExpirationTime = DateTime.Now.AddDays(60), Permissions = permissions.ToList() };
+            CurrentAccessToken = new AccessToken { UserId = FB.UserIdSetting, Permissions = permissions.ToList() };
         }
         internal static void SignOut() { CurrentAccessToken = null; }
     }
@@ -66,12 +64,7 @@ namespace Facebook.Unity
             AccessToken.SignIn(perms);
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllLines(SessionFile, perms);
-            var t = AccessToken.CurrentAccessToken;
-            var r = new Result();
-            r.ResultDictionary["user_id"] = t.UserId;
-            r.ResultDictionary["access_token"] = t.TokenString;
-            r.ResultDictionary["granted_permissions"] = string.Join(",", t.Permissions);
-            callback?.Invoke(r);
+            callback?.Invoke(new Result());
         }
 
         public static void LogOut()

@@ -1,4 +1,4 @@
-// Stands in for Firebase Analytics and Remote Config: events and user properties are kept in memory and logged.
+// Stands in for Firebase Analytics (events and user properties are kept in memory and logged) and names Remote Config's namespace, which the game uses nothing from.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;

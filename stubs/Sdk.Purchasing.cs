@@ -1,7 +1,7 @@
 // Stands in for Unity IAP (UnityEngine.Purchasing): the store answers unpaid (purchases are declined, restore finds nothing) unless a test calls StoreStandIn.ApproveNextPurchase.
+// Also holds the Stores namespace, which the game only names.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 
 namespace UnityEngine.Purchasing
@@ -14,16 +14,14 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id { get; }
-        public string storeSpecificId { get; }
         public ProductType type { get; }
-        public ProductDefinition(string id, string storeSpecificId, ProductType type) { this.id = id; this.storeSpecificId = storeSpecificId; this.type = type; }
+        public ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
     }
 
     public class ProductMetadata
     {
         public decimal localizedPrice { get; }
-        public string localizedPriceString { get; }
-        public ProductMetadata(decimal price) { localizedPrice = price; localizedPriceString = "$" + price.ToString("0.00", CultureInfo.InvariantCulture); }
+        public ProductMetadata(decimal price) { localizedPrice = price; }
     }
 
     public class Product
@@ -79,7 +77,7 @@ namespace UnityEngine.Purchasing
     {
         public HashSet<ProductDefinition> products { get; } = new HashSet<ProductDefinition>();
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) => new ConfigurationBuilder();
-        public ConfigurationBuilder AddProduct(string id, ProductType type) { products.Add(new ProductDefinition(id, id, type)); return this; }
+        public ConfigurationBuilder AddProduct(string id, ProductType type) { products.Add(new ProductDefinition(id, type)); return this; }
     }
 
     public static class UnityPurchasing

@@ -7,15 +7,10 @@ namespace Spine
 {
     public class TrackEntry
     {
-        readonly string animationName;
-        public int TrackIndex { get; }
         public bool Loop { get; }
         public float AnimationEnd { get; }
         public float TrackTime { get; internal set; }
-        public event AnimationState.TrackEntryDelegate Complete;
-        internal TrackEntry(int track, string name, bool loop, float end) { TrackIndex = track; animationName = name; Loop = loop; AnimationEnd = end; }
-        internal void OnComplete() { Complete?.Invoke(this); }
-        public override string ToString() => animationName;
+        internal TrackEntry(bool loop, float end) { Loop = loop; AnimationEnd = end; }
     }
 
     public class AnimationState
@@ -29,9 +24,8 @@ namespace Spine
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
             while (tracks.Count <= trackIndex) tracks.Add(null);
-            return tracks[trackIndex] = new TrackEntry(trackIndex, animationName, loop, DefaultDuration);
+            return tracks[trackIndex] = new TrackEntry(loop, DefaultDuration);
         }
-
 
         public void Update(float delta)
         {
@@ -44,11 +38,7 @@ namespace Spine
                 bool done = e.Loop ? Math.Floor(e.TrackTime / e.AnimationEnd) > Math.Floor(before / e.AnimationEnd) : before < e.AnimationEnd && e.TrackTime >= e.AnimationEnd;
                 if (done) completed.Add(e);
             }
-            foreach (var e in completed)
-            {
-                e.OnComplete();
-                Complete?.Invoke(e);
-            }
+            foreach (var e in completed) Complete?.Invoke(e);
         }
     }
 }
@@ -58,8 +48,6 @@ namespace Spine.Unity
     public class SkeletonGraphic : MonoBehaviour
     {
         public string initialSkinName;
-        public string startingAnimation;
-        public bool startingLoop;
         AnimationState state;
 
         public AnimationState AnimationState { get { Initialize(false); return state; } }
@@ -68,7 +56,6 @@ namespace Spine.Unity
         {
             if (state != null && !overwrite) return;
             state = new AnimationState();
-            if (!string.IsNullOrEmpty(startingAnimation)) state.SetAnimation(0, startingAnimation, startingLoop);
         }
 
         protected virtual void Awake() { Initialize(false); }

@@ -68,7 +68,7 @@ public class Object
     }
     static GameObject CloneTree(GameObject src, Transform parent, Dictionary<object, object> map, List<(Component, Component)> pairs)
     {
-        var g = new GameObject(src.name) { tag = src.tag, layer = src.layer, self = src.self };
+        var g = new GameObject(src.name) { tag = src.tag, self = src.self };
         if (src.transform is RectTransform) g.AddComponent(typeof(RectTransform));
         map[src] = g; map[src.transform] = g.transform; pairs.Add((src.transform, g.transform));
         g.transform.p = parent; parent?.ch.Add(g.transform);
@@ -131,7 +131,6 @@ public sealed class GameObject : Object
     internal bool self = true;
     public Transform transform { get; internal set; }
     public string tag { get; set; } = "Untagged";
-    public int layer { get; set; }
     public GameObject(string name)
     {
         this.name = name; transform = new Transform { go = this }; comps.Add(transform); all.Add(this);

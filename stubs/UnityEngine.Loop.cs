@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static readonly List<(Object o, float at)> destroys = new List<(Object, float)>();
         internal static int pendingScene = -1;
         internal static bool inEnd;
-        internal class Inv { public MonoBehaviour b; public string m; public float due, rate; }
+        internal class Inv { public MonoBehaviour b; public string m; public float due; }
 
         public static void Tick(float deltaTime)
         {
@@ -37,16 +37,11 @@ namespace UnityEngine
             Pass("Update");
             RunCoroutines(false);
             foreach (var i in invokes.ToArray())
-                while (invokes.Contains(i) && Time.time >= i.due)
-                {
-                    if (i.b.destroyed) { invokes.Remove(i); break; }
-                    if (i.rate > 0) i.due += i.rate; else invokes.Remove(i);
-                    if (!Call(i.b, i.m)) Debug.LogError($"Trying to Invoke method: {i.b.GetType().Name}.{i.m} couldn't be called.");
-                }
+                if (Time.time >= i.due && invokes.Remove(i) && !i.b.destroyed && !Call(i.b, i.m))
+                    Debug.LogError($"Trying to Invoke method: {i.b.GetType().Name}.{i.m} couldn't be called.");
             Pass("LateUpdate");
             foreach (var a in animators.ToArray())
-                if (a is TrailRenderer r) r.Advance();
-                else if (((Behaviour)a).isActiveAndEnabled) (a is Animator x ? x.clips : ((Animation)a).clips).Advance((Behaviour)a, Time.deltaTime);
+                if (((Behaviour)a).isActiveAndEnabled) (a is Animator x ? x.clips : ((Animation)a).clips).Advance((Behaviour)a, Time.deltaTime);
             frameUpdate?.Invoke(Time.deltaTime);
             foreach (var d in destroys.ToArray()) if (Time.time >= d.at) { destroys.Remove(d); Kill(d.o); }
             RunCoroutines(true);
@@ -59,15 +54,19 @@ namespace UnityEngine
         {
             KillRoots();
             GameObject.all.Clear(); behaviours.Clear(); animators.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
-            pendingScene = -1; SceneManager.active = 0; quitRequested = false;
+            pendingScene = -1; SceneManager.active = 0; quitRequested = paused = false;
             Time.Reset(); Input.Reset(); PlayerPrefs.cache = null;
         }
 
         static GameObject Hit(Vector3 p) => GameObject.all.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.GetComponent<BoxCollider2D>() is BoxCollider2D c && c.enabled
             && Mathf.Abs(p.x - g.transform.position.x - c.offset.x) <= c.size.x * g.transform.lossyScale.x / 2 && Mathf.Abs(p.y - g.transform.position.y - c.offset.y) <= c.size.y * g.transform.lossyScale.y / 2);
 
+        // While the application is paused the player runs no frames.
+        public static bool paused;
+
         public static void SendApplicationPause(bool pause)
         {
+            paused = pause;
             if (pause) { SendAll("OnApplicationFocus", false); SendAll("OnApplicationPause", true); PlayerPrefs.Save(); }
             else { SendAll("OnApplicationPause", false); SendAll("OnApplicationFocus", true); }
         }
@@ -119,13 +118,16 @@ namespace UnityEngine
         internal static void Added(Component c)
         {
             if (c is MonoBehaviour b) behaviours.Add(b);
-            else if (c is Animator || c is Animation || c is TrailRenderer) animators.Add(c);
+            else if (c is Animator || c is Animation) animators.Add(c);
         }
 
         internal static void Wake(MonoBehaviour b)
         {
-            if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
+            bool first = !b.awoken;
+            if (first) { b.awoken = true; Call(b, "Awake"); }
             if (b.en && !b.live && !b.destroyed && b.gameObject.activeInHierarchy) { b.live = true; Call(b, "OnEnable"); }
+            // As the engine does, each script hears OnApplicationPause(false) as it starts, after Awake.
+            if (first && !b.destroyed) Call(b, "OnApplicationPause", false, true);
         }
 
         internal static void Activate(GameObject g, bool on)

@@ -16,9 +16,6 @@ public static class SleepTimeout { public const int NeverSleep = -1, SystemSetti
 
 public static class Application
 {
-    public delegate void LogCallback(string condition, string stackTrace, LogType type);
-    public static event LogCallback logMessageReceived;
-    internal static void Log(string c, string s, LogType t) => logMessageReceived?.Invoke(c, s, t);
     static string data;
     public static string persistentDataPath
     {
@@ -44,7 +41,6 @@ public static class Debug
     {
         var s = m?.ToString() ?? "Null";
         Console.Error.WriteLine((t == LogType.Log ? s : t + ": " + s) + (t == LogType.Exception ? "\n" + stack : ""));
-        Application.Log(s, stack, t);
     }
     public static void Log(object message, Object context = null) => W(LogType.Log, message);
     public static void LogWarning(object message, Object context = null) => W(LogType.Warning, message);
@@ -305,27 +301,17 @@ public sealed class SpriteRenderer : Renderer
     public Sprite sprite { get; set; }
     public Color color { get; set; } = Color.white;
 }
-// Keeps the points its object passed through in the last `time` seconds while it emits.
+// Draws nothing, so it keeps no points.
 public sealed class TrailRenderer : Renderer
 {
-    internal List<(Vector3 p, float t)> points = new List<(Vector3, float)>();
-    public float time { get; set; } = 5;
-    public bool emitting { get; set; } = true;
-    public void AddPosition(Vector3 position) => points.Add((position, Time.time));
-    public void Clear() => points.Clear();
-    internal void Advance()
-    {
-        points.RemoveAll(x => Time.time - x.t > time);
-        if (emitting && enabled && gameObject.activeInHierarchy && (points.Count == 0 || points[^1].p != transform.position)) AddPosition(transform.position);
-    }
+    public void Clear() { }
 }
 
+// Draws nothing: no particles to play or stop.
 public sealed class ParticleSystem : Component
 {
-    bool playing, paused;
-    ParticleSystem[] All(bool children) => children ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
-    public void Play(bool withChildren = true) { foreach (var p in All(withChildren)) { p.playing = true; p.paused = false; } }
-    public void Stop(bool withChildren = true) { foreach (var p in All(withChildren)) p.playing = p.paused = false; }
+    public void Play(bool withChildren = true) { }
+    public void Stop(bool withChildren = true) { }
 }
 
 // A blank clip: the stand-in has no sound data.
@@ -352,25 +338,30 @@ internal class ClipSet
     internal Dictionary<string, (float length, string[] events)> clips = new Dictionary<string, (float, string[])>();
     internal string current;
     internal float t;
+    internal int sent, plays;
     internal bool running;
     internal bool Play(string s, float normalizedTime = 0)
     {
-        current = s; running = clips.TryGetValue(s, out var c); t = normalizedTime * (running ? c.length : 0); return running;
+        current = s; running = clips.TryGetValue(s, out var c); t = normalizedTime * (running ? c.length : 0); sent = 0; plays++; return running;
     }
-    // At the clip's end each event is sent to the object's components; "Name:arg" passes an argument.
+    // Each event, in the order given, is sent to the object's components at its time: "Name@t" at t seconds,
+    // "Name" at the clip's end; "Name:arg" passes an argument. An event that plays a clip stops this one.
     internal void Advance(Behaviour owner, float dt)
     {
         if (!running) return;
         var c = clips[current];
-        t += dt * (owner is Animator a ? a.speed : 1);
-        if (t < c.length) return;
-        running = false;
-        foreach (var e in c.events)
+        int play = plays;
+        t += dt;
+        for (; sent < c.events.Length; sent++)
         {
-            var p = e.Split(':');
+            var at = c.events[sent].Split('@');
+            if (t < (at.Length > 1 ? float.Parse(at[1], CultureInfo.InvariantCulture) : c.length)) return;
+            var p = at[0].Split(':');
             object arg = p.Length < 2 ? null : int.TryParse(p[1], out var i) ? i : float.TryParse(p[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : (object)p[1];
             owner.gameObject.SendMessage(p[0], arg, SendMessageOptions.DontRequireReceiver);
+            if (plays != play) return;
         }
+        running = t < c.length;
     }
 }
 // A state's clip is given by AddClip; a parameter change plays the clip named "param=value" if there is one.
@@ -378,7 +369,6 @@ public class Animator : Behaviour
 {
     internal ClipSet clips = new ClipSet();
     Dictionary<string, object> pars = new Dictionary<string, object>();
-    public float speed { get; set; } = 1;
     public void AddClip(string state, float length, params string[] events) => clips.clips[state] = (length, events);
     public void Play(string stateName, int layer = -1, float normalizedTime = 0) => clips.Play(stateName, normalizedTime);
     void Set(string n, object v, bool always = false)

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     [Serializable]
     public abstract class UnityEventBase
@@ -28,9 +27,8 @@ namespace UnityEngine.UI
     {
         public virtual Color color { get; set; } = Color.white;
         Material mat;
-        public static Material defaultGraphicMaterial { get; } = new Material((Shader)null) { name = "Default UI Material" };
-        public virtual Material defaultMaterial => defaultGraphicMaterial;
-        public virtual Material material { get => mat ?? defaultMaterial; set => mat = value; }
+        static readonly Material defaultGraphicMaterial = new Material((Shader)null) { name = "Default UI Material" };
+        public virtual Material material { get => mat ?? defaultGraphicMaterial; set => mat = value; }
     }
 
     public class Text : Graphic
@@ -54,27 +52,9 @@ namespace UnityEngine.UI
     {
     }
 
-    public class ToggleGroup : MonoBehaviour
-    {
-        internal readonly List<Toggle> toggles = new List<Toggle>();
-    }
-
     public class Toggle : Selectable
     {
-        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
-        bool on = true;
-        ToggleGroup grp;
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-        public Graphic graphic { get; set; }
-        public bool isOn { get => on; set => Set(value, true); }
-        void Set(bool value, bool notify)
-        {
-            if (on == value) return;
-            on = value;
-            if (value && grp != null) foreach (var t in grp.toggles.ToArray()) if (t != this) t.isOn = false;
-            if (graphic != null) graphic.enabled = value;
-            if (notify) onValueChanged.Invoke(value);
-        }
+        public bool isOn { get; set; } = true;
     }
 
     public class Slider : Selectable
@@ -82,17 +62,10 @@ namespace UnityEngine.UI
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         float val;
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1;
-        public bool wholeNumbers { get; set; }
-        public float value { get => val; set => Set(value, true); }
-        void Set(float v, bool notify)
+        public float value
         {
-            v = Mathf.Clamp(v, minValue, maxValue);
-            if (wholeNumbers) v = Mathf.Round(v);
-            if (val == v) return;
-            val = v;
-            if (notify) onValueChanged.Invoke(v);
+            get => val;
+            set { value = Mathf.Clamp01(value); if (val == value) return; val = value; onValueChanged.Invoke(value); }
         }
     }
 }

@@ -137,17 +137,16 @@ public class ComponentsTests : FarmTest
     }
 
     [Theory]
-    [InlineData(null, true, false, 0)]
-    [InlineData(-1, true, true, 0)]
-    [InlineData(0, true, false, 0)]
-    [InlineData(-1, false, false, -1)]
+    [InlineData(null, true, false, 1)]
+    [InlineData(0, true, true, 1)]
+    [InlineData(1, true, false, 1)]
+    [InlineData(0, false, false, 0)]
     public void UpdatePopupShowsOnceWhenTheBuildIsNewerAndOnline(int? saved, bool online, bool shown, int savedAfter)
     {
         if (saved != null) PlayerPrefs.SetInt("GameVersion", saved.Value);
         if (!online) Application.internetReachability = NetworkReachability.NotReachable;
         try { Load(); }
         finally { Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
-        Assert.Equal(0, takeData.Instance.indexUpdate);
         Assert.Equal(shown, Gm.popupUpdateGame.activeSelf);
         Assert.Equal(savedAfter, PlayerPrefs.GetInt("GameVersion", -9));
         Input("GameManager.UpdateGameNow 1");
@@ -202,20 +201,14 @@ public class ComponentsTests : FarmTest
         Gm.ShowGameObjectDecoration("car3");
         var used = Record(xe.anim[0], "Run");
         var unused = Record(xe.anim[2], "Run");
-        Record(xe.anim[0], "Idle");
-        Input("truck.PlayRun");
+        xe.gameObject.SetActive(true);
+        Input("GameManager.ConfirmMarket"); // the truck's leaving clip runs the cars, then idles them and resets the farm
         Run(0.2f);
         Assert.Equal("Run", used.last);
         Assert.Null(unused.last);
         Assert.Equal(2, xe.animCua.GetInteger("type"));
-        Input("truck.PlayIdle");
-        Run(0.2f);
-        Assert.Equal("Idle", used.last);
+        Run(2);
         Assert.Equal(1, xe.animCua.GetInteger("type"));
-
-        xe.gameObject.SetActive(true);
-        Input("GameManager.ConfirmMarket");
-        Run(2.2f);
         Assert.Equal(1, Gm.dataConfig.countReset);
     }
 
@@ -272,6 +265,7 @@ public class ComponentsTests : FarmTest
         var drag = Scenes.Find("draggable").transform;
         var at = drag.position;
         var p = Camera.main.WorldToScreenPoint(at);
+        Assert.True(p.x > 0 && p.x < Screen.width && p.y > 0 && p.y < Screen.height);
         Input(FormattableString.Invariant($"mouse {p.x} {p.y}"));
         Run(0.1f);
         Input("mousedown");

@@ -45,7 +45,17 @@ public class FarmCoreTests : FarmTest
         Assert.All(Gm.productControl.Skip(1), g => Assert.False(g.lockObj.activeSelf));
         Assert.False(Gm.getOffline.gameObject.activeSelf);
         Assert.Equal("0", Gm.uIControl.ProfitTxt.text);
+        // Nothing shows before its time: the harvest, boost and high buttons, the daily panel, the bin's hold bar.
+        var ui = Gm.uIControl;
+        Assert.DoesNotContain(true, new[] { ui.btnResetObj, ui.btnRainObj, ui.btnLoaObj, ui.btnHighObj, Gm.panelDaily, ui.loadingThungRac.transform.parent.gameObject }.Select(o => o.activeSelf));
+        AllGroundsInView();
     }
+
+    static void AllGroundsInView() => Assert.All(Gm.productControl, g =>
+    {
+        var p = Camera.main.WorldToScreenPoint(g.transform.position);
+        Assert.True(p.x > 0 && p.x < Screen.width && p.y > 0 && p.y < Screen.height, g.name + " at " + p);
+    });
 
     [Theory]
     [InlineData(false)]
@@ -74,7 +84,7 @@ public class FarmCoreTests : FarmTest
         Assert.False(Gm.choseProductControl.gameObject.activeSelf);
         Assert.Equal(Gm.baseProducts[0].idProduct, Gm.listGroundData.data[0].idProduct);
         Assert.True(G(0).sprProduct.gameObject.activeSelf);
-        Assert.False(G(0).lockObj.activeSelf);
+        Assert.False(G(0).txtPriceUnlock.gameObject.activeInHierarchy);
 
         G(1).OnClickLock();
         Assert.True(Gm.uIControl.thieuCoinObj.activeSelf);
@@ -169,7 +179,7 @@ public class FarmCoreTests : FarmTest
 
         Input("GameManager.UpGradeButton");
         Assert.Equal(GameManager.StateGame.normal, Gm.stateGame);
-        Assert.False(G(0).upgradeObj.activeSelf);
+        Assert.False(G(0).txtLevel.gameObject.activeInHierarchy || G(0).txtPriceUpgrade.gameObject.activeInHierarchy);
     }
 
     [Theory]
@@ -215,6 +225,22 @@ public class FarmCoreTests : FarmTest
         Assert.InRange(Gm.Profit - first, 7200, 7210);
     }
 
+    [Fact]
+    public void FirstResumeOfASessionPaysTheTimeAwayOnce()
+    {
+        Load();
+        Plant(0);
+        Gm.listGroundData.data[0].isAuto = true;
+        Input("pause");
+        Run(5);
+        Assert.Equal(0, Gm.Profit);
+        UnbiasedTime.Instance.timeOffset = TimeSpan.FromSeconds(120).Ticks;
+        Input("resume");
+        Assert.True(Gm.getOffline.gameObject.activeSelf);
+        Input("GetOffline.Collect");
+        Assert.InRange(Gm.Profit, 120, 122);
+    }
+
     [Theory]
     [InlineData(3, 0)]
     [InlineData(10 * 3600, 8 * 3600)]
@@ -235,8 +261,7 @@ public class FarmCoreTests : FarmTest
         Load();
         Gm.Profit = 2e6;
         for (int i = 0; i < 6; i++) Plant(i);
-        Input("pause");
-        Input("resume");
+        Reopen(0);
         Assert.True(Gm.animXe.gameObject.activeSelf);
         Gm.ProfitTotal = 4e8;
         Input("GameManager.ResetObj");
@@ -283,6 +308,7 @@ public class FarmCoreTests : FarmTest
         Assert.Equal(2, Gm.Profit);
         Assert.Equal("2", Gm.uIControl.txtEndHigh.text);
         Assert.Equal("2", Gm.uIControl.ProfitTxt.text);
+        AllGroundsInView();
     }
 
     [Fact]

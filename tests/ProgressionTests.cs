@@ -74,7 +74,7 @@ public class ProgressionTests : FarmTest
         Gm.timeCountCloud = Gm.timeCountLoa = Gm.timeCountAir = TimeSpan.FromSeconds(2);
         Run(2.1f);
         Assert.Equal((1, 1, 1), (Gm.scaleCloud, Gm.scaleLoa, Gm.scaleAir));
-        Assert.False(Gm.voiPhunNuoc.activeSelf || Gm.loaTivi.loaBat || Ui.rainCountObj.activeSelf || Ui.AirCountObj.activeSelf);
+        Assert.False(Gm.voiPhunNuoc.activeSelf || Gm.loaTivi.loaBat || Ui.rainTimeTxt.gameObject.activeInHierarchy || Ui.airTimeTxt.gameObject.activeInHierarchy);
         Assert.True(Ui.txtBtnPump.gameObject.activeSelf && Ui.txtBtnTivi.gameObject.activeSelf);
     }
 
@@ -89,6 +89,7 @@ public class ProgressionTests : FarmTest
         Assert.Equal((2, 0.0), (Gm.dataConfig.level, Gm.dataConfig.exp));
         Assert.True(Ui.levelUpObj.gameObject.activeSelf);
         Assert.False(Ui.btnUpgrade.activeSelf);
+        Assert.False(Ui.levelUpObj.btnClose.activeSelf); // closes only once its reward is paid
         Run(4);
         Assert.True(Ui.levelUpObj.btnClose.activeSelf);
         Assert.Equal("Upgrades", Ui.levelUpObj.txtNewItem.text);
@@ -227,6 +228,10 @@ public class ProgressionTests : FarmTest
         Assert.Equal(3, box.content.childCount);
         Assert.True(box.close.activeSelf);
         Assert.InRange(PiecesCollected(), pieces + 1, pieces + 3);
+        // Each piece names its product on a card of its own; the ground-choice card stays blank.
+        var piece = box.content.GetChild(0).GetComponent<manhOpenBox>();
+        Assert.Equal(piece.itemChoseProduct.product.nameProduct, piece.itemChoseProduct.txtName.text);
+        Assert.Equal("", Gm.item.txtName.text);
         Input("UIRewardOpenBox.Close");
         Assert.False(box.gameObject.activeSelf);
     }

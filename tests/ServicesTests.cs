@@ -110,7 +110,6 @@ public class ServicesTests : FarmTest, IDisposable
     {
         Load();
         var wheel = Find<WheelRoda>("WheelRoda");
-        for (int i = 0; i < 18; i++) wheel.itemController.Item[i].txtCount.text = "slot" + i;
         Input("show WheelRoda");
         Run(0.1f);
         UnityEngine.Random.InitState(1); // draws 24: the 50 gems slot
@@ -119,7 +118,7 @@ public class ServicesTests : FarmTest, IDisposable
         Assert.Equal("0", wheel.txtLuotQuay.text);
         Run(30);
         Assert.True(wheel.panelReward.activeSelf);
-        Assert.Equal("slot15", wheel.txtReward.text);
+        Assert.Equal("50 gems", wheel.txtReward.text);
         Assert.Equal(0, Gm.Gem);
         Input("WheelRoda.CloseReward");
         Assert.Equal(50, Gm.Gem);
@@ -303,6 +302,10 @@ public class ServicesTests : FarmTest, IDisposable
         Assert.Equal("Lv 7", row.GetChild(2).GetComponent<Text>().text);
         Assert.Equal("1", rank.txtMyRank.text);
         Assert.False(rank.objLoading.activeSelf || rank.objError.activeSelf);
+        Assert.False(rank.contentTopIAP.gameObject.activeInHierarchy);
+        Input("ControlPanelRank.ShowTab 1"); // the dollars tab shows its list alone
+        Assert.True(rank.contentTopIAP.gameObject.activeInHierarchy);
+        Assert.False(rank.contentTopUser.gameObject.activeInHierarchy);
     }
 
     [Fact]
