@@ -115,11 +115,6 @@ public class ProductControl : MonoBehaviour
     public void Plant(BaseProduct p)
     {
         double price = gm.priceUnlock[index];
-        if (gm.Profit < price)
-        {
-            gm.OpenThieuCoin();
-            return;
-        }
         Data.idProduct = p.idProduct;
         Data.levelProduct = 1;
         if (index > gm.dataConfig.indexOpenLastGround) gm.dataConfig.indexOpenLastGround = index;

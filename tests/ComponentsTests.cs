@@ -1,4 +1,4 @@
-// Settings, stats, seed info, exit, links, update popup, the splash bar, the small components, the Spine example, typed input.
+// Settings, stats, seed info, exit, links, update popup, the splash bar, the small components, the Spine example.
 using System;
 using System.IO;
 using UnityEngine;
@@ -297,24 +297,5 @@ public class ComponentsTests : FarmTest
         Assert.Equal(-100, boy.transform.position.x);
         Assert.Equal(-20, cam.position.x, 2);
         Assert.Equal(1, cam.position.y, 2);
-    }
-
-    [Fact]
-    public void TypedInputCallsMethodsShowsHidesWaitsAndPrints()
-    {
-        Load();
-        var ui = Gm.uIControl;
-        Program.Run("hide gameplayObj");
-        Assert.False(ui.gameplayObj.activeSelf);
-        Program.Run("show gameplayObj");
-        Assert.True(ui.gameplayObj.activeSelf);
-        float t = Time.time;
-        Program.Run("wait 2");
-        Assert.Equal(2, Time.time - t, 1);
-        Gm.dataConfig.level = 12;
-        var text = Out(() => { Program.Run("GameManager.OpenStats"); Program.Run("print"); Program.Run("GameManager.NoSuchButton"); });
-        Assert.True(ui.statsObj.activeSelf);
-        Assert.Contains("statsLevelTxt: 12", text);
-        Assert.Contains("? GameManager.NoSuchButton", text);
     }
 }

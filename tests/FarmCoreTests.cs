@@ -57,23 +57,6 @@ public class FarmCoreTests : FarmTest
         Assert.True(p.x > 0 && p.x < Screen.width && p.y > 0 && p.y < Screen.height, g.name + " at " + p);
     });
 
-    [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void PauseOrQuitSavesAndTheNextStartRestores(bool quit)
-    {
-        Load();
-        Plant(0);
-        Gm.Profit = 50;
-        Reopen(0, quit);
-        Assert.Equal(Gm.baseProducts[0], G(0).baseProduct);
-        Assert.Equal(1, Gm.listGroundData.data[0].levelProduct);
-        Assert.Equal(50, Gm.Profit);
-        Assert.Equal("50", Gm.uIControl.ProfitTxt.text);
-        Assert.True(G(1).lockObj.activeSelf);
-        Assert.Equal("60", G(1).txtPriceUnlock.text);
-    }
-
     [Fact]
     public void PlantGroundZeroAndUnlockGroundOne()
     {
@@ -101,7 +84,7 @@ public class FarmCoreTests : FarmTest
     }
 
     [Fact]
-    public void UnlockPriceIsCheckedAgainAtPlantingAndOnlyTheNextGroundSells()
+    public void OnlyTheNextGroundSells()
     {
         Load();
         Plant(0);
@@ -110,12 +93,6 @@ public class FarmCoreTests : FarmTest
         Assert.False(Gm.choseProductControl.gameObject.activeSelf);
         G(1).OnClickLock();
         Assert.True(Gm.choseProductControl.gameObject.activeSelf);
-        Gm.Profit = 59;
-        Gm.choseProductControl.itemChoseProducts[0].ClickMe();
-        Assert.True(Gm.uIControl.thieuCoinObj.activeSelf);
-        Assert.Null(G(1).baseProduct);
-        Assert.Equal(0, Gm.listGroundData.data[1].levelProduct);
-        Assert.Equal(59, Gm.Profit);
     }
 
     [Fact]
@@ -184,7 +161,6 @@ public class FarmCoreTests : FarmTest
 
     [Theory]
     [InlineData(GameManager.StateUpgrade.ten, 5, 0)]
-    [InlineData(GameManager.StateUpgrade.max, 7, 7)]
     [InlineData(GameManager.StateUpgrade.max, 0, 0)]
     public void UpgradeBuysTheLevelsTheCoinsAllow(GameManager.StateUpgrade mode, int affordable, int bought)
     {

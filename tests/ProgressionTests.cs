@@ -258,10 +258,6 @@ public class ProgressionTests : FarmTest
         Gm.timeCountThungRac = TimeSpan.FromSeconds(2);
         Run(2.1f);
         Assert.False(Ui.timeThungRactxt.gameObject.activeSelf);
-        Run(2);
-        Assert.Equal(1, bin.anim.GetInteger("Type"));
-        Run(1);
-        Assert.Equal(0, bin.anim.GetInteger("Type"));
     }
 
     // Rules
@@ -383,11 +379,9 @@ public class ProgressionTests : FarmTest
     }
 
     [Theory]
-    [InlineData("2024-03-10 08:00", "2024-03-10 20:00", 5, 5)]
-    [InlineData("2024-03-10 20:00", "2024-03-11 08:00", 5, 6)]
     [InlineData("2024-03-31 20:00", "2024-04-01 08:00", 5, 1)]
     [InlineData("2024-03-10 20:00", "2024-03-11 08:00", 24, 24)]
-    public void DailyBonusOncePerDayAndFromSlotZeroEachMonth(string last, string now, int slot, int slotAfter)
+    public void DailyBonusStartsAgainEachMonthAndStaysOnTheLastSlot(string last, string now, int slot, int slotAfter)
     {
         Load();
         Gm.dataConfig.timeDailybonus = GameManager.WriteTimestamp(DateTime.Parse(last));

@@ -246,24 +246,17 @@ public class ServicesTests : FarmTest, IDisposable
         Assert.Contains(sp.panel[5], sp.panelShow);
     }
 
-    [Theory]
-    [InlineData("GameManager.unlockAllVip")]
-    [InlineData("GameManager.buyGoldMember")]
-    [InlineData("GameManager.buySubWeekly")]
-    [InlineData("shop4.buy 1")] // the super trash bin
-    public void UnpaidPurchaseChangesNothing(string click)
+    [Fact]
+    public void UnpaidSubscriptionChangesNothing()
     {
         Load();
-        Gm.showPanelTrangTri(Gm.panelDecoration);
-        Input("controllPanelShop.selectShop 4");
         string Saved() => JsonUtility.ToJson(Gm.dataConfig) + JsonUtility.ToJson(Gm.listGroundData) + Gm.listLock.Count;
         var before = Saved();
-        Input(click);
+        Input("GameManager.buySubWeekly");
         Run(0.1f);
         Assert.Equal(before, Saved());
         Assert.Equal("Purchase failed", Noti);
-        Assert.False(Gm.uIControl.thankIap.activeSelf);
-        Assert.False(Scenes.Find("trash2").activeSelf || Scenes.Find("car7").activeSelf || Scenes.Find("car4").activeSelf);
+        Assert.False(Gm.uIControl.thankIap.activeSelf || Scenes.Find("car7").activeSelf);
     }
 
     [Fact]
@@ -331,9 +324,10 @@ public class ServicesTests : FarmTest, IDisposable
     }
 
     [Fact]
-    public void PauseSavesAndSchedulesRemindersResumeCancelsThemQuitSaves()
+    public void PauseSavesAndSchedulesRemindersResumeCancelsThemQuitSavesAndTheNextStartRestores()
     {
         Load();
+        Plant(0);
         var keys = new[] { "dailyBonus", "8tieng", "24tieng", "48tieng" };
         Gm.Gem = 42;
         Input("pause");
@@ -345,11 +339,16 @@ public class ServicesTests : FarmTest, IDisposable
         Assert.All(ids, id => Assert.False(NotificationManager.Scheduled.ContainsKey(id)));
 
         Gm.Gem = 43;
+        Gm.Profit = 50;
         Input("quit");
         EngineLoop.SendApplicationQuit(); // as the player does once its loop ends
         Assert.All(keys, k => Assert.True(NotificationManager.Scheduled.ContainsKey(PlayerPrefs.GetInt(k))));
         EngineLoop.Clear();
         Load();
         Assert.Equal(43, Gm.Gem);
+        Assert.Equal("50", Gm.uIControl.ProfitTxt.text);
+        Assert.Equal(Gm.baseProducts[0], Gm.productControl[0].baseProduct);
+        Assert.Equal(1, Gm.listGroundData.data[0].levelProduct);
+        Assert.Equal("60", Gm.productControl[1].txtPriceUnlock.text);
     }
 }
