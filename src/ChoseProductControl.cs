@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The product choice of a ground being bought: the ground's own crop (every eighth product) and
-/// every product the collection has unlocked (golden and VIP ones from tier 2, the others from
-/// tier 1, as GameManager counts them) that grows on no other ground.
+/// every product the collection has unlocked (VIP ones from tier 2, the others from tier 1, as
+/// GameManager counts them) that grows on no other ground.
 /// </summary>
 public class ChoseProductControl : MonoBehaviour
 {
@@ -21,7 +21,7 @@ public class ChoseProductControl : MonoBehaviour
         foreach (BaseProduct p in gm.baseProducts)
         {
             int tier = gm.GetDatazigg(p.idProduct).index;
-            bool unlocked = p.idProduct.Contains("golden") || p.qualityItem == 4 ? tier > 1 : tier > 0;
+            bool unlocked = p.qualityItem == 4 ? tier > 1 : tier > 0;
             if (unlocked && !list.Contains(p) && Array.TrueForAll(gm.productControl, c => c.baseProduct != p)) list.Add(p);
         }
         for (int i = 0; i < list.Count; i++)

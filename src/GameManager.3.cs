@@ -194,9 +194,9 @@ public partial class GameManager : MonoBehaviour
                 {
                     uIControl.txtTimeRainBow.gameObject.SetActive(true);
                 }
-                // The rainbow multiplier is always 2 while it runs. There is no stored scale for
-                // it.
-                scaleRainbow = 2;
+                // The rainbow multiplier is always 3 while it runs, as ShowRainBow sets it. There
+                // is no stored scale for it.
+                scaleRainbow = 3;
                 rainbowObj.SetActive(true);
             }
             else

@@ -871,7 +871,8 @@ public partial class GameManager : MonoBehaviour
                 listGroundData.data[(int)str.value].saleUpgrade += y * 20 / 100;
                 break;
             case 14:
-                listGroundData.data[(int)str.value].ScaleProfit *= 3;
+                listGroundData.data[str.index].ScaleProfit *= 3;
+                productControl[str.index].GetProfit();
                 break;
             default:
                 // For any id not matched above, the product slot is idItem minus 16, so id 16 maps

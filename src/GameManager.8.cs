@@ -359,11 +359,11 @@ public partial class GameManager : MonoBehaviour
 		// purchase starts, whatever its outcome.
 		IapControl.Instance.BuyProductID("unlockallcommon", delegate
 		{
-			for (int i = 0; i < listLock.Count; i++)
+			for (int i = 0; i < dataConfig.dataZiggProducts.Count; i++)
 			{
 				if (GetBaseProduct(dataConfig.dataZiggProducts[i].idProduct).qualityItem == 0 && dataConfig.dataZiggProducts[i].index == 0)
 				{
-					listLock.RemoveAt(i);
+					listLock.Remove(GetBaseProduct(dataConfig.dataZiggProducts[i].idProduct));
 					dataConfig.dataZiggProducts[i].index = 1;
 				}
 			}
@@ -380,11 +380,11 @@ public partial class GameManager : MonoBehaviour
 	{
 		IapControl.Instance.BuyProductID("unlockalluncommon", delegate
 		{
-			for (int i = 0; i < listLock.Count; i++)
+			for (int i = 0; i < dataConfig.dataZiggProducts.Count; i++)
 			{
 				if (GetBaseProduct(dataConfig.dataZiggProducts[i].idProduct).qualityItem == 1 && dataConfig.dataZiggProducts[i].index == 0)
 				{
-					listLock.RemoveAt(i);
+					listLock.Remove(GetBaseProduct(dataConfig.dataZiggProducts[i].idProduct));
 					dataConfig.dataZiggProducts[i].index = 1;
 				}
 			}

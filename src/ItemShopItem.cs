@@ -42,7 +42,15 @@ public class ItemShopItem : MonoBehaviour
         switch (state)
         {
             case BaseItem.State.gold:
-                if (gm.Profit >= str.price) gm.buyItemGold(str);
+                if (gm.Profit >= str.price)
+                {
+                    // Tutorial quest 5 counts the auto harvest bought, quests 7 and 12 any item
+                    // (read before the purchase shows the next offer on this card).
+                    int q = gm.dataConfig.questTutorial.indexQuest;
+                    bool quest = q == 7 || q == 12 || q == 5 && str.idItem == gm.baseItemAuto.idTypeItem;
+                    gm.buyItemGold(str);
+                    if (quest) gm.checkTutorial(1);
+                }
                 else gm.OpenThieuCoin();
                 break;
             case BaseItem.State.seed:

@@ -265,9 +265,9 @@ public class ProductControl : MonoBehaviour
         gm.ChangeAllColorButtonUpgrade();
         gm.audioControl.OpenButtonNormal();
         gm.CheckMission(11, n);
-        // Tutorial quests 1 and 8 count levels bought.
+        // Tutorial quests 1, 8, 11 and 13 count levels bought.
         int q = gm.dataConfig.questTutorial.indexQuest;
-        if (q == 1 || q == 8) gm.checkTutorial(n);
+        if (q == 1 || q == 8 || q == 11 || q == 13) gm.checkTutorial(n);
     }
 
     /// <summary>Free levels (seed shop).</summary>

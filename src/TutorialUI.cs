@@ -4,7 +4,8 @@ using UnityEngine.UI;
 /// <summary>
 /// The tutorial quest panel: the current quest (GameManager.basetutorial[indexQuest]) and its
 /// progress; once done, Claim pays the coin reward, flies coins from imgCoin and moves to the
-/// next quest; past the last quest the panel hides.
+/// next quest; from quest 15 on (a finished tutorial, as GameManager.checkLevel has it) the panel
+/// hides.
 /// </summary>
 public class TutorialUI : MonoBehaviour
 {
@@ -16,7 +17,7 @@ public class TutorialUI : MonoBehaviour
     {
         GameManager gm = GameManager.Instance;
         int q = gm.dataConfig.questTutorial.indexQuest;
-        if (q >= gm.basetutorial.Length)
+        if (q >= 15)
         {
             gameObject.SetActive(false);
             return;

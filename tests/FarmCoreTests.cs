@@ -84,6 +84,20 @@ public class FarmCoreTests : FarmTest
     }
 
     [Fact]
+    public void ChoiceOffersGoldenCropsFromTierOneAndVipFromTierTwo()
+    {
+        Load();
+        var golden = Gm.baseProducts.First(p => p.idProduct.Contains("golden"));
+        var vip = Gm.baseProducts.First(p => p.qualityItem == 4);
+        Gm.GetDatazigg(golden.idProduct).index = 1;
+        Gm.GetDatazigg(vip.idProduct).index = 1;
+        G(0).OnClickLock();
+        var offered = Gm.choseProductControl.itemChoseProducts.Where(c => c.gameObject.activeSelf).Select(c => c.product).ToList();
+        Assert.Contains(golden, offered);
+        Assert.DoesNotContain(vip, offered);
+    }
+
+    [Fact]
     public void OnlyTheNextGroundSells()
     {
         Load();
@@ -304,6 +318,8 @@ public class FarmCoreTests : FarmTest
         Assert.Equal("23:59:59", Gm.uIControl.txtTimeRainBow.text);
         Input("GameManager.ShowRainBow");
         Assert.Equal(end.AddHours(24), GameManager.ReadTimestamp(Gm.dataConfig.timeRainBow));
+        Assert.Equal(3, Gm.scaleRainbow);
+        Reopen(0);
         Assert.Equal(3, Gm.scaleRainbow);
     }
 }

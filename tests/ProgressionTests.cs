@@ -144,6 +144,64 @@ public class ProgressionTests : FarmTest
     }
 
     [Fact]
+    public void TutorialShopQuestsGoOnByTheGuidedTaps()
+    {
+        Load();
+        Input("buttonTur.Click");
+        Input("buttonTur.Click");
+        var q = Gm.dataConfig.questTutorial;
+        (q.indexQuest, q.currentValue, Gm.Profit) = (4, 1000, 1000);
+        Input("TutorialUI.Claim"); // quest 5: the guide points at the shop, then at its first card
+        Input("buttonTur.Click");
+        Assert.Equal("Auto harvest", Gm.itemShopNormal[0].txtName.text);
+        Input("buttonTur.Click");
+        Assert.True(Gm.listGroundData.data[0].isAuto);
+        Input("TutorialUI.Claim");
+        Assert.Equal(6, q.indexQuest);
+        Plant(1);
+        Input("TutorialUI.Claim");
+        Assert.Equal("Buy an item in the shop", Gm.tutorialUI.txtQuest.text);
+        Input("itemShopNormal0.Buy");
+        Input("TutorialUI.Claim");
+        Assert.Equal(8, q.indexQuest);
+    }
+
+    [Fact]
+    public void ALevelSixTutorialCanBeFinished()
+    {
+        Load();
+        Plant(0);
+        Gm.dataConfig.level = 6;
+        Gm.dataConfig.questTutorial.indexQuest = -1;
+        Input("pause");
+        EngineLoop.Clear();
+        Application.persistentDataPath = dir;
+        Load();
+        var tut = Gm.tutorialUI;
+        Assert.Equal("Upgrade crops 25 times", tut.txtQuest.text);
+        Gm.Profit = 1e12;
+        Input("GameManager.UpGradeButton");
+        Input("GameManager.ChangeTypeUpgrade");
+        for (int i = 0; i < 3; i++) Input("ground0.OnClickUpgrade");
+        Input("TutorialUI.Claim");
+        Input("GameManager.UpGradeButton");
+        Input("GameManager.OpenShop 0");
+        Input("itemShopNormal0.Buy");
+        Input("itemShopNormal0.Buy");
+        Input("TutorialUI.Claim");
+        Assert.Equal("Upgrade crops 50 times", tut.txtQuest.text);
+        Input("GameManager.UpGradeButton");
+        for (int i = 0; i < 5; i++) Input("ground0.OnClickUpgrade");
+        Input("TutorialUI.Claim");
+        Input("GameManager.UpGradeButton");
+        Input("GameManager.ShowDailyBonus");
+        Input("GameManager.ClampDaily");
+        Input("TutorialUI.Claim");
+        Assert.Equal(15, Gm.dataConfig.questTutorial.indexQuest);
+        Assert.False(tut.gameObject.activeSelf); // quest 15 on is a finished tutorial
+    }
+
+    [Fact]
     public void MissionsProgressClaimAndRerollByAd()
     {
         Load();
@@ -294,6 +352,20 @@ public class ProgressionTests : FarmTest
         var next = gold.Last();
         Assert.Equal((4, 26, 1e18), (next.idItem, next.index, next.price));
         Assert.Equal(27, Gm.listGroundData.maxIndexScaleAllProfit);
+    }
+
+    [Fact]
+    public void SeedProfitX3PackTriplesItsOwnGround()
+    {
+        Load();
+        Plant(0);
+        Gm.PowerSeedBonus = 0;
+        var pack = Gm.listGroundData.itemSeedList.Single(x => x.idItem == 14);
+        Gm.Seed = pack.price;
+        double before = Gm.productControl[0].profit;
+        Gm.buyItemSeed(pack);
+        Assert.Equal(3 * before, Gm.productControl[0].profit);
+        Assert.All(Gm.listGroundData.data.Skip(1), d => Assert.Equal(1, d.ScaleProfit));
     }
 
     [Theory]

@@ -239,7 +239,9 @@ public class ServicesTests : FarmTest, IDisposable
         Input("GameManager.unlockAllCommon");
         Run(0.1f);
         Assert.True(Gm.dataConfig.buyAllCommon);
-        Assert.True(LockedCommon < locked);
+        Assert.Equal(0, LockedCommon);
+        Assert.DoesNotContain(Gm.listLock, p => p.qualityItem == 0);
+        Assert.Contains(Gm.listLock, p => p.qualityItem == 1);
         Assert.True(Gm.uIControl.thankIap.activeSelf);
         Input("show SalePlant");
         Assert.DoesNotContain(sp.panel[4], sp.panelShow);
@@ -286,6 +288,9 @@ public class ServicesTests : FarmTest, IDisposable
         Input("show WheelRoda");
         Input("WheelRoda.buy1spinCash"); // a gem spend posts the player's stats (putdatauser)
         Until(() => Ask("top").Contains("\"level\":\"7\""));
+        StoreStandIn.ApproveNextPurchase("unlockallcommon"); // a $10 pack posts its dollars
+        Input("GameManager.unlockAllCommon");
+        Until(() => Ask("topdolar").Contains("\"dollar\":\"10\""));
         Input("ControlPanelRank.Close");
         Input("GameManager.LoginFB");
         var rank = Find<ControlPanelRank>("ControlPanelRank");
@@ -296,9 +301,11 @@ public class ServicesTests : FarmTest, IDisposable
         Assert.Equal("1", rank.txtMyRank.text);
         Assert.False(rank.objLoading.activeSelf || rank.objError.activeSelf);
         Assert.False(rank.contentTopIAP.gameObject.activeInHierarchy);
-        Input("ControlPanelRank.ShowTab 1"); // the dollars tab shows its list alone
+        Until(() => Gm.dataConfig.listTopIAP.Length == 1);
+        Input("ControlPanelRank.ShowTab 1"); // the dollars tab shows its list alone, and signing in again kept the dollars
         Assert.True(rank.contentTopIAP.gameObject.activeInHierarchy);
         Assert.False(rank.contentTopUser.gameObject.activeInHierarchy);
+        Assert.Equal("$10", rank.contentTopIAP.GetChild(0).GetChild(2).GetComponent<Text>().text);
     }
 
     [Fact]

@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 
 static class Program
 {
-    // Player stats as posted by putdatauser, and each player's cloud save, by facebook_id.
+    // Player stats as posted by putdatauser (cash and dollars summed over the posts), and each player's cloud save, by facebook_id.
     class State
     {
         public Dictionary<string, Dictionary<string, string>> players { get; set; } = new();
@@ -95,7 +95,11 @@ static class Program
         switch (action)
         {
             case "putdatauser":
+                // Each post carries one event's cash and dollars: they add to the player's totals; the other fields are the latest.
+                var old = state.players.GetValueOrDefault(id);
                 state.players[id] = Fields.Where(q.ContainsKey).ToDictionary(k => k, k => q[k]);
+                foreach (var k in new[] { "cash", "dollar" })
+                    if (old != null) state.players[id][k] = (Num(old, k) + Num(state.players[id], k)).ToString(CultureInfo.InvariantCulture);
                 Save();
                 return "{\"status\":\"ok\"}";
             case "top":
