@@ -48,9 +48,7 @@ public class ComponentsTests : FarmTest
         Assert.True(ui.gameplayObj.activeSelf);
 
         Input("pause");
-        EngineLoop.Clear();
-        Application.persistentDataPath = dir;
-        Load();
+        Restart();
         Assert.Equal(0.3f, Gm.audioControl.bgGame.volume);
         Assert.Equal(0.6f, Gm.audioControl.playerUpSource.volume);
         Input("GameManager.OpenSetting");

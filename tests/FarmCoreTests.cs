@@ -28,9 +28,7 @@ public class FarmCoreTests : FarmTest
         d.lastTime = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().AddSeconds(-secondsAway));
         PlayerPrefs.SetString("data", JsonUtility.ToJson(d));
         PlayerPrefs.Save();
-        EngineLoop.Clear();
-        Application.persistentDataPath = dir;
-        Load();
+        Restart();
     }
 
     [Fact]

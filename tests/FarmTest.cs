@@ -31,6 +31,14 @@ public abstract class FarmTest : IDisposable
         EngineLoop.Tick(0.02f);
     }
 
+    /// <summary>A new session on the same save: the engine starts afresh and the farm loads again.</summary>
+    protected void Restart()
+    {
+        EngineLoop.Clear();
+        Application.persistentDataPath = dir;
+        Load();
+    }
+
     /// <summary>Runs the given seconds of frames at the game's frame rate.</summary>
     protected static void Run(float seconds) => Program.Wait(seconds);
 

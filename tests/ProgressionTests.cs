@@ -174,9 +174,7 @@ public class ProgressionTests : FarmTest
         Gm.dataConfig.level = 6;
         Gm.dataConfig.questTutorial.indexQuest = -1;
         Input("pause");
-        EngineLoop.Clear();
-        Application.persistentDataPath = dir;
-        Load();
+        Restart();
         var tut = Gm.tutorialUI;
         Assert.Equal("Upgrade crops 25 times", tut.txtQuest.text);
         Gm.Profit = 1e12;

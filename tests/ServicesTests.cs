@@ -350,8 +350,7 @@ public class ServicesTests : FarmTest, IDisposable
         Input("quit");
         EngineLoop.SendApplicationQuit(); // as the player does once its loop ends
         Assert.All(keys, k => Assert.True(NotificationManager.Scheduled.ContainsKey(PlayerPrefs.GetInt(k))));
-        EngineLoop.Clear();
-        Load();
+        Restart();
         Assert.Equal(43, Gm.Gem);
         Assert.Equal("50", Gm.uIControl.ProfitTxt.text);
         Assert.Equal(Gm.baseProducts[0], Gm.productControl[0].baseProduct);
