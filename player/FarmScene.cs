@@ -117,7 +117,7 @@ public static partial class Scenes
             var g = gm.productControl[i] = Add<ProductControl>("ground" + i, farm);
             // The price shows on the lock, the level and its price on the upgrade sign.
             g.txtPriceUnlock = Add<Text>("txtPriceUnlock", (g.lockObj = Make("lockObj", g.transform)).transform);
-            g.upgradeObj = Make("upgradeObj", g.transform);
+            g.upgradeObj = Make("upgradeObj", g.transform, false);
             g.txtLevel = Add<Text>("txtLevel", g.upgradeObj.transform);
             g.txtPriceUpgrade = Add<Text>("txtPriceUpgrade", g.upgradeObj.transform);
         }
@@ -174,14 +174,38 @@ public static partial class Scenes
         // The boost asks, purchase confirms, daily bonus, missions and the tutorial panel (shown once the first crop is chosen) too.
         foreach (var name in "rainAskObj loaAskObj AirAskObj confirmGemObj confirmSeedObj dailyBonusObj missionObj tutorialUI".Split(' ')) Find(name).SetActive(false);
         // And what the code shows when its time comes: the harvest button (with the truck), the boost and high buttons
-        // (by level), the daily panel, the bin's hold bar and the level-up popup's close button (once its reward is paid).
-        foreach (var o in new[] { ui.btnResetObj, ui.btnRainObj, ui.btnLoaObj, ui.btnHighObj, gm.panelDaily, ui.loadingThungRac.transform.parent.gameObject, ui.levelUpObj.btnClose }) o.SetActive(false);
+        // (by level), the daily panel, the bin's hold bar, the level-up popup's close button (once its reward is paid)
+        // and the VIP frames (for members).
+        foreach (var o in new[] { ui.btnResetObj, ui.btnRainObj, ui.btnLoaObj, ui.btnHighObj, gm.panelDaily, ui.loadingThungRac.transform.parent.gameObject, ui.levelUpObj.btnClose, ui.khungAvaVip, ui.khungAvaVipStats }) o.SetActive(false);
+        // What the code fills for a panel sits inside it, so it hides with it: the harvest panel, the market confirm,
+        // the season and high summaries, the high offer, the boost asks (a running boost's countdown in its counter),
+        // missions, stats, daily bonus, the shop's balances, the box button's offer and badge, and the HUD's seed
+        // (the seed counter that seeds fly to, at the top), gem and profit groups that the level shows.
+        Into(ui.resetObj, ui.totalSeedReset, ui.txtbonusCoin, ui.timeHarvestTxt, gm.btnFree, gm.btnNotFree);
+        Into(ui.confirmMarketObj, ui.txtConfirmToMarket);
+        Into(ui.endHarvest, ui.txtCountHarvest, ui.txtScaleHarvest.transform.parent);
+        Into(ui.endHighObj, ui.txtEndHigh);
+        Into(ui.highObj, ui.txtHigh);
+        Into(ui.rainAskObj, ui.txtAskRain, Into(ui.rainCountObjOnAsk, ui.rainTimeOnAskTxt));
+        Into(ui.loaAskObj, ui.txtAskLoa, Into(ui.loaCountObjAsk, ui.loaTimeOnAskTxt));
+        Into(ui.AirAskObj, ui.txtAskAir, Into(ui.AirCountObjOnAsk, ui.airTimeOnAskTxt));
+        Into(ui.missionObj, ui.missionUI);
+        Into(ui.statsObj, ui.statsLevelTxt, ui.statsHarvestTxt, ui.statsCropTxt, ui.statsGoldTxt, ui.txtNameStats, ui.ImgAvaStats, ui.khungAvaVipStats);
+        Into(ui.dailyBonusObj, ui.collectedDaily.Select(c => c.transform.parent).Concat(new Object[] { ui.txtMonth, ui.scale28, ui.ava28, ui.bg28, ui.frame28, ui.tomorrow, ui.onRewardObj, ui.offRewardObj, ui.btnClaimDailyBonus }).ToArray());
+        Into(gm.shop, ui.ProfitinShopTxt, ui.geminShopTxt, ui.seedinShopTxt);
+        Into(ui.btnBox, ui.itemOpenBox, ui.txtCountNotiBox.transform.parent);
+        Into(ui.uiSeed, ui.seedTxt, ui.seedAnim, ui.powerSeedTxt, ui.powerSeedBonusTxt).position = new Vector3(1.5f, 5.5f, 0);
+        Into(ui.uiGem, ui.gemTxt);
+        Into(ui.uiProfitPerSecond, ui.txtProfitsPerSeconds);
+        // The summaries close by their popuoout clip, which ends with the popup hidden.
+        foreach (var a in new[] { ui.endHarvest, ui.endHighObj }) a.AddClip("popuoout", 0.5f, "Hide");
+        Add<Text>("txtError", gm.panelRank.GetComponent<ControlPanelRank>().objError.transform).text = "The leaderboard could not be reached. Check your connection and try again.";
         // The wheel's labels: what WheelRoda pays for each slot (slot 0 is Item[0], slot i is Item[18 - i]).
         var rewards = ("+300% coins,3 spins,+25% seeds,50 gems,5 wooden boxes,1 gold box,+500% coins,2 spins,100 gems,Nothing," +
             "3 wooden boxes,+50% seeds,+1000% coins,2 wooden boxes,500 gems,20 gems,1 spin,+100% seeds").Split(',');
         for (int i = 0; i < 18; i++) wheel.itemController.Item[i == 0 ? 0 : 18 - i].txtCount.text = rewards[i];
         // The HUD's panels start hidden; an open popup keeps Back from opening the exit panel.
-        ui.popUps = new[] { ui.settingObj, ui.statsObj, ui.panelFeedBack, ui.seedInfo };
+        ui.popUps = new[] { ui.settingObj, ui.statsObj, ui.panelFeedBack, ui.seedInfo, ui.highObj };
         foreach (var p in ui.popUps.Append(ui.panelExitGame).Append(gm.popupUpdateGame)) p.SetActive(false);
         // The settings sliders call the game manager on every change, as their events are set in the scene.
         ui.musicSlider.onValueChanged.AddListener(v => gm.ChangeMusic());
@@ -189,6 +213,14 @@ public static partial class Scenes
     }
 
     static void Set(object owner, string field, object value) => owner.GetType().GetField(field).SetValue(owner, value);
+
+    /// <summary>Puts the parts (objects or components) inside the panel; returns the panel's transform.</summary>
+    static Transform Into(Object panel, params Object[] parts)
+    {
+        var at = panel is GameObject g ? g.transform : ((Component)panel).transform;
+        foreach (var p in parts) (p is GameObject o ? o.transform : ((Component)p).transform).SetParent(at, false);
+        return at;
+    }
 
     /// <summary>An object whose children hold one component each, in order.</summary>
     static GameObject Holder(string name, Transform parent, params System.Type[] children)

@@ -51,7 +51,7 @@ public static class Program
                 case "print" when w.Length > 1:
                     // The rest of the line is one name when it names an object ("Main Camera"), else a list of names.
                     var rest = string.Join(" ", w.Skip(1));
-                    foreach (var n in Scenes.Find(rest, false) != null ? new[] { rest } : w.Skip(1)) Console.WriteLine(n + ": " + Scenes.Find(n).transform.position); return;
+                    foreach (var n in Scenes.Find(rest, false) != null ? new[] { rest } : w.Skip(1)) Console.WriteLine(n + ": " + Scenes.Find(n).transform.position + (Scenes.Find(n).activeInHierarchy ? "" : " hidden")); return;
                 case "print": foreach (var t in Object.FindObjectsOfType<Text>().Where(t => t.gameObject.activeInHierarchy && t.text != "")) Console.WriteLine(t.name + ": " + t.text); return;
                 case "pause": EngineLoop.SendApplicationPause(true); return;
                 case "resume": EngineLoop.SendApplicationPause(false); return;
@@ -68,13 +68,15 @@ public static class Program
         catch (Exception e) { Console.WriteLine("? " + line + ": " + (e.InnerException ?? e).Message); }
     }
 
-    /// <summary>"Type.Method args" or "objectName.Method args": calls a public method as a button's click does.</summary>
+    /// <summary>"Type.Method args", "Type#N.Method args" (the Nth from 0, active ones first) or "objectName.Method args":
+    /// calls a public method as a button's click does.</summary>
     public static object Call(string target, params string[] args)
     {
-        int dot = target.LastIndexOf('.');
-        string who = target.Substring(0, dot), method = target.Substring(dot + 1);
+        int dot = target.LastIndexOf('.'), hash = target.IndexOf('#');
+        string who = target.Substring(0, hash > 0 ? hash : dot), method = target.Substring(dot + 1);
+        int nth = hash > 0 ? int.Parse(target.Substring(hash + 1, dot - hash - 1)) : 0;
         var go = Scenes.Find(who, false);
-        var comps = go != null ? go.GetComponents<Component>() : Object.FindObjectsOfType<Component>().Where(c => c.GetType().Name == who).OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1).Take(1).ToArray();
+        var comps = go != null ? go.GetComponents<Component>() : Object.FindObjectsOfType<Component>().Where(c => c.GetType().Name == who).OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1).Skip(nth).Take(1).ToArray();
         foreach (var c in comps)
             foreach (var m in c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
             {

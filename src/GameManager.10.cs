@@ -84,19 +84,12 @@ public partial class GameManager : MonoBehaviour
 
     /// <summary>
     /// Applies a level that CollectExp reached once its popup closes: scenery, HUD and tutorial by
-    /// level, the action buttons outside upgrade mode (pump from 3, speaker from 4, high above 8,
-    /// as leaving upgrade mode shows them), the trash bin from 5, the rank from 30 and the daily
-    /// bonus badge.
+    /// level, the action buttons, the trash bin from 5, the rank from 30 and the daily bonus badge.
     /// </summary>
     public void levelUp()
     {
         checkLevel();
-        if (stateGame == StateGame.normal)
-        {
-            uIControl.btnRainObj.SetActive(dataConfig.level >= 3);
-            uIControl.btnLoaObj.SetActive(dataConfig.level >= 4);
-            uIControl.btnHighObj.SetActive(dataConfig.level > 8);
-        }
+        ShowActionButtons();
         if (dataConfig.level >= 5)
         {
             ThungRac[PlayerPrefs.GetInt("trash")].gameObject.SetActive(true);
@@ -106,6 +99,20 @@ public partial class GameManager : MonoBehaviour
             uIControl.btnRank.SetActive(true);
         }
         CheckRedDaily();
+    }
+
+    /// <summary>
+    /// The action buttons by level outside upgrade mode (pump from 3, speaker from 4, high above 8,
+    /// as leaving upgrade mode shows them); the farm's start shows them for a reopened save.
+    /// </summary>
+    public void ShowActionButtons()
+    {
+        if (stateGame == StateGame.normal)
+        {
+            uIControl.btnRainObj.SetActive(dataConfig.level >= 3);
+            uIControl.btnLoaObj.SetActive(dataConfig.level >= 4);
+            uIControl.btnHighObj.SetActive(dataConfig.level > 8);
+        }
     }
 
     /// <summary>

@@ -529,6 +529,7 @@ public partial class GameManager : MonoBehaviour
             }
         }
         checkLevel();
+        ShowActionButtons();
         // The VIP offer shows from level 5 while any of the bundles has not been bought.
         if (!dataConfig.buyAllCommon || !dataConfig.buyAllvip || !dataConfig.buyAllUncommon || !dataConfig.buyGolden || !(dataConfig.buyGoldMember))
         {

@@ -690,6 +690,7 @@ public partial class GameManager : MonoBehaviour
                     // rainbow multiplier is fixed at 3.
                     if (dataConfig.timeRainBow != string.Empty)
                     {
+                        StopCoroutine("CountDownRainBow");
                         var timeRainbow = ReadTimestamp(dataConfig.timeRainBow).Subtract(UnbiasedTime.Instance.Now());
                         if (timeRainbow.TotalSeconds > 1)
                         {
@@ -718,6 +719,7 @@ public partial class GameManager : MonoBehaviour
 
                     if (dataConfig.timeThungRac != string.Empty)
                     {
+                        StopCoroutine("CountDownThungRac");
                         var timeThungRac = ReadTimestamp(dataConfig.timeThungRac).Subtract(UnbiasedTime.Instance.Now());
                         if (timeThungRac.TotalSeconds > 1)
                         {

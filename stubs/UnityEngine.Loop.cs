@@ -24,8 +24,8 @@ namespace UnityEngine
         public static void Tick(float deltaTime)
         {
             Time.Advance(deltaTime);
-            // A press picks the collider under the pointer, as the engine's mouse events do.
-            if (Input.GetMouseButtonDown(0) && Camera.main != null) Input.dragTarget = Hit(Camera.main.ScreenToWorldPoint(Input.mousePosition)) ?? Input.dragTarget;
+            // A press picks the collider under the pointer, or nothing, as the engine's mouse events do.
+            if (Input.GetMouseButtonDown(0) && Camera.main != null) Input.dragTarget = Hit(Camera.main.ScreenToWorldPoint(Input.mousePosition));
             var drag = Input.dragTarget;
             if (drag != null && drag.activeInHierarchy && drag.GetComponent<Collider2D>() is Collider2D col && col.enabled)
             {

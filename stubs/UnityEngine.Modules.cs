@@ -346,6 +346,7 @@ internal class ClipSet
     }
     // Each event, in the order given, is sent to the object's components at its time: "Name@t" at t seconds,
     // "Name" at the clip's end; "Name:arg" passes an argument. An event that plays a clip stops this one.
+    // "Hide" is not sent: it is the clip's key on the object's active flag, and hides the object.
     internal void Advance(Behaviour owner, float dt)
     {
         if (!running) return;
@@ -358,7 +359,8 @@ internal class ClipSet
             if (t < (at.Length > 1 ? float.Parse(at[1], CultureInfo.InvariantCulture) : c.length)) return;
             var p = at[0].Split(':');
             object arg = p.Length < 2 ? null : int.TryParse(p[1], out var i) ? i : float.TryParse(p[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : (object)p[1];
-            owner.gameObject.SendMessage(p[0], arg, SendMessageOptions.DontRequireReceiver);
+            if (p[0] == "Hide") owner.gameObject.SetActive(false);
+            else owner.gameObject.SendMessage(p[0], arg, SendMessageOptions.DontRequireReceiver);
             if (plays != play) return;
         }
         running = t < c.length;

@@ -235,9 +235,8 @@ public class ComponentsTests : FarmTest
     {
         Load();
         var target = Gm.uIControl.seedAnim.transform;
-        target.position = new Vector3(3, 5, 0);
         var coin = Record(Gm.uIControl.coinAnim, "scalenhe");
-        var from = Scenes.Find("positionGround0").transform;
+        var from = Gm.uIControl.txtScaleHarvest.transform.parent.GetChild(2); // where the season summary sends seeds from
         Gm.InitSeed(from);
         var seed = Gm.GetComponentInChildren<SeedFly>(true);
         Assert.DoesNotContain(seed, Gm.seedFlyList);
@@ -272,6 +271,12 @@ public class ComponentsTests : FarmTest
         Run(0.1f);
         Input("mouseup");
         Input("mouse 0 0");
+        Run(0.1f);
+        Input("mousedown"); // a press beside it drags nothing
+        Run(0.1f);
+        Input("mouse 108 0");
+        Run(0.1f);
+        Input("mouseup");
         Run(0.1f);
         Assert.Equal(at.x + 0.2f * Camera.main.orthographicSize * Camera.main.aspect, drag.position.x, 2);
         Assert.Equal(at.y, drag.position.y, 2);

@@ -45,7 +45,7 @@ public class FarmCoreTests : FarmTest
         Assert.Equal("0", Gm.uIControl.ProfitTxt.text);
         // Nothing shows before its time: the harvest, boost and high buttons, the daily panel, the bin's hold bar.
         var ui = Gm.uIControl;
-        Assert.DoesNotContain(true, new[] { ui.btnResetObj, ui.btnRainObj, ui.btnLoaObj, ui.btnHighObj, Gm.panelDaily, ui.loadingThungRac.transform.parent.gameObject }.Select(o => o.activeSelf));
+        Assert.DoesNotContain(true, new[] { ui.btnResetObj, ui.btnRainObj, ui.btnLoaObj, ui.btnHighObj, Gm.panelDaily, ui.loadingThungRac.transform.parent.gameObject, ui.khungAvaVip }.Select(o => o.activeSelf));
         AllGroundsInView();
     }
 
@@ -93,6 +93,8 @@ public class FarmCoreTests : FarmTest
         var offered = Gm.choseProductControl.itemChoseProducts.Where(c => c.gameObject.activeSelf).Select(c => c.product).ToList();
         Assert.Contains(golden, offered);
         Assert.DoesNotContain(vip, offered);
+        Input("ItemChoseProduct#1.ClickMe"); // typed input reaches the second card
+        Assert.Same(offered[1], G(0).baseProduct);
     }
 
     [Fact]
@@ -196,6 +198,7 @@ public class FarmCoreTests : FarmTest
         Plant(0);
         Gm.listGroundData.data[0].isAuto = true;
         Reopen(7200);
+        Assert.False(G(0).upgradeObj.activeSelf); // the upgrade sign shows in upgrade mode only
         Assert.True(Gm.getOffline.gameObject.activeSelf);
         Assert.False(Gm.uIControl.gameplayObj.activeSelf);
         string shown = Gm.getOffline.txtProfit.text;
@@ -274,6 +277,8 @@ public class FarmCoreTests : FarmTest
         Assert.True(Gm.uIControl.endHarvest.gameObject.activeSelf);
         Assert.Equal("Harvest Season #1", Gm.uIControl.txtCountHarvest.text);
         Assert.True(G(0).lockObj.activeSelf);
+        Run(3);
+        Assert.False(Gm.uIControl.endHarvest.gameObject.activeSelf);
     }
 
     [Fact]
@@ -285,6 +290,7 @@ public class FarmCoreTests : FarmTest
         Assert.True(Gm.uIControl.highObj.activeSelf);
         Input("GameManager.ChangeToHigh");
         Assert.Equal(GameManager.StateGame.high, Gm.stateGame);
+        Assert.False(Gm.uIControl.highObj.activeSelf);
         Assert.Equal("20s", Gm.uIControl.txtTimeHigh.text);
         Swipe(0);
         Assert.Equal(1, Gm.totalProfitHigh);
@@ -296,6 +302,8 @@ public class FarmCoreTests : FarmTest
         Assert.Equal(2, Gm.Profit);
         Assert.Equal("2", Gm.uIControl.txtEndHigh.text);
         Assert.Equal("2", Gm.uIControl.ProfitTxt.text);
+        Run(0.6f);
+        Assert.False(Gm.uIControl.endHighObj.gameObject.activeSelf);
         AllGroundsInView();
     }
 
@@ -319,5 +327,10 @@ public class FarmCoreTests : FarmTest
         Assert.Equal(3, Gm.scaleRainbow);
         Reopen(0);
         Assert.Equal(3, Gm.scaleRainbow);
+        Input("pause");
+        Input("resume");
+        var left = TimeSpan.Parse(Gm.uIControl.txtTimeRainBow.text);
+        Run(2.05f);
+        Assert.Equal((left - TimeSpan.FromSeconds(2)).ToString(), Gm.uIControl.txtTimeRainBow.text); // one countdown after resumes
     }
 }

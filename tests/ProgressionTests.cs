@@ -175,6 +175,7 @@ public class ProgressionTests : FarmTest
         Gm.dataConfig.questTutorial.indexQuest = -1;
         Input("pause");
         Restart();
+        Assert.Equal((true, true, false), (Ui.btnRainObj.activeSelf, Ui.btnLoaObj.activeSelf, Ui.btnHighObj.activeSelf)); // pump and speaker by level
         var tut = Gm.tutorialUI;
         Assert.Equal("Upgrade crops 25 times", tut.txtQuest.text);
         Gm.Profit = 1e12;
@@ -217,6 +218,7 @@ public class ProgressionTests : FarmTest
         Assert.Equal(1, Gm.dataConfig.listMission[0].currentValue);
         Assert.True(Ui.greenDailyMission.activeSelf);
         Input("GameManager.CloseMission");
+        Assert.False(row.gameObject.activeInHierarchy);
         Input("GameManager.OpenMissionPopUp");
         Assert.Equal("1/1", row.txtProgress.text);
         Assert.True(row.btnClaim.activeSelf);
@@ -308,6 +310,10 @@ public class ProgressionTests : FarmTest
         Assert.Equal(profit + 1800, Gm.Profit);
         Assert.Equal(TimeSpan.FromHours(4), Gm.timeCountThungRac);
         Assert.True(Ui.timeThungRactxt.gameObject.activeSelf);
+        Input("pause");
+        Input("resume");
+        Run(2.05f);
+        Assert.InRange(Gm.timeCountThungRac.TotalSeconds, 4 * 3600 - 3, 4 * 3600 - 1.5); // one countdown after a resume
         profit = Gm.Profit;
         Input("GameManager.clickthungRac");
         Assert.Equal(profit, Gm.Profit);
@@ -419,6 +425,7 @@ public class ProgressionTests : FarmTest
         SetNow(now);
         Load();
         Gm.dataConfig.level = 7;
+        Gm.dataConfig.indexOpenLastGround = 6;
         Gm.dataConfig.listMission[0].currentValue = 1;
         Input("GameManager.OpenMissionPopUp");
         Input("missionUI0.Claim");

@@ -103,6 +103,11 @@ public class ServicesTests : FarmTest, IDisposable
         Assert.False(tabs.toggle[2].isOn);
         Assert.True(tabs.panelToggle[3].activeSelf);
         Assert.False(tabs.panelToggle[1].activeSelf);
+        Gm.Gem = 200;
+        Input("shop11.buy 0");
+        Input("shop11.buy 2"); // the dog and the chicken, for gems, stand together
+        Assert.True(Scenes.Find("dog").activeSelf && Scenes.Find("chicken").activeSelf);
+        Assert.Equal(0, Gm.Gem);
     }
 
     [Fact]
@@ -291,6 +296,10 @@ public class ServicesTests : FarmTest, IDisposable
         StoreStandIn.ApproveNextPurchase("unlockallcommon"); // a $10 pack posts its dollars
         Input("GameManager.unlockAllCommon");
         Until(() => Ask("topdolar").Contains("\"dollar\":\"10\""));
+        Input("GameManager.OpenIapShop");
+        StoreStandIn.ApproveNextPurchase("gempack3"); // and $9.99 more adds up to the cent
+        Input("itemShopItems2.Buy");
+        Until(() => Ask("topdolar").Contains("\"dollar\":\"19.99\""));
         Input("ControlPanelRank.Close");
         Input("GameManager.LoginFB");
         var rank = Find<ControlPanelRank>("ControlPanelRank");
@@ -305,7 +314,7 @@ public class ServicesTests : FarmTest, IDisposable
         Input("ControlPanelRank.ShowTab 1"); // the dollars tab shows its list alone, and signing in again kept the dollars
         Assert.True(rank.contentTopIAP.gameObject.activeInHierarchy);
         Assert.False(rank.contentTopUser.gameObject.activeInHierarchy);
-        Assert.Equal("$10", rank.contentTopIAP.GetChild(0).GetChild(2).GetComponent<Text>().text);
+        Assert.Equal("$19.99", rank.contentTopIAP.GetChild(0).GetChild(2).GetComponent<Text>().text);
     }
 
     [Fact]

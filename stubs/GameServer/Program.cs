@@ -99,7 +99,7 @@ static class Program
                 var old = state.players.GetValueOrDefault(id);
                 state.players[id] = Fields.Where(q.ContainsKey).ToDictionary(k => k, k => q[k]);
                 foreach (var k in new[] { "cash", "dollar" })
-                    if (old != null) state.players[id][k] = (Num(old, k) + Num(state.players[id], k)).ToString(CultureInfo.InvariantCulture);
+                    if (old != null) state.players[id][k] = (Sum(old, k) + Sum(state.players[id], k)).ToString(CultureInfo.InvariantCulture);
                 Save();
                 return "{\"status\":\"ok\"}";
             case "top":
@@ -120,6 +120,10 @@ static class Program
 
     static double Num(Dictionary<string, string> p, string key) =>
         double.TryParse(p.GetValueOrDefault(key), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : 0;
+
+    // Totals are summed in decimal, so cents add up exactly ($0.99 three times is $2.97).
+    static decimal Sum(Dictionary<string, string> p, string key) =>
+        decimal.TryParse(p.GetValueOrDefault(key), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : 0;
 
     // Best first, at most 100 players, every field as the string that putdatauser stored.
     static string Ranking(IEnumerable<Dictionary<string, string>> players) =>
