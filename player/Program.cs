@@ -51,7 +51,12 @@ public static class Program
                 case "print" when w.Length > 1:
                     // The rest of the line is one name when it names an object ("Main Camera"), else a list of names.
                     var rest = string.Join(" ", w.Skip(1));
-                    foreach (var n in Scenes.Find(rest, false) != null ? new[] { rest } : w.Skip(1)) Console.WriteLine(n + ": " + Scenes.Find(n).transform.position + (Scenes.Find(n).activeInHierarchy ? "" : " hidden")); return;
+                    foreach (var n in Scenes.Find(rest, false) != null ? new[] { rest } : w.Skip(1))
+                    {
+                        var go = Scenes.Find(n);
+                        Console.WriteLine(n + ": " + go.transform.position + (go.activeInHierarchy ? "" : " hidden"));
+                    }
+                    return;
                 case "print": foreach (var t in Object.FindObjectsOfType<Text>().Where(t => t.gameObject.activeInHierarchy && t.text != "")) Console.WriteLine(t.name + ": " + t.text); return;
                 case "pause": EngineLoop.SendApplicationPause(true); return;
                 case "resume": EngineLoop.SendApplicationPause(false); return;
