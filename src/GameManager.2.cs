@@ -555,7 +555,7 @@ public partial class GameManager : MonoBehaviour {
         // The cached file is a plain path with no scheme, so it is read straight from disk.
         // Anything with a scheme goes through UnityWebRequest.
         if( url.Contains("://") || url.Contains(":///") ) {
-            var www = UnityWebRequest.Get( url );
+            using var www = UnityWebRequest.Get( url );
             yield return www.SendWebRequest();
             imgData = www.downloadHandler.data;
         } else {

@@ -520,7 +520,7 @@ public partial class GameManager : MonoBehaviour
                 LogEventBuy3pet();
             }
         }
-        if (count5 >= 14)
+        if (countShow >= 14)
         {
             if (!dataConfig.Buy5Decoration)
             {
@@ -768,6 +768,7 @@ public partial class GameManager : MonoBehaviour
             uIControl.txtBtnAir.gameObject.SetActive(true);
             dataConfig.scaleExp = 1;
             scaleAir = 1;
+            dieuhoa.active = false;
         }
         else
         {

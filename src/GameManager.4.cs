@@ -836,18 +836,17 @@ public partial class GameManager : MonoBehaviour
                 // offset plus 7, not plus 6.
                 if (index < 6)
                 {
-                    // The cycle offset is 14 times (maxIndexScaleAllProfit / 13), using integer
-                    // division on the gold counter, not the seed counter, so the seed price climbs
-                    // only as gold multiplier purchases pass multiples of 13.
-                    x1.price = baseItemScaleAllProfit.basePrice * System.Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfit / 13) + index);
+                    // The cycle offset is 14 times (maxIndexScaleAllProfitSeed / 13), using integer
+                    // division, so the seed price climbs by 14 steps each time the cycle repeats.
+                    x1.price = baseItemScaleAllProfit.basePrice * System.Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfitSeed / 13) + index);
                 }
                 else if (index >= 6 && index < 10)
                 {
-                    x1.price = baseItemScaleAllProfit.basePrice * System.Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfit / 13) + index + 1);
+                    x1.price = baseItemScaleAllProfit.basePrice * System.Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfitSeed / 13) + index + 1);
                 }
                 else
                 {
-                    x1.price = baseItemScaleAllProfit.basePrice * System.Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfit / 13) + index + 2);
+                    x1.price = baseItemScaleAllProfit.basePrice * System.Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfitSeed / 13) + index + 2);
                 }
                 x1.value = baseItemScaleAllProfit.level[index];
                 // The new entry records the counter value before it is incremented, so the first

@@ -169,8 +169,8 @@ public partial class GameManager : MonoBehaviour
             {
                 uIControl.rainBowBt.interactable = false;
             }
-            // VIP members always see the rainbow icon lit and its timer shown, whatever the
-            // mission count.
+            // VIP members always see the rainbow icon lit, whatever the mission count, and its
+            // timer while one runs.
             if (dataConfig.buyVipMember)
             {
                 if (!uIControl.txtTimeRainBow.gameObject.activeSelf)
@@ -191,9 +191,8 @@ public partial class GameManager : MonoBehaviour
             }
             else
             {
-                // This check only hides the timer when it is already inactive, so an active timer
-                // stays visible here.
-                if (!uIControl.txtTimeRainBow.gameObject.activeSelf)
+                // With no rainbow timer running, the timer text is hidden.
+                if (uIControl.txtTimeRainBow.gameObject.activeSelf)
                 {
                     uIControl.txtTimeRainBow.gameObject.SetActive(false);
                 }

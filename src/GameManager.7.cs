@@ -59,9 +59,8 @@ public partial class GameManager : MonoBehaviour
     }
     public void LogEventViewAds()
     {
-        // The counter restarts at 1 when no timestamp is stored or the day-of-month differs. Two
-        // dates a month apart on the same day number count as the same day.
-        if (dataConfig.timeLastAds == string.Empty || UnbiasedTime.Instance.Now().Day != ReadTimestamp(dataConfig.timeLastAds).Day)
+        // The counter restarts at 1 when no timestamp is stored or the date differs.
+        if (dataConfig.timeLastAds == string.Empty || UnbiasedTime.Instance.Now().Date != ReadTimestamp(dataConfig.timeLastAds).Date)
         {
             dataConfig.timeLastAds = WriteTimestamp(UnbiasedTime.Instance.Now());
             dataConfig.indexViewAds = 1;
@@ -125,9 +124,9 @@ public partial class GameManager : MonoBehaviour
     }
     public void LogEventOpenGame()
     {
+        checkUnlockPlant();
         LogUserProPerties();
         FirebaseAnalytics.LogEvent("open_game");
-        checkUnlockPlant();
     }
     public void LogEventClickSubCription(string id)
     {
@@ -220,8 +219,10 @@ public partial class GameManager : MonoBehaviour
         formData.AddField("country", PlayerPrefs.GetString("country"));
 
         byte[] rawData = formData.data;
-        var www = new WWW(idLink + "putdatauser", rawData);
-        yield return www;
+        using (var www = new WWW(idLink + "putdatauser", rawData))
+        {
+            yield return www;
+        }
     }
     public void LoginFB()
     {
@@ -252,16 +253,16 @@ public partial class GameManager : MonoBehaviour
     }
     private IEnumerator _GetDataTopNormal()
     {
-        // Requests the normal ranking for the current user id. The bytes are parsed before the
-        // error check, so an error response with a body still replaces the list.
+        // Requests the normal ranking for the current user id. Only an answer without an error
+        // replaces the list.
         using (var www = new WWW(Fbcontrol.Instance.GetId + "top&facebook_id=" + Fbcontrol.Instance.UserId))
         {
             yield return www;
-            if (www.bytes != null && www.bytes.Length >= 3)
+            if (www.error == null && www.bytes != null && www.bytes.Length >= 3)
             {
                 // The first three bytes of the response are skipped before the rest is decoded as
-                // UTF-8 JSON. A null body or one shorter than three bytes leaves listTopUser as it
-                // was.
+                // UTF-8 JSON. An error, a null body or one shorter than three bytes leaves
+                // listTopUser as it was.
                 var data = System.Text.Encoding.UTF8.GetString(www.bytes, 3, www.bytes.Length - 3);
                 dataConfig.listTopUser = JsonHelper.getJsonArray<ListTopUser>(data);
             }
@@ -285,10 +286,10 @@ public partial class GameManager : MonoBehaviour
         using (var www = new WWW(Fbcontrol.Instance.GetId + "topdolar"))
         {
             yield return www;
-            if (www.bytes != null && www.bytes.Length >= 3)
+            if (www.error == null && www.bytes != null && www.bytes.Length >= 3)
             {
-                // Same decoding as the normal ranking: three leading bytes are dropped, and a body
-                // under three bytes keeps the previous listTopIAP.
+                // Same decoding as the normal ranking: three leading bytes are dropped, and an
+                // error or a body under three bytes keeps the previous listTopIAP.
                 var data = System.Text.Encoding.UTF8.GetString(www.bytes, 3, www.bytes.Length - 3);
                 dataConfig.listTopIAP = JsonHelper.getJsonArray<ListTopIAP>(data);
             }
@@ -751,12 +752,14 @@ public partial class GameManager : MonoBehaviour
                 else if (dataConfig.scaleSun == 2 && dataConfig.scaleCloud == 2 && dataConfig.scaleLoa == 2)
                 {
                     // Same one-in-four split as on first launch: 0, 1 and 2 directly, and 3
-                    // becomes sale 10.
+                    // becomes sale 10. A draw of sale 2 with listLock empty keeps the previous
+                    // value.
                     int ind = UnityEngine.Random.Range(0, 100) % 4;
                    
                     if (ind < 3)
                     {
-                        dataConfig.indexSale = ind;
+                        if (ind != 2 || listLock.Count > 0)
+                            dataConfig.indexSale = ind;
                     }else
                     {
                         dataConfig.indexSale=10;
@@ -803,12 +806,14 @@ public partial class GameManager : MonoBehaviour
                         else
                         {
                             // % 3 gives 0, 1 or 2. The first two become sales 1 and 2, and 2
-                            // becomes sale 10, each at one in three.
+                            // becomes sale 10, each at one in three. Sale 2 with listLock empty
+                            // keeps the previous value.
                             int ind = UnityEngine.Random.Range(0, 100) % 3;
                            
                             if (ind < 2)
                             {
-                                dataConfig.indexSale = ind + 1;
+                                if (ind == 0 || listLock.Count > 0)
+                                    dataConfig.indexSale = ind + 1;
                             }else
                             {
                                 dataConfig.indexSale = 10;
@@ -819,9 +824,10 @@ public partial class GameManager : MonoBehaviour
                 {
                     if (dataConfig.scaleSun == 2)
                     {
-                        // indexSale is taken straight from 0..2 here, so sale 2 can be picked in
-                        // this branch without checking listLock.
+                        // indexSale is taken straight from 0..2 here; a draw of sale 2 with
+                        // listLock empty keeps indexSale's previous value.
                         int ind = UnityEngine.Random.Range(0, 100) % 3;
+                        if (ind != 2 || listLock.Count > 0)
                             dataConfig.indexSale = ind;
                     }
                     else if (listLock.Count > 0)
@@ -832,7 +838,8 @@ public partial class GameManager : MonoBehaviour
                 else
                 {
                     // Of 0, 1 and 2, the value 1 is replaced by sale 10, so this branch picks
-                    // sales 0, 2 or 10 at one in three each.
+                    // sales 0, 2 or 10 at one in three each. Sale 2 with listLock empty keeps the
+                    // previous value.
                     int ind = UnityEngine.Random.Range(0, 100) % 3;
                     if (ind == 1)
                     {
@@ -842,14 +849,17 @@ public partial class GameManager : MonoBehaviour
                     }
                     else
                     {
-                        dataConfig.indexSale = ind;
+                        if (ind == 0 || listLock.Count > 0)
+                            dataConfig.indexSale = ind;
                     }
 
                 }
                 switch (dataConfig.indexSale)
                 {
                     case 2:
-                        dataConfig.idProfitsSale = listLock[UnityEngine.Random.Range(0, listLock.Count)].idProduct;
+                        // A sale 2 kept from before with listLock now empty keeps its product.
+                        if (listLock.Count > 0)
+                            dataConfig.idProfitsSale = listLock[UnityEngine.Random.Range(0, listLock.Count)].idProduct;
 
                         break;
                     case 5:

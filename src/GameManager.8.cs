@@ -84,11 +84,12 @@ public partial class GameManager : MonoBehaviour
 		else if (dataConfig.scaleSun == 2 && dataConfig.scaleCloud == 2 && dataConfig.scaleLoa == 2)
 		{
 			// Range(0, 100) % 4 splits the 100 values evenly, so 0, 1, 2 and 10 (from 3) each come
-			// up 25 times in 100.
+			// up 25 times in 100. Offer 2 with listLock empty keeps the previous value.
 			int num = UnityEngine.Random.Range(0, 100) % 4;
 			if (num < 3)
 			{
-				dataConfig.indexSale = num;
+				if (num != 2 || listLock.Count > 0)
+					dataConfig.indexSale = num;
 			}
 			else
 			{
@@ -135,11 +136,13 @@ public partial class GameManager : MonoBehaviour
 			else
 			{
 				// 100 values % 3 gives 34 zeros and 33 each of 1 and 2. Zero maps to offer 1, one
-				// to offer 2, and two to offer 10.
+				// to offer 2, and two to offer 10. Offer 2 with listLock empty keeps the previous
+				// value.
 				int num4 = UnityEngine.Random.Range(0, 100) % 3;
 				if (num4 < 2)
 				{
-					dataConfig.indexSale = num4 + 1;
+					if (num4 == 0 || listLock.Count > 0)
+						dataConfig.indexSale = num4 + 1;
 				}
 				else
 				{
@@ -152,7 +155,8 @@ public partial class GameManager : MonoBehaviour
 			if (dataConfig.scaleSun == 2)
 			{
 				int num5 = UnityEngine.Random.Range(0, 100) % 3;
-				dataConfig.indexSale = num5;
+				if (num5 != 2 || listLock.Count > 0)
+					dataConfig.indexSale = num5;
 			}
 			else if (listLock.Count > 0)
 			{
@@ -161,7 +165,8 @@ public partial class GameManager : MonoBehaviour
 		}
 		else
 		{
-			// Here 0 gets 34 of the 100 draws, 1 (mapped to 10) gets 33, and 2 gets 33.
+			// Here 0 gets 34 of the 100 draws, 1 (mapped to 10) gets 33, and 2 gets 33. Offer 2
+			// with listLock empty keeps the previous value.
 			int num6 = UnityEngine.Random.Range(0, 100) % 3;
 			if (num6 == 1)
 			{
@@ -169,14 +174,17 @@ public partial class GameManager : MonoBehaviour
 			}
 			else
 			{
-				dataConfig.indexSale = num6;
+				if (num6 == 0 || listLock.Count > 0)
+					dataConfig.indexSale = num6;
 			}
 		}
 		switch (dataConfig.indexSale)
 		{
 		case 2:
-			// Offer 2 names one random still-locked product as its target.
-			dataConfig.idProfitsSale = listLock[UnityEngine.Random.Range(0, listLock.Count)].idProduct;
+			// Offer 2 names one random still-locked product as its target. One kept from before
+			// with listLock now empty keeps its product.
+			if (listLock.Count > 0)
+				dataConfig.idProfitsSale = listLock[UnityEngine.Random.Range(0, listLock.Count)].idProduct;
 			break;
 		case 5:
 			// The chained draws give each rarity one chance in four: legendary 1/4, rare 3/4 ×
@@ -271,7 +279,7 @@ public partial class GameManager : MonoBehaviour
 			CashEarn += 50.0;
 			for (int i = 0; i <= 6; i++)
 			{
-				InitGem(btnShareFB.transform);
+				InitGem(btnLikeFB.transform);
 			}
 			btnLikeFB.SetActive(value: false);
 		}

@@ -682,6 +682,7 @@ public partial class GameManager : MonoBehaviour
                             uIControl.txtBtnAir.gameObject.SetActive(true);
                             dataConfig.scaleExp = 1;
                             scaleAir = 1;
+                            dieuhoa.active = false;
                         }
                     }
 

@@ -373,14 +373,13 @@ public class ProgressionTests : FarmTest
     }
 
     [Theory]
-    [InlineData(2, 6, 2)]
-    [InlineData(7, 13, 22)]
-    [InlineData(11, 6, 13)]
-    public void SeedProfitForAllPriceSkipsSteps(int seedIndex, int goldIndex, int power)
+    [InlineData(2, 2)]
+    [InlineData(20, 22)] // a repeat adds 14 steps, counted by seed purchases (the gold counter stays at 6)
+    [InlineData(11, 13)]
+    public void SeedProfitForAllPriceSkipsSteps(int seedIndex, int power)
     {
         Load();
         Gm.listGroundData.maxIndexScaleAllProfitSeed = seedIndex;
-        Gm.listGroundData.maxIndexScaleAllProfit = goldIndex;
         Gm.Seed = 10;
         Input("GameManager.OpenShop 0");
         Input("itemShopNormal1.Buy");

@@ -108,6 +108,12 @@ public class ServicesTests : FarmTest, IDisposable
         Input("shop11.buy 2"); // the dog and the chicken, for gems, stand together
         Assert.True(Scenes.Find("dog").activeSelf && Scenes.Find("chicken").activeSelf);
         Assert.Equal(0, Gm.Gem);
+
+        var pets = new[] { "cat", "dog", "chicken", "vet" };
+        foreach (var d in Gm.dataConfig.listDecoration.Where(d => !pets.Contains(d.id)).Take(14)) d.unlockDecoration = 1;
+        Input("pause");
+        Restart(); // fourteen decorations owned, pets aside: the milestone is logged
+        Assert.True(Gm.dataConfig.Buy5Decoration);
     }
 
     [Fact]
@@ -190,6 +196,38 @@ public class ServicesTests : FarmTest, IDisposable
         Assert.Equal(expected >= 0, Gm.uIControl.saleBt.activeSelf);
         Assert.Equal(expected < 0 ? null : "Sale" + expected, ShownSale?.GetType().Name);
         if (expected == 2) Assert.Equal(Gm.GetBaseProduct(dc.idProfitsSale).nameProduct, ((Sale2)ShownSale).txtName.text);
+    }
+
+    [Theory]
+    [InlineData(4, 2, 1, 2)]  // the speaker at x4, the sun at x2: 77 % 3 draws sale 2
+    [InlineData(2, 2, 2, 6)]  // all three at x2: 86 % 4
+    [InlineData(1, 1, 4, 14)] // the pump alone at x4: 4 % 3, which stands for sale 2
+    [InlineData(1, 1, 1, 2)]  // none at x4: 77 % 3
+    public void FirstDayDrawOfTheLockedPlantSaleWithNothingLockedKeepsTheOfferBefore(int loa, int sun, int cloud, int seed)
+    {
+        Load();
+        var dc = Gm.dataConfig;
+        dc.firstTime = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().AddHours(-12));
+        dc.timeShowSale = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().AddHours(-3));
+        (dc.scaleLoa, dc.scaleSun, dc.scaleCloud, dc.indexSale) = (loa, sun, cloud, 0);
+        Gm.listLock.Clear();
+        UnityEngine.Random.InitState(seed);
+        Input("GameManager.CallSale");
+        Assert.Equal(0, dc.indexSale);
+        Assert.IsType<Sale0>(ShownSale);
+        ShownSale.Close();
+        UnityEngine.Random.InitState(seed);
+        Gm.GetNewSale(); // as when the window ends
+        Assert.Equal(0, dc.indexSale);
+
+        (dc.indexSale, dc.idProfitsSale) = (2, "blue_dream"); // a plant sale just bought unlocked the last plant
+        UnityEngine.Random.InitState(seed);
+        Gm.GetNewSale();
+        Assert.Equal((2, "blue_dream"), (dc.indexSale, dc.idProfitsSale));
+        dc.timeShowSale = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().AddHours(-3));
+        UnityEngine.Random.InitState(seed);
+        Input("GameManager.CallSale");
+        Assert.Equal(Gm.GetBaseProduct("blue_dream").nameProduct, ((Sale2)ShownSale).txtName.text);
     }
 
     [Fact]
