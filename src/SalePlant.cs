@@ -90,9 +90,8 @@ public class SalePlant : MonoBehaviour
         switch (indexSale)
         {
             case 0:
-                // With a single offer this still shows Next; pressing it leaves the index at 0
-                // because of the clamp in NextSale.
-                if (panelShow.Count >= 1)
+                // Next shows only while another offer follows.
+                if (panelShow.Count >= 2)
                 {
                     btnNext.SetActive(true);
                     btnPreview.SetActive(false);
@@ -110,9 +109,7 @@ public class SalePlant : MonoBehaviour
                         panelShow[i].SetActive(false);
                 break;
             case 1:
-                // Next stays visible when the count equals the index plus one, for example 2
-                // offers at index 1, so it is shown on the last page.
-                if (panelShow.Count >= 2)
+                if (panelShow.Count >= 3)
                 {
                     btnNext.SetActive(true);
                     btnPreview.SetActive(true);
@@ -131,7 +128,7 @@ public class SalePlant : MonoBehaviour
                         panelShow[i].SetActive(false);
                 break;
             case 2:
-                if (panelShow.Count >= 3)
+                if (panelShow.Count >= 4)
                 {
                     btnNext.SetActive(true);
                     btnPreview.SetActive(true);
@@ -149,7 +146,7 @@ public class SalePlant : MonoBehaviour
                         panelShow[i].SetActive(false);
                 break;
             case 3:
-                if (panelShow.Count >= 4)
+                if (panelShow.Count >= 5)
                 {
                     btnNext.SetActive(true);
                     btnPreview.SetActive(true);
@@ -167,7 +164,7 @@ public class SalePlant : MonoBehaviour
                         panelShow[i].SetActive(false);
                 break;
             case 4:
-                if (panelShow.Count >= 5)
+                if (panelShow.Count >= 6)
                 {
                     btnNext.SetActive(true);
                     btnPreview.SetActive(true);

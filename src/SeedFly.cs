@@ -16,7 +16,7 @@ public class SeedFly : MonoBehaviour
         {
             gameObject.SetActive(false);
             GameManager.Instance.seedFlyList.Add(this);
-            GameManager.Instance.uIControl.coinAnim.Play("scalenhe");
+            GameManager.Instance.uIControl.seedAnim.Play("scalenhe");
         });
     }
 }

@@ -136,12 +136,16 @@ public class ShopDecoration : MonoBehaviour
                         if (itemDecoration[index].nameclass.Contains("tuong")) GameManager.Instance.tuong.SetActive(false);
 
 
-                        // car2 and car7 turn on double seeds. A car bought here never turns it
-                        // off; only reselecting an owned car clears it.
+                        // car2 and car7 turn on double seeds, and any other car turns them off,
+                        // as reselecting an owned car does.
                         if (itemDecoration[index].nameclass.Contains("car2") ||
                             itemDecoration[index].nameclass.Contains("car7"))
                         {
                             GameManager.Instance.dataConfig.x2Seed = true;
+                        }
+                        else if (itemDecoration[index].nameclass.Contains("car"))
+                        {
+                            GameManager.Instance.dataConfig.x2Seed = false;
                         }
                     }
                     else
@@ -176,6 +180,9 @@ public class ShopDecoration : MonoBehaviour
                                     itemDecoration[i].imgColorBtnBuy.sprite = sprBtnBuy[1];
                                     GameManager.Instance.HideGameObjectDecoration(itemDecoration[i].decorationSelect.id);
                                 }
+                        // Double seeds follow the car in use, as on a gem purchase.
+                        if (itemDecoration[index].nameclass.Contains("car2") || itemDecoration[index].nameclass.Contains("car7")) GameManager.Instance.dataConfig.x2Seed = true;
+                        else if (itemDecoration[index].nameclass.Contains("car")) GameManager.Instance.dataConfig.x2Seed = false;
                     }
                     else
                     {
@@ -211,6 +218,8 @@ public class ShopDecoration : MonoBehaviour
                                         GameManager.Instance.HideGameObjectDecoration(itemDecoration[i]
                                             .decorationSelect.id);
                                     }
+                            if (itemDecoration[index].nameclass.Contains("car2") || itemDecoration[index].nameclass.Contains("car7")) GameManager.Instance.dataConfig.x2Seed = true;
+                            else if (itemDecoration[index].nameclass.Contains("car")) GameManager.Instance.dataConfig.x2Seed = false;
                         }
                         , 9);
                     break;

@@ -73,12 +73,14 @@ public class WheelRoda : MonoBehaviour
     
 
     /// <summary>
-    /// Every enable logs the visit and overwrites the stored spin time with the current time.
+    /// Every enable logs the visit. The first one ever stores the current time as the spin time, so
+    /// that a later day gets its free spin; a stored time is kept for Start's cooldown.
     /// </summary>
     private void OnEnable()
     {
         GameManager.Instance.LogEventSpin();
-        GameManager.Instance.dataConfig.timeSpin = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now());
+        if (GameManager.Instance.dataConfig.timeSpin == string.Empty)
+            GameManager.Instance.dataConfig.timeSpin = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now());
     }
 
     void Start()
@@ -183,6 +185,7 @@ public class WheelRoda : MonoBehaviour
             // The price rises by 10 per spin bought: with 0 bought it costs 10 gems, with 2 bought
             // it costs 30.
             txtCashSpin.text = (10 + GameManager.Instance.dataConfig.buyLuotQuay * 10).ToString();
+            StopCoroutine("CountDownSpin");
             StartCoroutine("CountDownSpin");
         }
     }
@@ -448,7 +451,8 @@ public class WheelRoda : MonoBehaviour
 
     /// <summary>
     /// Re-enables the spin button. When the saved spin time falls on a different day than now, this
-    /// grants one spin and resets the buy count, so the price returns to 10.
+    /// grants one spin, resets the buy count, so the price returns to 10, and stores now as the spin
+    /// time, so the day's spin is granted once.
     /// </summary>
     private void checkLuotQuay()
     {
@@ -456,10 +460,12 @@ public class WheelRoda : MonoBehaviour
 
         if(GameManager.Instance.dataConfig.timeSpin!=string.Empty)
         {
-            if (UnbiasedTime.Instance.Now().Day != GameManager.ReadTimestamp(GameManager.Instance.dataConfig.timeSpin).Day)
+            if (UnbiasedTime.Instance.Now().Date != GameManager.ReadTimestamp(GameManager.Instance.dataConfig.timeSpin).Date)
             {
                 GameManager.Instance.dataConfig.indexLuotQuay += 1;
+                txtLuotQuay.text = GameManager.Instance.dataConfig.indexLuotQuay.ToString();
                 GameManager.Instance.dataConfig.buyLuotQuay = 0;
+                GameManager.Instance.dataConfig.timeSpin = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now());
             }
         }
 
@@ -556,6 +562,7 @@ public class WheelRoda : MonoBehaviour
                 timeCountDown = timeCountDown.Add(new TimeSpan(2, 0, 0));
                 GameManager.Instance.dataConfig.timeSpin = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(2, 0, 0)));
                 txtTime.text = timeCountDown.Hours.ToString("00") + ":" + timeCountDown.Minutes.ToString("00") + ":" + timeCountDown.Seconds.ToString("00");
+                StopCoroutine("CountDownSpin");
                 StartCoroutine("CountDownSpin");
 
                 // Cancels an earlier spin notification before scheduling the new one, so only one
@@ -564,7 +571,7 @@ public class WheelRoda : MonoBehaviour
                 {
                     GameManager.Instance.CancelNoti("spin");
                 }
-                GameManager.Instance.CallNoti(timeCountDown.Subtract(new TimeSpan(2, 0, 0)), "Lucky Spin to be ready to start, come back and receive attractive gifts.", "spin");
+                GameManager.Instance.CallNoti(timeCountDown, "Lucky Spin to be ready to start, come back and receive attractive gifts.", "spin");
 
             }, 8);
         }

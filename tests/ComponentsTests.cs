@@ -235,7 +235,8 @@ public class ComponentsTests : FarmTest
     {
         Load();
         var target = Gm.uIControl.seedAnim.transform;
-        var coin = Record(Gm.uIControl.coinAnim, "scalenhe");
+        var counter = Record(Gm.uIControl.seedAnim, "scalenhe");
+        Gm.uIControl.uiSeed.SetActive(true); // as from level 6
         var from = Gm.uIControl.txtScaleHarvest.transform.parent.GetChild(2); // where the season summary sends seeds from
         Gm.InitSeed(from);
         var seed = Gm.GetComponentInChildren<SeedFly>(true);
@@ -247,7 +248,7 @@ public class ComponentsTests : FarmTest
         Assert.True(Vector3.Distance(target.position, seed.transform.position) < 1e-4f);
         Assert.False(seed.gameObject.activeSelf);
         Assert.Contains(seed, Gm.seedFlyList);
-        Assert.Equal("scalenhe", coin.last);
+        Assert.Equal("scalenhe", counter.last);
 
         Gm.InitSeed(from);
         Assert.True(seed.gameObject.activeSelf);

@@ -91,6 +91,7 @@ public class ServicesTests : FarmTest, IDisposable
         Assert.True(Gm.dataConfig.x2Seed);
         Input("shop2.buy 0"); // car1 for 10000 coins: the car shown before goes back to owned
         Assert.Equal(10000, Gm.Profit);
+        Assert.False(Gm.dataConfig.x2Seed);
         Assert.True(Scenes.Find("car1").activeSelf);
         Assert.False(Scenes.Find("car2").activeSelf);
         Assert.Equal("Select", cars.itemDecoration[1].txtBtBuy.text);
@@ -119,10 +120,14 @@ public class ServicesTests : FarmTest, IDisposable
     [Fact]
     public void WheelSpinsFreeShowsAndClaimsTheRewardThenSellsSpinsForGems()
     {
+        UnbiasedTime.Instance.timeOffset = (DateTime.Today.AddHours(12) - DateTime.Now).Ticks; // noon, clear of midnight
         Load();
         var wheel = Find<WheelRoda>("WheelRoda");
-        Input("show WheelRoda");
+        Gm.dataConfig.timeSpin = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().AddDays(-1));
+        Gm.dataConfig.indexLuotQuay = 0;
+        Input("show WheelRoda"); // last opened yesterday: today's free spin
         Run(0.1f);
+        Assert.Equal((1, "1"), (Gm.dataConfig.indexLuotQuay, wheel.txtLuotQuay.text));
         UnityEngine.Random.InitState(1); // draws 24: the 50 gems slot
         Input("WheelRoda.quay");
         Assert.Equal(0, Gm.dataConfig.indexLuotQuay);
@@ -149,6 +154,19 @@ public class ServicesTests : FarmTest, IDisposable
         Assert.Equal(1, Gm.dataConfig.indexLuotQuay);
         Assert.True(Gm.uIControl.thieuGemObj.activeSelf);
         Assert.False(wheel.gameObject.activeSelf);
+
+        Gm.dataConfig.timeSpin = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().AddMinutes(1)); // an ad's cooldown, a minute left
+        Gm.dataConfig.indexLuotQuay = 0;
+        Input("pause");
+        Restart();
+        wheel = Find<WheelRoda>("WheelRoda");
+        Input("show WheelRoda");
+        Run(0.1f);
+        Assert.Equal("00:00:59", wheel.txtTime.text);
+        Input("WheelRoda.quay");
+        Input("WheelRoda.quay"); // pressed again with no spin: still one countdown
+        Run(2.05f);
+        Assert.Equal("00:00:57", wheel.txtTime.text);
     }
 
     static SaleOffer ShownSale => Object.FindObjectsOfType<SaleOffer>().SingleOrDefault(s => s.gameObject.activeInHierarchy);
