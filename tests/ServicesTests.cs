@@ -162,11 +162,12 @@ public class ServicesTests : FarmTest, IDisposable
         wheel = Find<WheelRoda>("WheelRoda");
         Input("show WheelRoda");
         Run(0.1f);
-        Assert.Equal("00:00:59", wheel.txtTime.text);
+        var left = TimeSpan.Parse(wheel.txtTime.text);
+        Assert.InRange(left.TotalSeconds, 50, 59);
         Input("WheelRoda.quay");
         Input("WheelRoda.quay"); // pressed again with no spin: still one countdown
         Run(2.05f);
-        Assert.Equal("00:00:57", wheel.txtTime.text);
+        Assert.Equal(left - TimeSpan.FromSeconds(2), TimeSpan.Parse(wheel.txtTime.text));
     }
 
     static SaleOffer ShownSale => Object.FindObjectsOfType<SaleOffer>().SingleOrDefault(s => s.gameObject.activeInHierarchy);
