@@ -33,8 +33,7 @@ public partial class GameManager : MonoBehaviour
     /// <summary>
     /// Sets which scenery, scenery buttons and HUD elements are visible for the current level, and
     /// seeds the tutorial quest index on first entry. Each case sets every element itself rather
-    /// than building on the previous level, so a case can be edited alone. The level is cast to
-    /// int, so a fractional level uses its whole part (3.7 runs case 3). A level of 0 or below
+    /// than building on the previous level, so a case can be edited alone. A level of 0 or below
     /// matches no case and changes nothing.
     /// </summary>
     public void checkLevel()
@@ -45,7 +44,7 @@ public partial class GameManager : MonoBehaviour
             // starting index: 1 gives 0, 2 gives 2, 3 gives 4, 4 gives 6, 5 gives 8, 6 gives 11, 7
             // to 10 give 14, and above 10 gives 15. An index that is already set is never
             // overwritten here, so saved progress survives a level check.
-            switch ((int)dataConfig.level)
+            switch (dataConfig.level)
             {
                 case 1:
                     bgInGame.bg_hangrao.SetActive(true);
@@ -595,9 +594,9 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public IEnumerator changeText(Text txt)
     {
-        txt.color = new UnityEngine.Color32(255, 255, 255, 0);
+        txt.color = new Color32(255, 255, 255, 0);
         yield return new WaitForSeconds(0.5f);
-        txt.color = new UnityEngine.Color32(255, 255, 255, 255);
+        txt.color = new Color32(255, 255, 255, 255);
     }
 
     /// <summary>
@@ -615,7 +614,7 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public void loadData()
     {
-        if (UnityEngine.PlayerPrefs.GetInt("loginFB") == 1)
+        if (PlayerPrefs.GetInt("loginFB") == 1)
         {
             SaveGame.Instance.GetDataCurrent();
             SaveGame.Instance.LoadBt();
