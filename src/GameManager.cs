@@ -501,12 +501,12 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public void ShowProfitsPerSeconds()
     {
-        double a = 0;
+        double total = 0;
         for (int i = 0; i < productControl.Length; i++)
         {
-            a += (productControl[i].GetProfitPerSeconds());
+            total += (productControl[i].GetProfitPerSeconds());
         }
-        uIControl.txtProfitsPerSeconds.text = GetTextUnit(a) + "/s";
+        uIControl.txtProfitsPerSeconds.text = GetTextUnit(total) + "/s";
     }
 
     private void OnApplicationPause(bool pause)
@@ -754,18 +754,18 @@ public partial class GameManager : MonoBehaviour
                     double secs = 0;
                     if (listGroundData.lastTime != string.Empty)
                     {
-                        var countTimes = UnbiasedTime.Instance.Now().Subtract(ReadTimestamp(listGroundData.lastTime));
-                        if (countTimes.TotalSeconds < 60)
+                        var awayTime = UnbiasedTime.Instance.Now().Subtract(ReadTimestamp(listGroundData.lastTime));
+                        if (awayTime.TotalSeconds < 60)
                         {
                             secs = 0;
                         }
-                        else if (countTimes.TotalHours > 8)
+                        else if (awayTime.TotalHours > 8)
                         {
                             secs = 8 * 60 * 60;
                         }
                         else
                         {
-                            secs = countTimes.TotalSeconds;
+                            secs = awayTime.TotalSeconds;
                         }
                     }
 
