@@ -448,59 +448,59 @@ public partial class GameManager : MonoBehaviour {
 	/// </summary>
 	public void UnlockGround(int index){
 
-		StructItemList item = new StructItemList();
-		item.idItem = baseItemAuto.idTypeItem;
-		item.state = BaseItem.State.gold;
-		item.index = index;
-		item.price = baseItemAuto.startlevelPrice[index];
-		item.value = baseItemAuto.startlevelValueItem[index];
+		StructItemList autoItem = new StructItemList();
+		autoItem.idItem = baseItemAuto.idTypeItem;
+		autoItem.state = BaseItem.State.gold;
+		autoItem.index = index;
+		autoItem.price = baseItemAuto.startlevelPrice[index];
+		autoItem.value = baseItemAuto.startlevelValueItem[index];
 
-		listGroundData.structItemList.Add(item);
+		listGroundData.structItemList.Add(autoItem);
 
-		StructItemList item1 = new StructItemList();
-		item1.idItem = baseItemSaleUpgrade.idTypeItem;
-		item1.state = BaseItem.State.gold;
+		StructItemList saleItem = new StructItemList();
+		saleItem.idItem = baseItemSaleUpgrade.idTypeItem;
+		saleItem.state = BaseItem.State.gold;
 		// The shop index is the item's value truncated to int, not the plot index.
-		item1.index = (int)(baseItemSaleUpgrade.startlevelValueItem[index]);
-		item1.price = baseItemSaleUpgrade.startlevelPrice[index];
-		item1.value = baseItemSaleUpgrade.startlevelValueItem[index];
-		listGroundData.structItemList.Add(item1);
+		saleItem.index = (int)(baseItemSaleUpgrade.startlevelValueItem[index]);
+		saleItem.price = baseItemSaleUpgrade.startlevelPrice[index];
+		saleItem.value = baseItemSaleUpgrade.startlevelValueItem[index];
+		listGroundData.structItemList.Add(saleItem);
 
 
 		for (int i = 0; i < baseItemScale1Profit[index].level.Length; i++)
 		{
-			StructItemList itemx = new StructItemList();
-			itemx.idItem = baseItemScale1Profit[index].idTypeItem;
-			itemx.state = BaseItem.State.gold;
-			itemx.index = index;
+			StructItemList profitItem = new StructItemList();
+			profitItem.idItem = baseItemScale1Profit[index].idTypeItem;
+			profitItem.state = BaseItem.State.gold;
+			profitItem.index = index;
 			// Per-plot profit levels are priced basePrice × scaleValue^i, with one item per entry
 			// in level.
-			itemx.price = baseItemScale1Profit[index].basePrice * Math.Pow(baseItemScale1Profit[index].scaleValue,i);
-			itemx.value = baseItemScale1Profit[index].level[i];
-			listGroundData.structItemList.Add(itemx);
+			profitItem.price = baseItemScale1Profit[index].basePrice * Math.Pow(baseItemScale1Profit[index].scaleValue,i);
+			profitItem.value = baseItemScale1Profit[index].level[i];
+			listGroundData.structItemList.Add(profitItem);
 		}
 		 
 
 		// This extra start-level item uses the same type and plot index as the scaled ones. It is
 		// added before sorting, so its place comes from the sort.
-		StructItemList item2 = new StructItemList();
-		item2.idItem = baseItemScale1Profit[index].idTypeItem;
-		item2.state = BaseItem.State.gold;
-		item2.index = index;
-		item2.price = baseItemScale1Profit[index].startlevelPrice[0];
-		item2.value = baseItemScale1Profit[index].startlevelValueItem[0]; 
-		listGroundData.structItemList.Add(item2);
+		StructItemList startProfitItem = new StructItemList();
+		startProfitItem.idItem = baseItemScale1Profit[index].idTypeItem;
+		startProfitItem.state = BaseItem.State.gold;
+		startProfitItem.index = index;
+		startProfitItem.price = baseItemScale1Profit[index].startlevelPrice[0];
+		startProfitItem.value = baseItemScale1Profit[index].startlevelValueItem[0]; 
+		listGroundData.structItemList.Add(startProfitItem);
 
 
 		listGroundData.structItemList.Sort();
 
-		StructItemList sb = new StructItemList();
-		sb.idItem = baseSaleUpgradeSeed.idTypeItem;
-		sb.state = BaseItem.State.seed;
-		sb.index = (int)(baseSaleUpgradeSeed.startlevelValueItem[index]);
-		sb.price = baseSaleUpgradeSeed.startlevelPrice[index];
-		sb.value = baseSaleUpgradeSeed.startlevelValueItem[index];
-		listGroundData.itemSeedList.Add(sb);
+		StructItemList saleSeedItem = new StructItemList();
+		saleSeedItem.idItem = baseSaleUpgradeSeed.idTypeItem;
+		saleSeedItem.state = BaseItem.State.seed;
+		saleSeedItem.index = (int)(baseSaleUpgradeSeed.startlevelValueItem[index]);
+		saleSeedItem.price = baseSaleUpgradeSeed.startlevelPrice[index];
+		saleSeedItem.value = baseSaleUpgradeSeed.startlevelValueItem[index];
+		listGroundData.itemSeedList.Add(saleSeedItem);
 
 		for (int i = 0; i < basex31Profits.startlevelPrice.Length; i++)
 		{
@@ -520,13 +520,13 @@ public partial class GameManager : MonoBehaviour {
 
 		for (int i = 0; i < baseupgradeProfit[index].startlevelPrice.Length; i++)
 		{
-			StructItemList u = new StructItemList();
-			u.idItem = baseupgradeProfit[index].idTypeItem;
-			u.state = BaseItem.State.seed;
-			u.index = i;
-			u.price = baseupgradeProfit[index].startlevelPrice[i];
-			u.value = baseupgradeProfit[index].startlevelValueItem[i];
-			listGroundData.itemSeedList.Add(u);
+			StructItemList upgradeItem = new StructItemList();
+			upgradeItem.idItem = baseupgradeProfit[index].idTypeItem;
+			upgradeItem.state = BaseItem.State.seed;
+			upgradeItem.index = i;
+			upgradeItem.price = baseupgradeProfit[index].startlevelPrice[i];
+			upgradeItem.value = baseupgradeProfit[index].startlevelValueItem[i];
+			listGroundData.itemSeedList.Add(upgradeItem);
 		}
 
 		listGroundData.itemSeedList.Sort();
