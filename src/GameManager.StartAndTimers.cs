@@ -34,19 +34,19 @@ public partial class GameManager : MonoBehaviour
         if (listGroundData.lastTime != string.Empty)
         {
             // Gap between the saved last time and now, read from UnbiasedTime.
-            var timeenterGame = UnbiasedTime.Instance.Now().Subtract(ReadTimestamp(listGroundData.lastTime));
+            var timeAway = UnbiasedTime.Instance.Now().Subtract(ReadTimestamp(listGroundData.lastTime));
             // Gaps under 6 seconds count as no time away, so a quick restart pays nothing.
-            if (timeenterGame.TotalSeconds < 6)
+            if (timeAway.TotalSeconds < 6)
             {
                 timeBreak = 0;
             }
-            else if (timeenterGame.TotalHours > 8)
+            else if (timeAway.TotalHours > 8)
             {
                 timeBreak = 8 * 3600;
             }
             else
             {
-                timeBreak = timeenterGame.TotalSeconds;
+                timeBreak = timeAway.TotalSeconds;
             }
         }
 
@@ -217,10 +217,10 @@ public partial class GameManager : MonoBehaviour
         #region InitThungRac
         if (dataConfig.timeThungRac != string.Empty)
         {
-            var thungrac = ReadTimestamp(dataConfig.timeThungRac).Subtract(UnbiasedTime.Instance.Now());
-            if (thungrac.TotalSeconds > 1)
+            var timeThungRac = ReadTimestamp(dataConfig.timeThungRac).Subtract(UnbiasedTime.Instance.Now());
+            if (timeThungRac.TotalSeconds > 1)
             {
-                timeCountThungRac = thungrac;
+                timeCountThungRac = timeThungRac;
                 uIControl.timeThungRactxt.gameObject.SetActive(true);
 
                 // The bin index comes from the "trash" key. GetInt returns 0 when the key is
@@ -422,8 +422,8 @@ public partial class GameManager : MonoBehaviour
         {
             PlayerPrefs.SetInt("trash", 0);
         }
-        int countShow = 0;
-        int count5 = 0;
+        int countDecoration = 0;
+        int countPet = 0;
         // Only one bin can be in use (state 2). The priority is trash2 (index 1), then trash3
         // (index 2), then trash1 (index 0). Bins of lower priority that were also in use drop back
         // to owned (state 1).
@@ -491,14 +491,14 @@ public partial class GameManager : MonoBehaviour
                 listGameObjectDecoration[a].SetActive(false);
             }
             // The four pets are counted only while Buy3Pet is false. Every other decoration counts
-            // toward countShow when it is owned or in use.
+            // toward countDecoration when it is owned or in use.
             if ((dataDecoration.id == "cat" || dataDecoration.id == "dog" || dataDecoration.id == "chicken" || dataDecoration.id == "vet"))
             {
                 if (!dataConfig.Buy3Pet)
                 {
                     if (dataDecoration.unlockDecoration == 1 || dataDecoration.unlockDecoration == 2)
                     {
-                        count5++;
+                        countPet++;
                     }
                 }
             }
@@ -506,13 +506,13 @@ public partial class GameManager : MonoBehaviour
             {
                 if (dataDecoration.unlockDecoration == 2 || dataDecoration.unlockDecoration == 1)
                 {
-                    countShow++;
+                    countDecoration++;
                 }
             }
         }
         // Owning 3 of the pets sets the flag and logs the event only once, because the flag stops
         // it repeating.
-        if (count5 >= 3)
+        if (countPet >= 3)
         {
             if (!dataConfig.Buy3Pet)
             {
@@ -520,7 +520,7 @@ public partial class GameManager : MonoBehaviour
                 LogEventBuy3pet();
             }
         }
-        if (countShow >= 14)
+        if (countDecoration >= 14)
         {
             if (!dataConfig.Buy5Decoration)
             {
@@ -617,12 +617,12 @@ public partial class GameManager : MonoBehaviour
     {
         uIControl.txtScaleHarvest.text = "0%";
         yield return new WaitForSeconds(0.6f);
-        double x = 0;
+        double harvestBonus = 0;
         for (int i = 0; i < 60; i++)
         {
             yield return new WaitForFixedUpdate();
-            x += Seed * 2 / 60;
-            uIControl.txtScaleHarvest.text = GetTextUnit(x) + "%";
+            harvestBonus += Seed * 2 / 60;
+            uIControl.txtScaleHarvest.text = GetTextUnit(harvestBonus) + "%";
             InitSeed(uIControl.txtScaleHarvest.transform.parent.GetChild(2));
         }
         uIControl.txtScaleHarvest.text = GetTextUnit(Seed * 2) + "%";
@@ -960,34 +960,34 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     public string GetTextUnit(double value)
     {
-        int number = 0;
+        int exponent = 0;
         if (value > 0)
         {
             // The log is only taken for positive values. Zero and negative numbers use 0 and take
             // the under-1000 branch.
-            number = (int)(Math.Log(value, 1000));
+            exponent = (int)(Math.Log(value, 1000));
         }
         else
         {
-            number = 0;
+            exponent = 0;
         }
         if (value < 1000)
         {
             value = Math.Round(value);
             return value.ToString();
         }
-        value = value / (Math.Pow(1000, number));
+        value = value / (Math.Pow(1000, exponent));
         // The number of decimals drops as the leading value grows: 3 below 10, 2 below 100, and 1
         // otherwise.
         if (value < 10)
         {
-            return Math.Round(value, 3) + ((UnitString)(number - 1)).ToString();
+            return Math.Round(value, 3) + ((UnitString)(exponent - 1)).ToString();
         }
         else if (value < 100)
         {
-            return Math.Round(value, 2) + ((UnitString)(number - 1)).ToString();
+            return Math.Round(value, 2) + ((UnitString)(exponent - 1)).ToString();
         }
-        return Math.Round(value, 1) + ((UnitString)(number - 1)).ToString();
+        return Math.Round(value, 1) + ((UnitString)(exponent - 1)).ToString();
     }
 
 
