@@ -21,55 +21,44 @@ public partial class GameManager : MonoBehaviour
 			List<int> list = new List<int>();
 			if (dataConfig.scaleSun == 2)
 			{
-				int item = 1;
-				list.Add(item);
+				list.Add(1);
 			}
 			if (dataConfig.scaleCloud == 2)
 			{
-				int item2 = 0;
-				list.Add(item2);
+				list.Add(0);
 			}
 			if (dataConfig.scaleLoa == 2)
 			{
-				int item3 = 10;
-				list.Add(item3);
+				list.Add(10);
 			}
 			if (listLock.Count > 0)
 			{
-				int item4 = 2;
-				list.Add(item4);
+				list.Add(2);
 			}
 			if (dataConfig.indexOpenLastGround >= 5)
 			{
 				if (!dataConfig.SunRain100)
 				{
-					int item5 = 3;
-					list.Add(item5);
+					list.Add(3);
 				}
-				int item6 = 4;
-				list.Add(item6);
-				int item7 = 5;
-				list.Add(item7);
+				list.Add(4);
+				list.Add(5);
 			}
 			if (dataConfig.indexOpenLastGround >= 9)
 			{
-				int item8 = 9;
-				list.Add(item8);
+				list.Add(9);
 			}
 			if (!dataConfig.buyMonthPack)
 			{
-				int item9 = 6;
-				list.Add(item9);
+				list.Add(6);
 			}
 			if (dataConfig.xOfflineProfit != 5)
 			{
-				int item10 = 7;
-				list.Add(item10);
+				list.Add(7);
 			}
 			if (!dataConfig.buyFullAds)
 			{
-				int item11 = 8;
-				list.Add(item11);
+				list.Add(8);
 			}
 			// With no qualifying offer the button is hidden and indexSale keeps its previous
 			// value.
@@ -227,8 +216,7 @@ public partial class GameManager : MonoBehaviour
 		{
 			InitCoin(tutorialUI.imgCoin.transform);
 			yield return new WaitForSeconds(0.1f);
-			int num = i + 1;
-			i = num;
+			i++;
 		}
 	}
 
@@ -239,8 +227,7 @@ public partial class GameManager : MonoBehaviour
 		{
 			InitGem(_transform);
 			yield return new WaitForSeconds(0.1f);
-			int num = i + 1;
-			i = num;
+			i++;
 		}
 	}
 
