@@ -18,67 +18,67 @@ public partial class GameManager : MonoBehaviour
 		// that it is drawn evenly from every offer the player still qualifies for.
 		if ((UnbiasedTime.Instance.Now() - ReadTimestamp(dataConfig.firstTime)).TotalDays >= 1.0)
 		{
-			List<int> list = new List<int>();
+			List<int> offers = new List<int>();
 			if (dataConfig.scaleSun == 2)
 			{
-				list.Add(1);
+				offers.Add(1);
 			}
 			if (dataConfig.scaleCloud == 2)
 			{
-				list.Add(0);
+				offers.Add(0);
 			}
 			if (dataConfig.scaleLoa == 2)
 			{
-				list.Add(10);
+				offers.Add(10);
 			}
 			if (listLock.Count > 0)
 			{
-				list.Add(2);
+				offers.Add(2);
 			}
 			if (dataConfig.indexOpenLastGround >= 5)
 			{
 				if (!dataConfig.SunRain100)
 				{
-					list.Add(3);
+					offers.Add(3);
 				}
-				list.Add(4);
-				list.Add(5);
+				offers.Add(4);
+				offers.Add(5);
 			}
 			if (dataConfig.indexOpenLastGround >= 9)
 			{
-				list.Add(9);
+				offers.Add(9);
 			}
 			if (!dataConfig.buyMonthPack)
 			{
-				list.Add(6);
+				offers.Add(6);
 			}
 			if (dataConfig.xOfflineProfit != 5)
 			{
-				list.Add(7);
+				offers.Add(7);
 			}
 			if (!dataConfig.buyFullAds)
 			{
-				list.Add(8);
+				offers.Add(8);
 			}
 			// With no qualifying offer the button is hidden and indexSale keeps its previous
 			// value.
-			if (list.Count == 0)
+			if (offers.Count == 0)
 			{
 				uIControl.saleBt.SetActive(value: false);
 				return;
 			}
-			Debug.Log("a.count : " + list.Count);
-			dataConfig.indexSale = list[UnityEngine.Random.Range(0, list.Count)];
+			Debug.Log("a.count : " + offers.Count);
+			dataConfig.indexSale = offers[UnityEngine.Random.Range(0, offers.Count)];
 		}
 		else if (dataConfig.scaleSun == 2 && dataConfig.scaleCloud == 2 && dataConfig.scaleLoa == 2)
 		{
 			// Range(0, 100) % 4 splits the 100 values evenly, so 0, 1, 2 and 10 (from 3) each come
 			// up 25 times in 100. Offer 2 with listLock empty keeps the previous value.
-			int num = UnityEngine.Random.Range(0, 100) % 4;
-			if (num < 3)
+			int draw = UnityEngine.Random.Range(0, 100) % 4;
+			if (draw < 3)
 			{
-				if (num != 2 || listLock.Count > 0)
-					dataConfig.indexSale = num;
+				if (draw != 2 || listLock.Count > 0)
+					dataConfig.indexSale = draw;
 			}
 			else
 			{
@@ -91,10 +91,10 @@ public partial class GameManager : MonoBehaviour
 			{
 				if (dataConfig.scaleLoa == 4)
 				{
-					int num2 = UnityEngine.Random.Range(0, 100) % 2;
+					int draw = UnityEngine.Random.Range(0, 100) % 2;
 					// When listLock is empty this half leaves indexSale unchanged from the last
 					// call.
-					if (num2 == 0)
+					if (draw == 0)
 					{
 						if (listLock.Count > 0)
 						{
@@ -108,8 +108,8 @@ public partial class GameManager : MonoBehaviour
 				}
 				else
 				{
-					int num3 = UnityEngine.Random.Range(0, 100) % 2;
-					if (num3 == 0)
+					int draw = UnityEngine.Random.Range(0, 100) % 2;
+					if (draw == 0)
 					{
 						if (listLock.Count > 0)
 						{
@@ -127,11 +127,11 @@ public partial class GameManager : MonoBehaviour
 				// 100 values % 3 gives 34 zeros and 33 each of 1 and 2. Zero maps to offer 1, one
 				// to offer 2, and two to offer 10. Offer 2 with listLock empty keeps the previous
 				// value.
-				int num4 = UnityEngine.Random.Range(0, 100) % 3;
-				if (num4 < 2)
+				int draw = UnityEngine.Random.Range(0, 100) % 3;
+				if (draw < 2)
 				{
-					if (num4 == 0 || listLock.Count > 0)
-						dataConfig.indexSale = num4 + 1;
+					if (draw == 0 || listLock.Count > 0)
+						dataConfig.indexSale = draw + 1;
 				}
 				else
 				{
@@ -143,9 +143,9 @@ public partial class GameManager : MonoBehaviour
 		{
 			if (dataConfig.scaleSun == 2)
 			{
-				int num5 = UnityEngine.Random.Range(0, 100) % 3;
-				if (num5 != 2 || listLock.Count > 0)
-					dataConfig.indexSale = num5;
+				int draw = UnityEngine.Random.Range(0, 100) % 3;
+				if (draw != 2 || listLock.Count > 0)
+					dataConfig.indexSale = draw;
 			}
 			else if (listLock.Count > 0)
 			{
@@ -156,15 +156,15 @@ public partial class GameManager : MonoBehaviour
 		{
 			// Here 0 gets 34 of the 100 draws, 1 (mapped to 10) gets 33, and 2 gets 33. Offer 2
 			// with listLock empty keeps the previous value.
-			int num6 = UnityEngine.Random.Range(0, 100) % 3;
-			if (num6 == 1)
+			int draw = UnityEngine.Random.Range(0, 100) % 3;
+			if (draw == 1)
 			{
 				dataConfig.indexSale = 10;
 			}
 			else
 			{
-				if (num6 == 0 || listLock.Count > 0)
-					dataConfig.indexSale = num6;
+				if (draw == 0 || listLock.Count > 0)
+					dataConfig.indexSale = draw;
 			}
 		}
 		switch (dataConfig.indexSale)
@@ -569,25 +569,25 @@ public partial class GameManager : MonoBehaviour
 		// An empty lastTime counts as zero offline seconds.
 		if (listGroundData.lastTime != string.Empty)
 		{
-			TimeSpan timeSpan = UnbiasedTime.Instance.Now() - ReadTimestamp(listGroundData.lastTime);
+			TimeSpan timeAway = UnbiasedTime.Instance.Now() - ReadTimestamp(listGroundData.lastTime);
 			// Absences under a minute pay nothing, and anything over 8 hours is capped at 28800 s
 			// (8 × 3600).
-			if (timeSpan.TotalSeconds < 60.0)
+			if (timeAway.TotalSeconds < 60.0)
 			{
 				seconds = 0.0;
 			}
-			else if (timeSpan.TotalHours > 8.0)
+			else if (timeAway.TotalHours > 8.0)
 			{
 				seconds = 28800.0;
 			}
 			else
 			{
-				seconds = timeSpan.TotalSeconds;
+				seconds = timeAway.TotalSeconds;
 			}
 		}
 		// lastTime is rewritten before payout, so the next call measures only from this moment.
 		listGroundData.lastTime = WriteTimestamp(UnbiasedTime.Instance.Now());
-		double num = 0.0;
+		double offlineTime = 0.0;
 		for (int i = 0; i < listGroundData.data.Count; i++)
 		{
 			if (listGroundData.data[i].levelProduct > 0)
@@ -595,18 +595,18 @@ public partial class GameManager : MonoBehaviour
 				// productControl is indexed in parallel with listGroundData.data. For example, 3 h
 				// offline with xOfflineProfit 3 passes 10800 × 3 = 32400 s to each leveled
 				// product.
-				num += productControl[i].SetProfitAfterTime(seconds * dataConfig.xOfflineProfit);
+				offlineTime += productControl[i].SetProfitAfterTime(seconds * dataConfig.xOfflineProfit);
 			}
 		}
 		// The offline popup and the open-game counters are updated only when some earning accrued.
-		if (num > 0.0)
+		if (offlineTime > 0.0)
 		{
 			uIControl.gameplayObj.SetActive(value: false);
 			uIControl.obj.SetActive(value: false);
 			CloseAllPopUp();
-			getOffline.Init(num);
-			dataConfig.timeOffline += num;
-			listGroundData.timeOffline += num;
+			getOffline.Init(offlineTime);
+			dataConfig.timeOffline += offlineTime;
+			listGroundData.timeOffline += offlineTime;
 			dataConfig.countStartTime++;
 			listGroundData.timeOpen++;
 			LogEventOpenGame();
