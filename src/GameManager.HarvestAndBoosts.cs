@@ -82,7 +82,7 @@ public partial class GameManager : MonoBehaviour
 			uIControl.txtbonusCoin.text = GetTextUnit(seedReset * 2.0) + "%";
 			// An empty timestamp, a time already passed, or VIP status all make the harvest free.
 			// Otherwise the countdown runs and the paid button shows.
-			if (dataConfig.timeHarvest == string.Empty || DateTime.Compare(GameManager.ReadTimestamp(dataConfig.timeHarvest), UnbiasedTime.Instance.Now()) <= 0 || dataConfig.buyVipMember)
+			if (dataConfig.timeHarvest == string.Empty || DateTime.Compare(ReadTimestamp(dataConfig.timeHarvest), UnbiasedTime.Instance.Now()) <= 0 || dataConfig.buyVipMember)
 			{
 				uIControl.timeHarvestTxt.gameObject.SetActive(false);
 				btnFree.SetActive(true);
@@ -108,7 +108,7 @@ public partial class GameManager : MonoBehaviour
 	{
 		// The remaining time is read once and then counted down locally by one second per tick,
 		// not re-read from the clock.
-		TimeSpan x = GameManager.ReadTimestamp(dataConfig.timeHarvest).Subtract(UnbiasedTime.Instance.Now());
+		TimeSpan x = ReadTimestamp(dataConfig.timeHarvest).Subtract(UnbiasedTime.Instance.Now());
 		// Only the Hours, Minutes and Seconds components are shown, so any whole days in the span
 		// do not appear.
 		uIControl.timeHarvestTxt.text = string.Concat(new object[]
@@ -145,14 +145,14 @@ public partial class GameManager : MonoBehaviour
 	{
 		// Harvest is immediate when the cooldown is empty or expired. Otherwise it is gated behind
 		// a rewarded ad. Every path sets the next free harvest 24 hours ahead.
-		if (dataConfig.timeHarvest == string.Empty || DateTime.Compare(GameManager.ReadTimestamp(dataConfig.timeHarvest), UnbiasedTime.Instance.Now()) <= 0)
+		if (dataConfig.timeHarvest == string.Empty || DateTime.Compare(ReadTimestamp(dataConfig.timeHarvest), UnbiasedTime.Instance.Now()) <= 0)
 		{
 			uIControl.gameplayObj.SetActive(false);
 			uIControl.resetObj.SetActive(false);
 			audioControl.OpenHarvest();
 			countRes = 0;
 			deCountRes = 0;
-			stateGame = GameManager.StateGame.reset;
+			stateGame = StateGame.reset;
 			audioControl.OpenButtonNormal();
 			for (int i = 0; i < productControl.Length; i++)
 			{
@@ -161,7 +161,7 @@ public partial class GameManager : MonoBehaviour
 				// restarts at 0 so it can be counted against that total.
 				countRes += productControl[i].CheckCountReset();
 			}
-			dataConfig.timeHarvest = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().AddHours(24.0));
+			dataConfig.timeHarvest = WriteTimestamp(UnbiasedTime.Instance.Now().AddHours(24.0));
 			return;
 		}
 		AdsControl.Instance.showAdsRewarded(delegate
@@ -171,7 +171,7 @@ public partial class GameManager : MonoBehaviour
 			audioControl.OpenHarvest();
 			countRes = 0;
 			deCountRes = 0;
-			stateGame = GameManager.StateGame.reset;
+			stateGame = StateGame.reset;
 			audioControl.OpenButtonNormal();
 			ShowAds = false;
 			for (int j = 0; j < productControl.Length; j++)
@@ -179,7 +179,7 @@ public partial class GameManager : MonoBehaviour
 				productControl[j].ChangeToReset();
 				countRes += productControl[j].CheckCountReset();
 			}
-			dataConfig.timeHarvest = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().AddHours(24.0));
+			dataConfig.timeHarvest = WriteTimestamp(UnbiasedTime.Instance.Now().AddHours(24.0));
 			LogEventViewAds();
 		}, 2);
 	}
@@ -196,14 +196,14 @@ public partial class GameManager : MonoBehaviour
 			audioControl.OpenHarvest();
 			countRes = 0;
 			deCountRes = 0;
-			stateGame = GameManager.StateGame.reset;
+			stateGame = StateGame.reset;
 			audioControl.OpenButtonNormal();
 			for (int i = 0; i < productControl.Length; i++)
 			{
 				productControl[i].ChangeToReset();
 				countRes += productControl[i].CheckCountReset();
 			}
-			dataConfig.timeHarvest = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().AddHours(24.0));
+			dataConfig.timeHarvest = WriteTimestamp(UnbiasedTime.Instance.Now().AddHours(24.0));
 		}
 	}
 
@@ -213,7 +213,7 @@ public partial class GameManager : MonoBehaviour
 		// current progress.
 		double seedReset = GetSeedReset();
 		Seed += seedReset;
-		GameManager.isReset = true;
+		isReset = true;
 		CheckMission(1, 1.0);
 		listGroundData = new ListGroundData();
 		// The saved ground data is wiped and the config is written back with the incremented reset
@@ -435,7 +435,7 @@ public partial class GameManager : MonoBehaviour
 			{
 				timeCountCloud = new TimeSpan(24, 0, 0);
 				uIControl.txtAskRain.text = "The pump only works well in <color=yellow>24 hours</color>!";
-				dataConfig.timeClound = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(24, 0, 0)));
+				dataConfig.timeClound = WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(24, 0, 0)));
 				uIControl.rainTimeTxt.text = timeCountCloud.Hours.ToString("00") + ":" + timeCountCloud.Minutes.ToString("00") + ":" + timeCountCloud.Seconds.ToString("00");
 				uIControl.rainTimeOnAskTxt.text = timeCountCloud.Hours.ToString("00") + ":" + timeCountCloud.Minutes.ToString("00") + ":" + timeCountCloud.Seconds.ToString("00");
 				StartCoroutine("CountDownCloud");
@@ -468,7 +468,7 @@ public partial class GameManager : MonoBehaviour
 					scaleCloud = (double)dataConfig.scaleCloud;
 					uIControl.rainCountObj.SetActive(true);
 					uIControl.rainCountObjOnAsk.SetActive(true);
-					dataConfig.timeClound = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(4, 0, 0)));
+					dataConfig.timeClound = WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(4, 0, 0)));
 					for (int i = 0; i < productControl.Length; i++)
 					{
 						productControl[i].GetProfit();
@@ -477,7 +477,7 @@ public partial class GameManager : MonoBehaviour
 				}
 				else
 				{
-					dataConfig.timeClound = GameManager.WriteTimestamp(GameManager.ReadTimestamp(dataConfig.timeClound).Add(new TimeSpan(4, 0, 0)));
+					dataConfig.timeClound = WriteTimestamp(ReadTimestamp(dataConfig.timeClound).Add(new TimeSpan(4, 0, 0)));
 				}
 				uIControl.rainTimeTxt.text = timeCountCloud.Hours.ToString("00") + ":" + timeCountCloud.Minutes.ToString("00") + ":" + timeCountCloud.Seconds.ToString("00");
 				uIControl.rainTimeOnAskTxt.text = timeCountCloud.Hours.ToString("00") + ":" + timeCountCloud.Minutes.ToString("00") + ":" + timeCountCloud.Seconds.ToString("00");
@@ -510,7 +510,7 @@ public partial class GameManager : MonoBehaviour
 			{
 				timeCountAir = new TimeSpan(2, 0, 0);
 				uIControl.txtAskAir.text = "The fresh air only works well in 2 hours!";
-				dataConfig.timeAir = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(2, 0, 0)));
+				dataConfig.timeAir = WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(2, 0, 0)));
 				uIControl.airTimeTxt.text = timeCountAir.Hours.ToString("00") + ":" + timeCountAir.Minutes.ToString("00") + ":" + timeCountAir.Seconds.ToString("00");
 				uIControl.airTimeOnAskTxt.text = timeCountAir.Hours.ToString("00") + ":" + timeCountAir.Minutes.ToString("00") + ":" + timeCountAir.Seconds.ToString("00");
 				StartCoroutine("CountDownAir");
@@ -531,11 +531,11 @@ public partial class GameManager : MonoBehaviour
 					scaleAir = (double)dataConfig.scaleExp;
 					uIControl.AirCountObj.SetActive(true);
 					uIControl.AirCountObjOnAsk.SetActive(true);
-					dataConfig.timeAir = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(0, 15, 0)));
+					dataConfig.timeAir = WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(0, 15, 0)));
 				}
 				else
 				{
-					dataConfig.timeAir = GameManager.WriteTimestamp(GameManager.ReadTimestamp(dataConfig.timeAir).Add(new TimeSpan(0, 15, 0)));
+					dataConfig.timeAir = WriteTimestamp(ReadTimestamp(dataConfig.timeAir).Add(new TimeSpan(0, 15, 0)));
 				}
 				uIControl.airTimeTxt.text = timeCountAir.Hours.ToString("00") + ":" + timeCountAir.Minutes.ToString("00") + ":" + timeCountAir.Seconds.ToString("00");
 				uIControl.airTimeOnAskTxt.text = timeCountAir.Hours.ToString("00") + ":" + timeCountAir.Minutes.ToString("00") + ":" + timeCountAir.Seconds.ToString("00");
@@ -573,7 +573,7 @@ public partial class GameManager : MonoBehaviour
 			{
 				timeCountLoa = new TimeSpan(24, 0, 0);
 				uIControl.txtAskLoa.text = "The Speaker only works well in 24 hours!";
-				dataConfig.timeLoa = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(24, 0, 0)));
+				dataConfig.timeLoa = WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(24, 0, 0)));
 				if (dataConfig.scaleLoa != 4)
 				{
 					uIControl.loaCountObj.transform.GetChild(0).gameObject.GetComponent<Text>().text = "x2";
@@ -599,7 +599,7 @@ public partial class GameManager : MonoBehaviour
 					scaleLoa = (double)dataConfig.scaleLoa;
 					uIControl.loaCountObj.SetActive(true);
 					uIControl.loaCountObjAsk.SetActive(true);
-					dataConfig.timeLoa = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(1, 0, 0)));
+					dataConfig.timeLoa = WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(1, 0, 0)));
 					for (int i = 0; i < productControl.Length; i++)
 					{
 						productControl[i].GetProfit();
@@ -609,7 +609,7 @@ public partial class GameManager : MonoBehaviour
 				}
 				else
 				{
-					dataConfig.timeLoa = GameManager.WriteTimestamp(GameManager.ReadTimestamp(dataConfig.timeLoa).Add(new TimeSpan(1, 0, 0)));
+					dataConfig.timeLoa = WriteTimestamp(ReadTimestamp(dataConfig.timeLoa).Add(new TimeSpan(1, 0, 0)));
 				}
 				CheckMission(10, 1.0);
 				if (dataConfig.scaleLoa != 4)
@@ -700,7 +700,7 @@ public partial class GameManager : MonoBehaviour
 		{
 			scaleRainbow = 3.0;
 			rainbowObj.SetActive(true);
-			dataConfig.timeRainBow = GameManager.WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(24, 0, 0)));
+			dataConfig.timeRainBow = WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(24, 0, 0)));
 			for (int i = 0; i < productControl.Length; i++)
 			{
 				productControl[i].GetCoolDown();
@@ -709,7 +709,7 @@ public partial class GameManager : MonoBehaviour
 		}
 		else
 		{
-			dataConfig.timeRainBow = GameManager.WriteTimestamp(GameManager.ReadTimestamp(dataConfig.timeRainBow).Add(new TimeSpan(24, 0, 0)));
+			dataConfig.timeRainBow = WriteTimestamp(ReadTimestamp(dataConfig.timeRainBow).Add(new TimeSpan(24, 0, 0)));
 		}
 		uIControl.txtTimeRainBow.gameObject.SetActive(true);
 		uIControl.txtTimeRainBow.text = timeCountRainBow.Hours.ToString("00") + ":" + timeCountRainBow.Minutes.ToString("00") + ":" + timeCountRainBow.Seconds.ToString("00");
@@ -737,7 +737,7 @@ public partial class GameManager : MonoBehaviour
 		{
 			return;
 		}
-		if (stateGame == GameManager.StateGame.normal)
+		if (stateGame == StateGame.normal)
 		{
 			// Box drop odds depend on the game state: 1 in 400 in normal, 1 in 30 in reset and 1
 			// in 50 in high. Any other state never drops a box.
@@ -750,7 +750,7 @@ public partial class GameManager : MonoBehaviour
 			InitBox(trs);
 			return;
 		}
-		else if (stateGame == GameManager.StateGame.reset)
+		else if (stateGame == StateGame.reset)
 		{
 			if (UnityEngine.Random.Range(0, 30) != 0)
 			{
@@ -763,7 +763,7 @@ public partial class GameManager : MonoBehaviour
 		}
 		else
 		{
-			if (stateGame == GameManager.StateGame.high && UnityEngine.Random.Range(0, 50) == 0)
+			if (stateGame == StateGame.high && UnityEngine.Random.Range(0, 50) == 0)
 			{
 				int countFreeBox3 = CountFreeBox;
 				CountFreeBox = countFreeBox3 + 1;
@@ -811,7 +811,7 @@ public partial class GameManager : MonoBehaviour
 
 	public void InitBox(Transform trs)
 	{
-		if (stateGame == GameManager.StateGame.reset)
+		if (stateGame == StateGame.reset)
 		{
 			CheckMission(6, 1.0);
 		}
