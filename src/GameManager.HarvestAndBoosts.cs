@@ -465,7 +465,7 @@ public partial class GameManager : MonoBehaviour
 					{
 						dataConfig.scaleCloud = 2;
 					}
-					scaleCloud = (double)dataConfig.scaleCloud;
+					scaleCloud = dataConfig.scaleCloud;
 					uIControl.rainCountObj.SetActive(true);
 					uIControl.rainCountObjOnAsk.SetActive(true);
 					dataConfig.timeClound = WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(4, 0, 0)));
@@ -528,7 +528,7 @@ public partial class GameManager : MonoBehaviour
 					{
 						dataConfig.scaleExp = 2;
 					}
-					scaleAir = (double)dataConfig.scaleExp;
+					scaleAir = dataConfig.scaleExp;
 					uIControl.AirCountObj.SetActive(true);
 					uIControl.AirCountObjOnAsk.SetActive(true);
 					dataConfig.timeAir = WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(0, 15, 0)));
@@ -596,7 +596,7 @@ public partial class GameManager : MonoBehaviour
 					{
 						dataConfig.scaleLoa = 2;
 					}
-					scaleLoa = (double)dataConfig.scaleLoa;
+					scaleLoa = dataConfig.scaleLoa;
 					uIControl.loaCountObj.SetActive(true);
 					uIControl.loaCountObjAsk.SetActive(true);
 					dataConfig.timeLoa = WriteTimestamp(UnbiasedTime.Instance.Now().Add(new TimeSpan(1, 0, 0)));
@@ -839,10 +839,10 @@ public partial class GameManager : MonoBehaviour
 		// Unity's integer Random.Range excludes its upper bound, so this is always 4 pickups
 		// however large the exp value is.
 		int num = UnityEngine.Random.Range(4, 5);
-		dataConfig.exp += (double)value;
+		dataConfig.exp += value;
 		// Experience needed to clear a level is 40 × (2 × level − 1). Level 1 needs 40, level 3
 		// needs 200. Reaching it resets exp to 0, so any surplus from this award is dropped.
-		if (dataConfig.exp >= 40.0 * (2.0 * (double)dataConfig.level - 1.0))
+		if (dataConfig.exp >= 40.0 * (2.0 * dataConfig.level - 1.0))
 		{
 			dataConfig.exp = 0.0;
 			dataConfig.level++;
@@ -864,7 +864,7 @@ public partial class GameManager : MonoBehaviour
 		{
 			// The bar is filled with the fraction of the current level's threshold, using the same
 			// formula as the level-up check above.
-			uIControl.expControl.Change((float)(dataConfig.exp / (40.0 * (2.0 * (double)dataConfig.level - 1.0))));
+			uIControl.expControl.Change((float)(dataConfig.exp / (40.0 * (2.0 * dataConfig.level - 1.0))));
 		}
 		for (int i = 0; i < num; i++)
 		{
