@@ -108,32 +108,32 @@ public partial class GameManager : MonoBehaviour
 	{
 		// The remaining time is read once and then counted down locally by one second per tick,
 		// not re-read from the clock.
-		TimeSpan x = ReadTimestamp(dataConfig.timeHarvest).Subtract(UnbiasedTime.Instance.Now());
+		TimeSpan timeLeft = ReadTimestamp(dataConfig.timeHarvest).Subtract(UnbiasedTime.Instance.Now());
 		// Only the Hours, Minutes and Seconds components are shown, so any whole days in the span
 		// do not appear.
 		uIControl.timeHarvestTxt.text = string.Concat(new object[]
 		{
 			"Open Market After : ",
-			x.Hours,
+			timeLeft.Hours,
 			"h",
-			x.Minutes,
+			timeLeft.Minutes,
 			"m",
-			x.Seconds,
+			timeLeft.Seconds,
 			"s"
 		});
 		uIControl.timeHarvestTxt.gameObject.SetActive(true);
-		while (x.TotalSeconds > 0.0)
+		while (timeLeft.TotalSeconds > 0.0)
 		{
 			yield return new WaitForSeconds(1f);
-			x = x.Subtract(oneSeconds);
+			timeLeft = timeLeft.Subtract(oneSeconds);
 			uIControl.timeHarvestTxt.text = string.Concat(new object[]
 			{
 				"Open Market After : ",
-				x.Hours,
+				timeLeft.Hours,
 				"h",
-				x.Minutes,
+				timeLeft.Minutes,
 				"m",
-				x.Seconds,
+				timeLeft.Seconds,
 				"s"
 			});
 		}
@@ -402,13 +402,13 @@ public partial class GameManager : MonoBehaviour
 	{
 		AdsControl.Instance.showAdsRewarded(delegate
 		{
-			double num = 0.0;
+			double offlineProfit = 0.0;
 			for (int i = 0; i < productControl.Length; i++)
 			{
-				num += productControl[i].SetDoubleAds();
+				offlineProfit += productControl[i].SetDoubleAds();
 			}
 			ShowAds = false;
-			getOffline.EndAds(num);
+			getOffline.EndAds(offlineProfit);
 			LogEventViewAds();
 		}, 3);
 	}
@@ -838,7 +838,7 @@ public partial class GameManager : MonoBehaviour
 	{
 		// Unity's integer Random.Range excludes its upper bound, so this is always 4 pickups
 		// however large the exp value is.
-		int num = UnityEngine.Random.Range(4, 5);
+		int pickupCount = UnityEngine.Random.Range(4, 5);
 		dataConfig.exp += value;
 		// Experience needed to clear a level is 40 × (2 × level − 1). Level 1 needs 40, level 3
 		// needs 200. Reaching it resets exp to 0, so any surplus from this award is dropped.
@@ -866,7 +866,7 @@ public partial class GameManager : MonoBehaviour
 			// formula as the level-up check above.
 			uIControl.expControl.Change((float)(dataConfig.exp / (40.0 * (2.0 * dataConfig.level - 1.0))));
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < pickupCount; i++)
 		{
 			if (expFlyList.Count > 0)
 			{
