@@ -57,8 +57,7 @@ public partial class GameManager : MonoBehaviour
 			// reaches 40.
 			if (!dataConfig.buyFullAds || !dataConfig.buyVipMember)
 			{
-				int indexAds = AdsControl.Instance.indexAds;
-				AdsControl.Instance.indexAds = indexAds + 1;
+				AdsControl.Instance.indexAds++;
 				if (AdsControl.Instance.indexAds >= 40)
 				{
 					AdsControl.Instance.showAdsthuong();
@@ -745,8 +744,7 @@ public partial class GameManager : MonoBehaviour
 			{
 				return;
 			}
-			int countFreeBox = CountFreeBox;
-			CountFreeBox = countFreeBox + 1;
+			CountFreeBox++;
 			InitBox(trs);
 			return;
 		}
@@ -756,8 +754,7 @@ public partial class GameManager : MonoBehaviour
 			{
 				return;
 			}
-			int countFreeBox2 = CountFreeBox;
-			CountFreeBox = countFreeBox2 + 1;
+			CountFreeBox++;
 			InitBox(trs);
 			return;
 		}
@@ -765,8 +762,7 @@ public partial class GameManager : MonoBehaviour
 		{
 			if (stateGame == StateGame.high && UnityEngine.Random.Range(0, 50) == 0)
 			{
-				int countFreeBox3 = CountFreeBox;
-				CountFreeBox = countFreeBox3 + 1;
+				CountFreeBox++;
 				InitBox(trs);
 			}
 			return;
@@ -783,8 +779,7 @@ public partial class GameManager : MonoBehaviour
 			coinFlyList[0].Init(trs.position);
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(coinFly, transform);
-		gameObject.GetComponent<CoinFly>().Init(trs.position);
+		UnityEngine.Object.Instantiate<GameObject>(coinFly, transform).GetComponent<CoinFly>().Init(trs.position);
 	}
 
 	public void InitGem(Transform trs)
@@ -794,8 +789,7 @@ public partial class GameManager : MonoBehaviour
 			gemFlyList[0].Init(trs.position);
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(gemFly, transform);
-		gameObject.GetComponent<GemFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0f));
+		UnityEngine.Object.Instantiate<GameObject>(gemFly, transform).GetComponent<GemFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0f));
 	}
 
 	public void InitSeed(Transform trs)
@@ -805,8 +799,7 @@ public partial class GameManager : MonoBehaviour
 			seedFlyList[0].Init(trs.position);
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(seedFly, transform);
-		gameObject.GetComponent<SeedFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0f));
+		UnityEngine.Object.Instantiate<GameObject>(seedFly, transform).GetComponent<SeedFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0f));
 	}
 
 	public void InitBox(Transform trs)
@@ -820,8 +813,7 @@ public partial class GameManager : MonoBehaviour
 			boxFlyList[0].Init(trs.position);
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(boxFly, transform);
-		gameObject.GetComponent<BoxFly>().Init(trs.position);
+		UnityEngine.Object.Instantiate<GameObject>(boxFly, transform).GetComponent<BoxFly>().Init(trs.position);
 	}
 
 	public void InitResetObj(Sprite spr, Vector3 pos, bool c = false)
@@ -874,8 +866,7 @@ public partial class GameManager : MonoBehaviour
 			}
 			else
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(expFly, transform);
-				gameObject.GetComponent<ExpFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.8f, 0.8f), UnityEngine.Random.Range(-0.8f, 0.8f), 0f));
+				UnityEngine.Object.Instantiate<GameObject>(expFly, transform).GetComponent<ExpFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.8f, 0.8f), UnityEngine.Random.Range(-0.8f, 0.8f), 0f));
 			}
 		}
 	}
