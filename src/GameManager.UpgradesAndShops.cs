@@ -170,12 +170,12 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     IEnumerator OutHigh()
     {
-        int cou = 20;
+        int secondsLeft = 20;
         for (int i = 0; i < 20; i++)
         {
             yield return new WaitForSeconds(1);
-            cou--;
-            uIControl.txtTimeHigh.text = cou + " s";
+            secondsLeft--;
+            uIControl.txtTimeHigh.text = secondsLeft + " s";
         }
         phaogiay.Play();
         denHighObj.SetActive(false);
@@ -233,12 +233,12 @@ public partial class GameManager : MonoBehaviour
     /// </summary>
     IEnumerator MoveCountHigh()
     {
-        double x = 0;
+        double shownProfit = 0;
         for (int i = 0; i < 30; i++)
         {
             yield return new WaitForFixedUpdate();
-            x += (totalProfitHigh * dataConfig.scaleSun / (30d));
-            uIControl.txtEndHigh.text = GetTextUnit(x);
+            shownProfit += (totalProfitHigh * dataConfig.scaleSun / (30d));
+            uIControl.txtEndHigh.text = GetTextUnit(shownProfit);
         }
         uIControl.txtEndHigh.text = GetTextUnit(totalProfitHigh * dataConfig.scaleSun);
         yield return new WaitForSeconds(1.5f);
@@ -743,49 +743,49 @@ public partial class GameManager : MonoBehaviour
         shopCow.SetActive(true);
         audioControl.OpenButtonNormal();
     }
-    public void buyItemGold(StructItemList str)
+    public void buyItemGold(StructItemList item)
     {
         // Gold price is taken first; the bought entry is removed from structItemList only after
         // its effect is applied and any follow-up entry is appended.
-        Profit -= str.price;
+        Profit -= item.price;
         uIControl.ShowNoti(1);
-        switch (str.idItem)
+        switch (item.idItem)
         {
             case 0:
-                listGroundData.data[str.index].isAuto = true;
+                listGroundData.data[item.index].isAuto = true;
                 break;
             case 1:
-                // CutAllTime moves toward 100 by str.value percent of the remaining gap. For
+                // CutAllTime moves toward 100 by item.value percent of the remaining gap. For
                 // example, at 40 with value 50 it gains 30 and becomes 70.
-                float x = 100 - CutAllTime;
-                CutAllTime += x * (float)str.value / 100f;
+                float cutGap = 100 - CutAllTime;
+                CutAllTime += cutGap * (float)item.value / 100f;
                 break;
             case 2:
-                PowerSeedBonus += str.value;
+                PowerSeedBonus += item.value;
                 break;
             case 3:
-                // Here str.value is a product slot, not a size; saleUpgrade closes 90% of its gap
+                // Here item.value is a product slot, not a size; saleUpgrade closes 90% of its gap
                 // to 100, so 50 becomes 95.
-                float y = 100 - (float)listGroundData.data[(int)str.value].saleUpgrade;
-                listGroundData.data[(int)str.value].saleUpgrade += y * 90 / 100;
+                float saleGap = 100 - (float)listGroundData.data[(int)item.value].saleUpgrade;
+                listGroundData.data[(int)item.value].saleUpgrade += saleGap * 90 / 100;
                 break;
             case 4:
-                ScaleAllProfit *= (float)str.value;
+                ScaleAllProfit *= (float)item.value;
                 //Thêm chỉ số tiếp theo
-                StructItemList x1 = new StructItemList();
+                StructItemList nextItem = new StructItemList();
                 // Gold multiplier purchases cycle over 25 level entries. The price is basePrice
                 // times scaleValue to the power of the cycle step, so the price drops back each
                 // time the cycle restarts at step 0.
                 int index = listGroundData.maxIndexScaleAllProfit % 25;
-                x1.idItem = baseItemScaleAllProfit.idTypeItem;
-                x1.state = BaseItem.State.gold;
-                x1.price = baseItemScaleAllProfit.basePrice * System.Math.Pow(baseItemScaleAllProfit.scaleValue, index);
-                x1.value = baseItemScaleAllProfit.level[index];
+                nextItem.idItem = baseItemScaleAllProfit.idTypeItem;
+                nextItem.state = BaseItem.State.gold;
+                nextItem.price = baseItemScaleAllProfit.basePrice * System.Math.Pow(baseItemScaleAllProfit.scaleValue, index);
+                nextItem.value = baseItemScaleAllProfit.level[index];
                 // The index is the counter before the increment, so every appended entry carries a
                 // distinct index.
-                x1.index = listGroundData.maxIndexScaleAllProfit;
+                nextItem.index = listGroundData.maxIndexScaleAllProfit;
                 listGroundData.maxIndexScaleAllProfit++;
-                listGroundData.structItemList.Add(x1);
+                listGroundData.structItemList.Add(nextItem);
                 for (int i = 0; i < productControl.Length; i++)
                 {
                     productControl[i].GetProfit();
@@ -794,14 +794,14 @@ public partial class GameManager : MonoBehaviour
             default:
                 // For ids from 5 upward, the product slot is idItem minus 5, and only that product
                 // re-reads its profit.
-                listGroundData.data[str.idItem - 5].ScaleProfit *= str.value;
-                productControl[str.idItem - 5].GetProfit();
+                listGroundData.data[item.idItem - 5].ScaleProfit *= item.value;
+                productControl[item.idItem - 5].GetProfit();
                 break;
         }
         GameManager.Instance.ShowProfitsPerSeconds();
-        // Remove relies on str being the same instance held in the list; after this the first
+        // Remove relies on item being the same instance held in the list; after this the first
         // entry in the list is the next offer.
-        listGroundData.structItemList.Remove(str);
+        listGroundData.structItemList.Remove(item);
         // The view the purchase came from is rebuilt so that slot 0 shows the new first entry.
         if (shopItemNormal.activeInHierarchy)
         {
@@ -812,25 +812,25 @@ public partial class GameManager : MonoBehaviour
             OpenShopGold();
         }
     }
-    public void buyItemSeed(StructItemList str)
+    public void buyItemSeed(StructItemList item)
     {
-        Seed -= str.price;
+        Seed -= item.price;
         audioControl.BuySeed();
         uIControl.ShowNoti(0);
         CheckMission(2, 1);
         // Seed price is paid before the switch, so every branch below runs with the balance
         // already reduced; the bought entry leaves itemSeedList only after its effect is applied.
-        switch (str.idItem)
+        switch (item.idItem)
         {
             case 15:
-                ScaleAllProfit *= (float)str.value;
-                StructItemList x1 = new StructItemList();
+                ScaleAllProfit *= (float)item.value;
+                StructItemList nextItem = new StructItemList();
                 // The seed multiplier cycle repeats every 13 purchases; index picks the step in
                 // the cycle and the level table entry. For example, maxIndexScaleAllProfitSeed 15
                 // gives index 2.
                 int index = listGroundData.maxIndexScaleAllProfitSeed % 13;
-                x1.idItem = baseScaleAllProfitsSeed.idTypeItem;
-                x1.state = BaseItem.State.seed;
+                nextItem.idItem = baseScaleAllProfitsSeed.idTypeItem;
+                nextItem.state = BaseItem.State.seed;
                 // The exponent skips one step from index 6 and two from index 10, so with
                 // scaleValue s the price at index 6 is basePrice times s to the power of the cycle
                 // offset plus 7, not plus 6.
@@ -838,22 +838,22 @@ public partial class GameManager : MonoBehaviour
                 {
                     // The cycle offset is 14 times (maxIndexScaleAllProfitSeed / 13), using integer
                     // division, so the seed price climbs by 14 steps each time the cycle repeats.
-                    x1.price = baseItemScaleAllProfit.basePrice * System.Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfitSeed / 13) + index);
+                    nextItem.price = baseItemScaleAllProfit.basePrice * System.Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfitSeed / 13) + index);
                 }
                 else if (index >= 6 && index < 10)
                 {
-                    x1.price = baseItemScaleAllProfit.basePrice * System.Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfitSeed / 13) + index + 1);
+                    nextItem.price = baseItemScaleAllProfit.basePrice * System.Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfitSeed / 13) + index + 1);
                 }
                 else
                 {
-                    x1.price = baseItemScaleAllProfit.basePrice * System.Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfitSeed / 13) + index + 2);
+                    nextItem.price = baseItemScaleAllProfit.basePrice * System.Math.Pow(baseItemScaleAllProfit.scaleValue, 14 * (listGroundData.maxIndexScaleAllProfitSeed / 13) + index + 2);
                 }
-                x1.value = baseItemScaleAllProfit.level[index];
+                nextItem.value = baseItemScaleAllProfit.level[index];
                 // The new entry records the counter value before it is incremented, so the first
                 // one added has index 0.
-                x1.index = listGroundData.maxIndexScaleAllProfitSeed;
+                nextItem.index = listGroundData.maxIndexScaleAllProfitSeed;
                 listGroundData.maxIndexScaleAllProfitSeed++;
-                listGroundData.itemSeedList.Add(x1);
+                listGroundData.itemSeedList.Add(nextItem);
                 // Every product re-reads its profit because ScaleAllProfit applies to all of them.
                 for (int i = 0; i < productControl.Length; i++)
                 {
@@ -861,27 +861,27 @@ public partial class GameManager : MonoBehaviour
                 }
                 break;
             case 2:
-                PowerSeedBonus += str.value;
+                PowerSeedBonus += item.value;
                 break;
             case 25:
                 // This closes 20% of the gap between the current saleUpgrade and 100. For example,
                 // at 50 it gains 10 and becomes 60; repeated buys approach 100 without passing it.
-                float y = 100 - (float)listGroundData.data[(int)str.value].saleUpgrade;
-                listGroundData.data[(int)str.value].saleUpgrade += y * 20 / 100;
+                float saleGap = 100 - (float)listGroundData.data[(int)item.value].saleUpgrade;
+                listGroundData.data[(int)item.value].saleUpgrade += saleGap * 20 / 100;
                 break;
             case 14:
-                listGroundData.data[str.index].ScaleProfit *= 3;
-                productControl[str.index].GetProfit();
+                listGroundData.data[item.index].ScaleProfit *= 3;
+                productControl[item.index].GetProfit();
                 break;
             default:
                 // For any id not matched above, the product slot is idItem minus 16, so id 16 maps
                 // to product 0. The value is the number of levels to add.
-                productControl[str.idItem - 16].UpgradeLEvel((int)str.value);
-                productControl[str.idItem - 16].GetProfit();
+                productControl[item.idItem - 16].UpgradeLEvel((int)item.value);
+                productControl[item.idItem - 16].GetProfit();
                 break;
         }
         GameManager.Instance.ShowProfitsPerSeconds();
-        listGroundData.itemSeedList.Remove(str);
+        listGroundData.itemSeedList.Remove(item);
         if (shopItemNormal.activeInHierarchy)
         {
             OpenShopNprmal();
@@ -896,12 +896,12 @@ public partial class GameManager : MonoBehaviour
     /// The seed purchase is deferred until the confirm dialog is accepted. The stored action
     /// replaces any earlier pending one.
     /// </summary>
-    public void BuyItemSeedOver50(StructItemList str)
+    public void BuyItemSeedOver50(StructItemList item)
     {
         audioControl.Discover(0);
         ConfirmSeed = () =>
         {
-            buyItemSeed(str);
+            buyItemSeed(item);
             audioControl.BuySeed();
 
         };
@@ -944,9 +944,9 @@ public partial class GameManager : MonoBehaviour
                 Gem -= baseItemGem[1].basePrice;
                 CashSpend += baseItemGem[1].basePrice;
                 LogEventTop(baseItemGem[1].basePrice, 0);
-                double x = GetSeedReset();
-                Seed += x;
-                uIControl.ShowNoti(uIControl.likeSpr, GetTextUnit(x) + " seed stasted", 0);
+                double seedReset = GetSeedReset();
+                Seed += seedReset;
+                uIControl.ShowNoti(uIControl.likeSpr, GetTextUnit(seedReset) + " seed stasted", 0);
 
                 break;
             case 28:
