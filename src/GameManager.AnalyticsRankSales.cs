@@ -29,7 +29,7 @@ public partial class GameManager : MonoBehaviour
         new Parameter("iap_type", id),
         new Parameter("play_online_time", dataConfig.timeOnline.ToString()),
         new Parameter("play_offline_time", dataConfig.timeOffline.ToString()),
-        new Parameter("price", (long)price),
+        new Parameter("price", price),
     };
         FirebaseAnalytics.LogEvent("iap", information);
     }
