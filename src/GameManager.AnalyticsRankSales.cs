@@ -374,43 +374,35 @@ public partial class GameManager : MonoBehaviour
                 List<int> listSale = new List<int>();
                 if (dataConfig.scaleSun == 2)
                 {
-                    int i = 1;
-                    listSale.Add(i);
+                    listSale.Add(1);
                 }
                 if (dataConfig.scaleCloud == 2)
                 {
-                    int i = 0;
-                    listSale.Add(i);
+                    listSale.Add(0);
                 }
                 // In this overload Loa scale 2 adds sale 0, the same entry as cloud scale 2, which
                 // doubles sale 0's weight when both hold.
                 if (dataConfig.scaleLoa == 2)
                 {
-                    int i = 0;
-                    listSale.Add(i);
+                    listSale.Add(0);
                 }
                 if (listLock.Count > 0)
                 {
-                    int i = 2;
-                    listSale.Add(i);
+                    listSale.Add(2);
                 }
                 if (dataConfig.indexOpenLastGround >= 5)
                 {
                     if (!dataConfig.SunRain100)
                     {
-                        int i = 3;
-                        listSale.Add(i);
+                        listSale.Add(3);
                     }
-                    int i1 = 4;
-                    listSale.Add(i1);
-                    int i2 = 5;
-                    listSale.Add(i2);
+                    listSale.Add(4);
+                    listSale.Add(5);
 
                 }
                 if (!dataConfig.buyMonthPack)
                 {
-                    int i = 6;
-                    listSale.Add(i);
+                    listSale.Add(6);
                 }
                 // An empty pool hides the button and returns false without showing anything.
                 // timeShowSale has already been updated.
@@ -678,25 +670,21 @@ public partial class GameManager : MonoBehaviour
                     List<int> listSale = new List<int>();
                     if (dataConfig.scaleSun == 2)
                     {
-                        int i = 1;
-                        listSale.Add(i);
+                        listSale.Add(1);
                     }
                     if (dataConfig.scaleCloud == 2)
                     {
-                        int i = 0;
-                        listSale.Add(i);
+                        listSale.Add(0);
                     }
                     if (dataConfig.scaleLoa == 2)
                     {
                         // In this method cloud scale 2 adds sale 0 and Loa scale 2 adds sale 10.
                         // The bool overload maps both to sale 0 and never offers 10.
-                        int i = 10;
-                        listSale.Add(i);
+                        listSale.Add(10);
                     }
                     if (listLock.Count > 0)
                     {
-                        int i = 2;
-                        listSale.Add(i);
+                        listSale.Add(2);
                     }
                     // At ground 5 and above, sales 4 and 5 are always added and sale 3 only while
                     // SunRain100 is false. Sale 9 is added as well from ground 9.
@@ -704,35 +692,28 @@ public partial class GameManager : MonoBehaviour
                     {
                         if (!dataConfig.SunRain100)
                         {
-                            int i = 3;
-                            listSale.Add(i);
+                            listSale.Add(3);
                         }
-                        int i1 = 4;
-                        listSale.Add(i1);
-                        int i2 = 5;
-                        listSale.Add(i2);
+                        listSale.Add(4);
+                        listSale.Add(5);
 
                     }
                     if (dataConfig.indexOpenLastGround >= 9)
                     {
-                        int i3 = 9;
-                        listSale.Add(i3);
+                        listSale.Add(9);
                     }
 
                     if (!dataConfig.buyMonthPack)
                     {
-                        int i = 6;
-                        listSale.Add(i);
+                        listSale.Add(6);
                     }
                     if (dataConfig.xOfflineProfit != 5)
                     {
-                        int i = 7;
-                        listSale.Add(i);
+                        listSale.Add(7);
                     }
                     if (!dataConfig.buyFullAds)
                     {
-                        int i = 8;
-                        listSale.Add(i);
+                        listSale.Add(8);
                     }
                     // An empty pool hides the sale button and returns early, so indexSale and the
                     // button keep their old state except for the hide. timeShowSale was already
