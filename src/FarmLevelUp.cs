@@ -19,7 +19,7 @@ public class FarmLevelUp : MonoBehaviour
 
     void OnEnable()
     {
-        level = (int)GameManager.Instance.dataConfig.level;        
+        level = GameManager.Instance.dataConfig.level;        
         open = false;
         // Hides the glow, cash and item images before the animations replay when the popup is
         // shown again.
@@ -87,6 +87,6 @@ public class FarmLevelUp : MonoBehaviour
         btnClose.SetActive(false);
         // The new level is applied only after the reward animation has started.
         GameManager.Instance.levelUp();
-        this.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 }

@@ -88,7 +88,7 @@ public class Fbcontrol : MonoBehaviour
         // The name is requested only when none is stored yet. The avatar loads in the same
         // callback, so it is skipped too once a name exists.
         if (FB.IsLoggedIn && PlayerPrefs.GetString("UserName") == string.Empty)
-            FB.API("/me?fields=name", HttpMethod.GET, this.GetFacebookData);
+            FB.API("/me?fields=name", HttpMethod.GET, GetFacebookData);
         return FB.IsLoggedIn;
     }
 
@@ -101,7 +101,7 @@ public class Fbcontrol : MonoBehaviour
             // The ID is cached before the name request, so GetFacebookData builds the avatar URL
             // for the account that just logged in.
             userId = AccessToken.CurrentAccessToken.UserId;
-            FB.API("/me?fields=name", HttpMethod.GET, this.GetFacebookData);
+            FB.API("/me?fields=name", HttpMethod.GET, GetFacebookData);
             // Print current access token's granted permissions
             foreach (string perm in aToken.Permissions)
             {
@@ -140,7 +140,7 @@ public class Fbcontrol : MonoBehaviour
         // This reads the "name" key with no check, so it relies on the request having succeeded.
         PlayerPrefs.SetString("UserName", result.ResultDictionary["name"].ToString());
         TestFilesDownloadAudio.Instanse.url =
-            "https://graph.facebook.com/" + Fbcontrol.Instance.UserId + "/picture?type=large&redirect=true&width=128&height=128";
+            "https://graph.facebook.com/" + Instance.UserId + "/picture?type=large&redirect=true&width=128&height=128";
         TestFilesDownloadAudio.Instanse.loadAvatar();
     }
 

@@ -62,7 +62,7 @@ public class WheelRoda : MonoBehaviour
     /// </summary>
     float timeAutoClaim = 6;
 
-    System.TimeSpan timeCountDown;
+    TimeSpan timeCountDown;
     TimeSpan oneSeconds = new TimeSpan(0, 0, 1);
 
     void Awake()
@@ -98,7 +98,7 @@ public class WheelRoda : MonoBehaviour
         // closer counts as finished.
         if (GameManager.Instance.dataConfig.timeSpin != string.Empty)
         {
-            System.TimeSpan value = GameManager.ReadTimestamp(GameManager.Instance.dataConfig.timeSpin).Subtract(UnbiasedTime.Instance.Now());
+            TimeSpan value = GameManager.ReadTimestamp(GameManager.Instance.dataConfig.timeSpin).Subtract(UnbiasedTime.Instance.Now());
             if(value.TotalSeconds>1)
             {
                 timeCountDown = value;
@@ -213,7 +213,7 @@ public class WheelRoda : MonoBehaviour
         {
             // Not enough gems: this opens the gem shortage screen and closes this one.
             GameManager.Instance.OpenThieuGem();
-            this.gameObject.SetActive(false);
+            gameObject.SetActive(false);
 
         }
     }
@@ -487,7 +487,7 @@ public class WheelRoda : MonoBehaviour
 
     public void InitObj(Transform trs, Transform posEnd, Sprite spr)
     {
-        GameObject a = Instantiate(objFly, this.transform);
+        GameObject a = Instantiate(objFly, transform);
         a.GetComponent<Image>().sprite = spr;
         // Jitters the start point by up to 0.4 units on x and y so the icons do not stack.
         a.GetComponent<objFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0), posEnd.position);

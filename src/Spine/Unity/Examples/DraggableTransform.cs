@@ -7,7 +7,7 @@ namespace Spine.Unity.Examples {
 		private Camera mainCamera;
 
 		private void Start () {
-			this.mainCamera = Camera.main;
+			mainCamera = Camera.main;
 		}
 
 		private void Update () {
