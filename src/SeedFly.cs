@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SeedFly : MonoBehaviour
 {
-    public void Init(Vector3 trs)
+    public void Init(Vector3 position)
     {
         gameObject.SetActive(true);
         // The seed is out of seedFlyList while it flies and goes back on completion, ready for
@@ -11,7 +11,7 @@ public class SeedFly : MonoBehaviour
         {
             GameManager.Instance.seedFlyList.Remove(this);
         }
-        transform.position = trs;
+        transform.position = position;
         LeanTween.move(gameObject, GameManager.Instance.uIControl.seedAnim.transform.position, 1f).setEase(LeanTweenType.easeInQuad).setOnComplete(() =>
         {
             gameObject.SetActive(false);

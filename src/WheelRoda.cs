@@ -98,10 +98,10 @@ public class WheelRoda : MonoBehaviour
         // closer counts as finished.
         if (GameManager.Instance.dataConfig.timeSpin != string.Empty)
         {
-            TimeSpan value = GameManager.ReadTimestamp(GameManager.Instance.dataConfig.timeSpin).Subtract(UnbiasedTime.Instance.Now());
-            if(value.TotalSeconds>1)
+            TimeSpan remaining = GameManager.ReadTimestamp(GameManager.Instance.dataConfig.timeSpin).Subtract(UnbiasedTime.Instance.Now());
+            if(remaining.TotalSeconds>1)
             {
-                timeCountDown = value;
+                timeCountDown = remaining;
                 txtTime.text = timeCountDown.Hours.ToString("00") + ":" + timeCountDown.Minutes.ToString("00") + ":" + timeCountDown.Seconds.ToString("00");
 
                 StartCoroutine("CountDownSpin");
@@ -234,88 +234,88 @@ public class WheelRoda : MonoBehaviour
     public void showQua()
     {
         btnQuay.SetActive(false);
-        // Integer Range excludes the maximum, so index is 0..99. The bands are cumulative
+        // Integer Range excludes the maximum, so roll is 0..99. The bands are cumulative
         // thresholds, so their order matters. Each band's width is its chance in percent: 0..15
         // gives slot 0 a 16% chance, and 17..23 gives slot 2 a 7% chance.
-        int index = UnityEngine.Random.Range(0, 100);
-        if (index <= 15)
+        int roll = UnityEngine.Random.Range(0, 100);
+        if (roll <= 15)
         {
             Debug.Log("300% so tien hien tai");
             indexSoQuayvao = 0;
         }
-        else if (index <= 16)
+        else if (roll <= 16)
         {
             Debug.Log("3 luot quay");
             indexSoQuayvao = 1;
         }
-        else if (index <= 23)
+        else if (roll <= 23)
         {
             Debug.Log("25% so seed hien tai");
             indexSoQuayvao = 2;
         }
-        else if (index <= 28)
+        else if (roll <= 28)
         {
             Debug.Log("50 cash");
             indexSoQuayvao = 3;
         }
-        else if (index <= 29)
+        else if (roll <= 29)
         {
             Debug.Log("5 wood box");
             indexSoQuayvao = 4;
         }
-        else if (index <= 32)
+        else if (roll <= 32)
         {
             Debug.Log("1 gold box");
             indexSoQuayvao = 5;
         }
-        else if (index <= 44)
+        else if (roll <= 44)
         {
             Debug.Log("500% so coin hien tai");
             indexSoQuayvao = 6;
         }
-        else if (index <= 49)
+        else if (roll <= 49)
         {
             Debug.Log("2 luot quay");
             indexSoQuayvao = 7;
         }
-        else if (index <= 51)
+        else if (roll <= 51)
         {
             Debug.Log("100 cash");
             indexSoQuayvao = 8;
         }
 
-        else if (index <= 56)
+        else if (roll <= 56)
         {
             Debug.Log("3 normal box");
             indexSoQuayvao = 10;
         }
-        else if (index <= 58)
+        else if (roll <= 58)
         {
             Debug.Log("50% so seed hien tai");
             indexSoQuayvao = 11;
         }
-        else if (index <= 66)
+        else if (roll <= 66)
         {
             Debug.Log("1000% so coin hien tai");
             indexSoQuayvao = 12;
         }
-        else if (index <= 76)
+        else if (roll <= 76)
         {
             Debug.Log("2 wood box");
             indexSoQuayvao = 13;
         }
 
-        else if (index <= 88)
+        else if (roll <= 88)
         {
             Debug.Log("20 cash");
             indexSoQuayvao = 15;
         }
-        else if (index <= 99)
+        else if (roll <= 99)
         {
             Debug.Log("1 luot quay");
             indexSoQuayvao = 16;
         }
-        else if (index <= 100)
+        else if (roll <= 100)
         {
             Debug.Log("100% so seed hien tai");
             indexSoQuayvao = 17;
@@ -472,12 +472,12 @@ public class WheelRoda : MonoBehaviour
     }
 
     /// <summary>
-    /// Spawns index flying icons 0.1 s apart. Balances are already updated before this runs, so the
+    /// Spawns count flying icons 0.1 s apart. Balances are already updated before this runs, so the
     /// animation only shows the gain.
     /// </summary>
-    IEnumerator runInitCash(Transform _posStart, Transform _posEnd, Sprite spr, int index)
+    IEnumerator runInitCash(Transform _posStart, Transform _posEnd, Sprite spr, int count)
     {
-        for (int i = 0; i < index; i++)
+        for (int i = 0; i < count; i++)
         {
             InitObj(_posStart, _posEnd, spr);
             yield return new WaitForSeconds(0.1f);
@@ -487,10 +487,10 @@ public class WheelRoda : MonoBehaviour
 
     public void InitObj(Transform trs, Transform posEnd, Sprite spr)
     {
-        GameObject a = Instantiate(objFly, transform);
-        a.GetComponent<Image>().sprite = spr;
+        GameObject fly = Instantiate(objFly, transform);
+        fly.GetComponent<Image>().sprite = spr;
         // Jitters the start point by up to 0.4 units on x and y so the icons do not stack.
-        a.GetComponent<objFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0), posEnd.position);
+        fly.GetComponent<objFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0), posEnd.position);
     }
 
     /// <summary>
