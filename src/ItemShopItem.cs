@@ -11,18 +11,18 @@ public class ItemShopItem : MonoBehaviour
     public Text txtName, txtDescription, txtPrice;
     BaseItem item;
     BaseItem.State state;
-    StructItemList str;
+    StructItemList offer;
 
     public void Init(int index, BaseItem baseItem, BaseItem.State st)
     {
         ListGroundData lg = GameManager.Instance.listGroundData;
-        str = st == BaseItem.State.gold ? lg.structItemList[index] : lg.itemSeedList[index];
-        Show(baseItem, st, str.price);
+        offer = st == BaseItem.State.gold ? lg.structItemList[index] : lg.itemSeedList[index];
+        Show(baseItem, st, offer.price);
     }
 
     public void Init(BaseItem baseItem, BaseItem.State st)
     {
-        str = null;
+        offer = null;
         Show(baseItem, st, baseItem.basePrice);
     }
 
@@ -42,23 +42,23 @@ public class ItemShopItem : MonoBehaviour
         switch (state)
         {
             case BaseItem.State.gold:
-                if (gm.Profit >= str.price)
+                if (gm.Profit >= offer.price)
                 {
                     // Tutorial quest 5 counts the auto harvest bought, quests 7 and 12 any item
                     // (read before the purchase shows the next offer on this card).
                     int q = gm.dataConfig.questTutorial.indexQuest;
-                    bool quest = q == 7 || q == 12 || q == 5 && str.idItem == gm.baseItemAuto.idTypeItem;
-                    gm.buyItemGold(str);
+                    bool quest = q == 7 || q == 12 || q == 5 && offer.idItem == gm.baseItemAuto.idTypeItem;
+                    gm.buyItemGold(offer);
                     if (quest) gm.checkTutorial(1);
                 }
                 else gm.OpenThieuCoin();
                 break;
             case BaseItem.State.seed:
                 // Spending more than half of the seeds (and so of their profit bonus) asks first.
-                if (gm.Seed >= str.price)
+                if (gm.Seed >= offer.price)
                 {
-                    if (str.price > gm.Seed / 2) gm.BuyItemSeedOver50(str);
-                    else gm.buyItemSeed(str);
+                    if (offer.price > gm.Seed / 2) gm.BuyItemSeedOver50(offer);
+                    else gm.buyItemSeed(offer);
                 }
                 break;
             case BaseItem.State.gem:
