@@ -48,10 +48,10 @@ public class ProductControl : MonoBehaviour
     bool Ripe { get { return baseProduct != null && timeGrow >= coolDown; } }
     bool CanSwipe { get { return onAnimation && (gm.stateGame == GameManager.StateGame.normal || gm.stateGame == GameManager.StateGame.high); } }
 
-    /// <summary>An empty ground at position a.</summary>
-    public void Init(int a)
+    /// <summary>An empty ground at position i.</summary>
+    public void Init(int i)
     {
-        index = a;
+        index = i;
         baseProduct = null;
         profit = 0;
         groundSpr.animator = null;
