@@ -225,7 +225,7 @@ public class MonoBehaviour : Behaviour
     }
     public void StopCoroutine(string methodName) => EngineLoop.StopCo(this, c => c.name == methodName);
     public void StopAllCoroutines() => EngineLoop.StopCo(this, c => true);
-    public void Invoke(string methodName, float time) => EngineLoop.invokes.Add(new EngineLoop.Inv { b = this, m = methodName, due = Time.time + time });
+    public void Invoke(string methodName, float time) => EngineLoop.invokes.Add(new EngineLoop.Invocation { behaviour = this, methodName = methodName, due = Time.time + time });
 }
 
 public class Transform : Component, IEnumerable

@@ -15,11 +15,11 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Component> animators = new List<Component>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<Inv> invokes = new List<Inv>();
+        internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<(Object o, float at)> destroys = new List<(Object, float)>();
         internal static int pendingScene = -1;
         internal static bool inEnd;
-        internal class Inv { public MonoBehaviour b; public string m; public float due; }
+        internal class Invocation { public MonoBehaviour behaviour; public string methodName; public float due; }
 
         public static void Tick(float deltaTime)
         {
@@ -37,8 +37,8 @@ namespace UnityEngine
             Pass("Update");
             RunCoroutines(false);
             foreach (var i in invokes.ToArray())
-                if (Time.time >= i.due && invokes.Remove(i) && !i.b.destroyed && !Call(i.b, i.m))
-                    Debug.LogError($"Trying to Invoke method: {i.b.GetType().Name}.{i.m} couldn't be called.");
+                if (Time.time >= i.due && invokes.Remove(i) && !i.behaviour.destroyed && !Call(i.behaviour, i.methodName))
+                    Debug.LogError($"Trying to Invoke method: {i.behaviour.GetType().Name}.{i.methodName} couldn't be called.");
             Pass("LateUpdate");
             foreach (var a in animators.ToArray())
                 if (((Behaviour)a).isActiveAndEnabled) (a is Animator x ? x.clips : ((Animation)a).clips).Advance((Behaviour)a, Time.deltaTime);
@@ -159,7 +159,7 @@ namespace UnityEngine
                 foreach (var b in bs) if (b.awoken) Call(b, "OnDestroy");
                 foreach (var x in tree) { x.destroyed = true; foreach (var c in x.comps) c.destroyed = true; GameObject.all.Remove(x); }
                 g.transform.p?.ch.Remove(g.transform);
-                invokes.RemoveAll(i => i.b.destroyed);
+                invokes.RemoveAll(i => i.behaviour.destroyed);
             }
             else if (o is Component c)
             {
@@ -168,7 +168,7 @@ namespace UnityEngine
                 {
                     if (b.live) { b.live = false; Call(b, "OnDisable"); }
                     if (b.awoken) Call(b, "OnDestroy");
-                    invokes.RemoveAll(i => i.b == (object)b);
+                    invokes.RemoveAll(i => i.behaviour == (object)b);
                 }
                 c.destroyed = true; c.gameObject.comps.Remove(c);
             }
