@@ -37,22 +37,22 @@ public static class Screen
 
 public static class Debug
 {
-    static void W(LogType t, object m, string stack = "")
+    static void Write(LogType t, object m, string stack = "")
     {
         var s = m?.ToString() ?? "Null";
         Console.Error.WriteLine((t == LogType.Log ? s : t + ": " + s) + (t == LogType.Exception ? "\n" + stack : ""));
     }
-    public static void Log(object message, Object context = null) => W(LogType.Log, message);
-    public static void LogWarning(object message, Object context = null) => W(LogType.Warning, message);
-    public static void LogError(object message, Object context = null) => W(LogType.Error, message);
-    public static void LogException(Exception exception, Object context = null) => W(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
+    public static void Log(object message, Object context = null) => Write(LogType.Log, message);
+    public static void LogWarning(object message, Object context = null) => Write(LogType.Warning, message);
+    public static void LogError(object message, Object context = null) => Write(LogType.Error, message);
+    public static void LogException(Exception exception, Object context = null) => Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace);
 }
 
 public static class PlayerPrefs
 {
     internal static Dictionary<string, object> cache;
     static string FilePath => Path.Combine(Application.persistentDataPath, "playerprefs.json");
-    static Dictionary<string, object> D
+    static Dictionary<string, object> Prefs
     {
         get
         {
@@ -64,13 +64,13 @@ public static class PlayerPrefs
             return cache;
         }
     }
-    public static int GetInt(string key, int defaultValue = 0) => D.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-    public static float GetFloat(string key, float defaultValue = 0) => D.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-    public static string GetString(string key, string defaultValue = "") => D.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-    public static void SetInt(string key, int value) => D[key] = value;
-    public static void SetFloat(string key, float value) => D[key] = value;
-    public static void SetString(string key, string value) => D[key] = value;
-    public static bool HasKey(string key) => D.ContainsKey(key);
+    public static int GetInt(string key, int defaultValue = 0) => Prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+    public static float GetFloat(string key, float defaultValue = 0) => Prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
+    public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+    public static void SetInt(string key, int value) => Prefs[key] = value;
+    public static void SetFloat(string key, float value) => Prefs[key] = value;
+    public static void SetString(string key, string value) => Prefs[key] = value;
+    public static bool HasKey(string key) => Prefs.ContainsKey(key);
     public static void Save()
     {
         if (cache == null) return;
@@ -87,9 +87,9 @@ public static class PlayerPrefs
 // List<T>, enums as numbers; no properties, dictionaries or object references.
 public static class JsonUtility
 {
-    static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+    static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
     static readonly object Skip = new object();
-    sealed class Num { public string s; }
+    sealed class Number { public string text; }
     static readonly Dictionary<Type, FieldInfo[]> cache = new Dictionary<Type, FieldInfo[]>();
 
     public static string ToJson(object obj) => ToJson(obj, false);
@@ -156,9 +156,9 @@ public static class JsonUtility
         if (t == typeof(string)) Str(sb, (string)v ?? "");
         else if (t == typeof(bool)) sb.Append((bool)v ? "true" : "false");
         else if (t.IsEnum) sb.Append(Convert.ToInt64(v));
-        else if (t == typeof(float)) sb.Append(((float)v).ToString("R", Inv));
-        else if (t == typeof(double)) sb.Append(((double)v).ToString("R", Inv));
-        else if (t.IsPrimitive) sb.Append(Convert.ToString(v, Inv));
+        else if (t == typeof(float)) sb.Append(((float)v).ToString("R", Invariant));
+        else if (t == typeof(double)) sb.Append(((double)v).ToString("R", Invariant));
+        else if (t.IsPrimitive) sb.Append(Convert.ToString(v, Invariant));
         else if (ElemOf(t) is Type et)
         {
             sb.Append('[');
@@ -225,7 +225,7 @@ public static class JsonUtility
         int st = i;
         while (i < s.Length && "+-0123456789.eE".IndexOf(s[i]) >= 0) i++;
         if (i == st) throw new ArgumentException("JSON parse error: Invalid value.");
-        return new Num { s = s.Substring(st, i - st) };
+        return new Number { text = s.Substring(st, i - st) };
     }
 
     static void Fill(object o, Dictionary<string, object> d)
@@ -237,11 +237,11 @@ public static class JsonUtility
     {
         switch (j)
         {
-            case Num n when t.IsEnum: return Enum.ToObject(t, (long)double.Parse(n.s, Inv));
-            case Num n when t == typeof(float): return float.Parse(n.s, NumberStyles.Float, Inv);
-            case Num n when t == typeof(double): return double.Parse(n.s, NumberStyles.Float, Inv);
-            case Num n when t.IsPrimitive && t != typeof(bool):
-                return Convert.ChangeType(decimal.TryParse(n.s, NumberStyles.Float, Inv, out var m) ? m : (decimal)double.Parse(n.s, Inv), t, Inv);
+            case Number n when t.IsEnum: return Enum.ToObject(t, (long)double.Parse(n.text, Invariant));
+            case Number n when t == typeof(float): return float.Parse(n.text, NumberStyles.Float, Invariant);
+            case Number n when t == typeof(double): return double.Parse(n.text, NumberStyles.Float, Invariant);
+            case Number n when t.IsPrimitive && t != typeof(bool):
+                return Convert.ChangeType(decimal.TryParse(n.text, NumberStyles.Float, Invariant, out var m) ? m : (decimal)double.Parse(n.text, Invariant), t, Invariant);
             case bool b when t == typeof(bool): return b;
             case string s when t == typeof(string): return s;
             case List<object> l when ElemOf(t) is Type et:
