@@ -51,7 +51,7 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly Task<HttpResult> task;
-        HttpResult R => task.IsCompleted ? task.Result : null;
+        HttpResult Result => task.IsCompleted ? task.Result : null;
         public WWW(string url) { this.url = url; task = HttpResult.Send("GET", url, null, null); }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
         public WWW(string url, byte[] postData) : this(url, postData, new WWWForm().headers) { }
@@ -60,8 +60,8 @@ namespace UnityEngine
         public bool isDone => task.IsCompleted;
         public float progress => isDone ? 1 : 0;
         public override bool keepWaiting => !isDone;
-        public byte[] bytes => R?.body ?? new byte[0];
-        public string error => R?.error;
+        public byte[] bytes => Result?.body ?? new byte[0];
+        public string error => Result?.error;
         public void Dispose() { }
     }
 }
@@ -86,7 +86,7 @@ namespace UnityEngine.Networking
         public const string kHttpVerbGET = "GET";
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         Task<HttpResult> task;
-        HttpResult R => task != null && task.IsCompleted ? task.Result : null;
+        HttpResult Result => task != null && task.IsCompleted ? task.Result : null;
         public UnityWebRequest(string url, string method = kHttpVerbGET) { this.url = url; this.method = method; }
         public string url { get; set; }
         public string method { get; set; } = kHttpVerbGET;
@@ -97,8 +97,8 @@ namespace UnityEngine.Networking
             task = HttpResult.Send(method, url, null, headers).ContinueWith(t => { if (downloadHandler != null) downloadHandler.bytes = t.Result.body; return t.Result; });
             return new UnityWebRequestAsyncOperation { webRequest = this };
         }
-        public bool isDone => R != null;
-        public string error => R?.error;
+        public bool isDone => Result != null;
+        public string error => Result?.error;
         public void Dispose() { }
     }
 }
