@@ -103,9 +103,9 @@ static class Program
                 Save();
                 return "{\"status\":\"ok\"}";
             case "top":
-                return Ranking(state.players.Values.OrderByDescending(p => Num(p, "level")).ThenByDescending(p => Num(p, "star")));
+                return Ranking(state.players.Values.OrderByDescending(p => Number(p, "level")).ThenByDescending(p => Number(p, "star")));
             case "topdolar":
-                return Ranking(state.players.Values.Where(p => Num(p, "dollar") > 0).OrderByDescending(p => Num(p, "dollar")));
+                return Ranking(state.players.Values.Where(p => Number(p, "dollar") > 0).OrderByDescending(p => Number(p, "dollar")));
             case "savedata":
                 state.saves[id] = new Dictionary<string, string> { ["data"] = q.GetValueOrDefault("data", ""), ["dataconfig"] = q.GetValueOrDefault("dataconfig", "") };
                 Save();
@@ -118,7 +118,7 @@ static class Program
         }
     }
 
-    static double Num(Dictionary<string, string> p, string key) =>
+    static double Number(Dictionary<string, string> p, string key) =>
         double.TryParse(p.GetValueOrDefault(key), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : 0;
 
     // Totals are summed in decimal, so cents add up exactly ($0.99 three times is $2.97).
