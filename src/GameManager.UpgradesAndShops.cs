@@ -899,7 +899,7 @@ public partial class GameManager : MonoBehaviour
     public void BuyItemSeedOver50(StructItemList item)
     {
         audioControl.Discover(0);
-        ConfirmSeed = () =>
+        pendingConfirm = () =>
         {
             buyItemSeed(item);
             audioControl.BuySeed();
@@ -909,7 +909,7 @@ public partial class GameManager : MonoBehaviour
     }
     public void ConfirmSeedOver50()
     {
-        ConfirmSeed();
+        pendingConfirm();
         uIControl.confirmSeedObj.SetActive(false);
         audioControl.OpenButtonNormal();
     }
@@ -1025,9 +1025,9 @@ public partial class GameManager : MonoBehaviour
     public void BuyItemGem(int index)
     {
         audioControl.BuySeed();
-        // This shares the ConfirmSeed slot with seed confirmations, so opening one prompt
+        // This shares the pendingConfirm slot with seed confirmations, so opening one prompt
         // overwrites the other's pending action.
-        ConfirmSeed = () =>
+        pendingConfirm = () =>
         {
             BuyGem(index);
         };
@@ -1035,7 +1035,7 @@ public partial class GameManager : MonoBehaviour
     }
     public void ConfirmBuyItemGem()
     {
-        ConfirmSeed();
+        pendingConfirm();
         audioControl.OpenButtonNormal();
         uIControl.confirmGemObj.SetActive(false);
     }

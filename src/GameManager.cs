@@ -491,7 +491,7 @@ public partial class GameManager : MonoBehaviour
     public AudioControl audioControl;
     public TimeSpan oneSeconds = new TimeSpan(0, 0, 1);
 
-    private Action ConfirmSeed;
+    private Action pendingConfirm;
 
     public StateGame stateGame;
     public StateUpgrade stateUpgrade;
