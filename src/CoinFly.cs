@@ -3,11 +3,11 @@ using UnityEngine;
 /// <summary>A coin flying to the coin counter; pooled in GameManager.coinFlyList like SeedFly.</summary>
 public class CoinFly : MonoBehaviour
 {
-    public void Init(Vector3 trs)
+    public void Init(Vector3 position)
     {
         gameObject.SetActive(true);
         GameManager.Instance.coinFlyList.Remove(this);
-        transform.position = trs;
+        transform.position = position;
         LeanTween.move(gameObject, GameManager.Instance.uIControl.coinAnim.transform.position, 1f).setEase(LeanTweenType.easeInQuad).setOnComplete(() =>
         {
             gameObject.SetActive(false);

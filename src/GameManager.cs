@@ -754,18 +754,18 @@ public partial class GameManager : MonoBehaviour
                     double secs = 0;
                     if (listGroundData.lastTime != string.Empty)
                     {
-                        var awayTime = UnbiasedTime.Instance.Now().Subtract(ReadTimestamp(listGroundData.lastTime));
-                        if (awayTime.TotalSeconds < 60)
+                        var timeAway = UnbiasedTime.Instance.Now().Subtract(ReadTimestamp(listGroundData.lastTime));
+                        if (timeAway.TotalSeconds < 60)
                         {
                             secs = 0;
                         }
-                        else if (awayTime.TotalHours > 8)
+                        else if (timeAway.TotalHours > 8)
                         {
                             secs = 8 * 60 * 60;
                         }
                         else
                         {
-                            secs = awayTime.TotalSeconds;
+                            secs = timeAway.TotalSeconds;
                         }
                     }
 
