@@ -612,8 +612,8 @@ public partial class GameManager : MonoBehaviour
         {
             checkUpgradeSeed = listGroundData.itemSeedList[0];
         }
-        // structItemList must hold at least as many entries as itemSeedList slots in
-        // itemShopItems, or the index goes out of range.
+        // structItemList must hold at least as many entries as itemShopItems has slots, or the
+        // index goes out of range.
         for (int i = 0; i < itemShopItems.Length; i++)
         {
             if (!itemShopItems[i].gameObject.activeInHierarchy)
@@ -919,7 +919,7 @@ public partial class GameManager : MonoBehaviour
         audioControl.OpenButtonBack();
     }
     /// <summary>
-    /// Each case takes the gem price from baseItemGem, which is 26 minus the case number, and logs
+    /// Each case takes the gem price from baseItemGem at the case number minus 26, and logs
     /// the spend. Only case 26 re-reads profits.
     /// </summary>
     public void BuyGem(int index)
