@@ -110,34 +110,15 @@ public partial class GameManager : MonoBehaviour
 		TimeSpan timeLeft = ReadTimestamp(dataConfig.timeHarvest).Subtract(UnbiasedTime.Instance.Now());
 		// Only the Hours, Minutes and Seconds components are shown, so any whole days in the span
 		// do not appear.
-		uIControl.timeHarvestTxt.text = string.Concat(new object[]
-		{
-			"Open Market After : ",
-			timeLeft.Hours,
-			"h",
-			timeLeft.Minutes,
-			"m",
-			timeLeft.Seconds,
-			"s"
-		});
+		uIControl.timeHarvestTxt.text = "Open Market After : " + timeLeft.Hours + "h" + timeLeft.Minutes + "m" + timeLeft.Seconds + "s";
 		uIControl.timeHarvestTxt.gameObject.SetActive(true);
 		while (timeLeft.TotalSeconds > 0.0)
 		{
 			yield return new WaitForSeconds(1f);
 			timeLeft = timeLeft.Subtract(oneSeconds);
-			uIControl.timeHarvestTxt.text = string.Concat(new object[]
-			{
-				"Open Market After : ",
-				timeLeft.Hours,
-				"h",
-				timeLeft.Minutes,
-				"m",
-				timeLeft.Seconds,
-				"s"
-			});
+			uIControl.timeHarvestTxt.text = "Open Market After : " + timeLeft.Hours + "h" + timeLeft.Minutes + "m" + timeLeft.Seconds + "s";
 		}
 		uIControl.timeHarvestTxt.gameObject.SetActive(false);
-		yield break;
 	}
 
 	public void HarvestNow()
@@ -213,7 +194,7 @@ public partial class GameManager : MonoBehaviour
 		double seedReset = GetSeedReset();
 		Seed += seedReset;
 		isReset = true;
-		CheckMission(1, 1.0);
+		CheckMission(1, 1);
 		listGroundData = new ListGroundData();
 		// The saved ground data is wiped and the config is written back with the incremented reset
 		// count before the reload, so the reload sees the new state.
@@ -481,7 +462,7 @@ public partial class GameManager : MonoBehaviour
 				uIControl.rainTimeTxt.text = timeCountCloud.Hours.ToString("00") + ":" + timeCountCloud.Minutes.ToString("00") + ":" + timeCountCloud.Seconds.ToString("00");
 				uIControl.rainTimeOnAskTxt.text = timeCountCloud.Hours.ToString("00") + ":" + timeCountCloud.Minutes.ToString("00") + ":" + timeCountCloud.Seconds.ToString("00");
 				StartCoroutine("CountDownCloud");
-				CheckMission(4, 1.0);
+				CheckMission(4, 1);
 				if (PlayerPrefs.GetInt("maybom") != 0)
 				{
 					CancelNoti("maybom");
@@ -541,13 +522,13 @@ public partial class GameManager : MonoBehaviour
 				StartCoroutine("CountDownAir");
 				if (dataConfig.questTutorial.indexQuest == 18)
 				{
-					checkTutorial(1.0);
+					checkTutorial(1);
 				}
-				CheckMission(16, 1.0);
+				CheckMission(16, 1);
 			}
 			if (dataConfig.questTutorial.indexQuest == 18)
 			{
-				checkTutorial(1.0);
+				checkTutorial(1);
 			}
 		}, 7);
 	}
@@ -610,7 +591,7 @@ public partial class GameManager : MonoBehaviour
 				{
 					dataConfig.timeLoa = WriteTimestamp(ReadTimestamp(dataConfig.timeLoa).Add(new TimeSpan(1, 0, 0)));
 				}
-				CheckMission(10, 1.0);
+				CheckMission(10, 1);
 				if (dataConfig.scaleLoa != 4)
 				{
 					uIControl.txtAskLoa.text = "View a short video ads active <color=yellow>Speaker</color> and <color=yellow>2x Profit by 1h</color>!";
@@ -779,7 +760,7 @@ public partial class GameManager : MonoBehaviour
 			coinFlyList[0].Init(trs.position);
 			return;
 		}
-		UnityEngine.Object.Instantiate<GameObject>(coinFly, transform).GetComponent<CoinFly>().Init(trs.position);
+		Instantiate(coinFly, transform).GetComponent<CoinFly>().Init(trs.position);
 	}
 
 	public void InitGem(Transform trs)
@@ -789,7 +770,7 @@ public partial class GameManager : MonoBehaviour
 			gemFlyList[0].Init(trs.position);
 			return;
 		}
-		UnityEngine.Object.Instantiate<GameObject>(gemFly, transform).GetComponent<GemFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0f));
+		Instantiate(gemFly, transform).GetComponent<GemFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0f));
 	}
 
 	public void InitSeed(Transform trs)
@@ -799,21 +780,21 @@ public partial class GameManager : MonoBehaviour
 			seedFlyList[0].Init(trs.position);
 			return;
 		}
-		UnityEngine.Object.Instantiate<GameObject>(seedFly, transform).GetComponent<SeedFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0f));
+		Instantiate(seedFly, transform).GetComponent<SeedFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.4f, 0.4f), UnityEngine.Random.Range(-0.4f, 0.4f), 0f));
 	}
 
 	public void InitBox(Transform trs)
 	{
 		if (stateGame == StateGame.reset)
 		{
-			CheckMission(6, 1.0);
+			CheckMission(6, 1);
 		}
 		if (boxFlyList.Count > 0)
 		{
 			boxFlyList[0].Init(trs.position);
 			return;
 		}
-		UnityEngine.Object.Instantiate<GameObject>(boxFly, transform).GetComponent<BoxFly>().Init(trs.position);
+		Instantiate(boxFly, transform).GetComponent<BoxFly>().Init(trs.position);
 	}
 
 	public void InitResetObj(Sprite spr, Vector3 pos, bool c = false)
@@ -823,7 +804,7 @@ public partial class GameManager : MonoBehaviour
 			resetObjControls[0].Init(spr, pos, c);
 			return;
 		}
-		UnityEngine.Object.Instantiate<GameObject>(resetObjFly, transform).GetComponent<ResetObjControl>().Init(spr, pos, c);
+		Instantiate(resetObjFly, transform).GetComponent<ResetObjControl>().Init(spr, pos, c);
 	}
 
 	public void CollectExp(Transform trs, int value = 5)
@@ -839,7 +820,7 @@ public partial class GameManager : MonoBehaviour
 			dataConfig.exp = 0.0;
 			dataConfig.level++;
 			uIControl.expControl.Change(dataConfig.level, 0f);
-			CheckMission(0, 1.0);
+			CheckMission(0, 1);
 			if (!uIControl.levelUpObj.gameObject.activeSelf)
 			{
 				uIControl.levelUpObj.gameObject.SetActive(true);
@@ -866,7 +847,7 @@ public partial class GameManager : MonoBehaviour
 			}
 			else
 			{
-				UnityEngine.Object.Instantiate<GameObject>(expFly, transform).GetComponent<ExpFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.8f, 0.8f), UnityEngine.Random.Range(-0.8f, 0.8f), 0f));
+				Instantiate(expFly, transform).GetComponent<ExpFly>().Init(trs.position + new Vector3(UnityEngine.Random.Range(-0.8f, 0.8f), UnityEngine.Random.Range(-0.8f, 0.8f), 0f));
 			}
 		}
 	}
