@@ -12,7 +12,7 @@ public class UIRewardOpenBox : MonoBehaviour
     /// Tier of the last piece passed to Change, kept for ActiveProduct's sound. Tiers above 4 are
     /// capped at 4.
     /// </summary>
-    int indexAdui;
+    int indexAudio;
     public bool open;
 
     private void OnEnable()
@@ -42,7 +42,7 @@ public class UIRewardOpenBox : MonoBehaviour
             {
 
                 animHop.AnimationState.SetAnimation(0, "Idle 2", true);
-                // ActiveProduct reads indexAdui, so Change must have run for the current piece
+                // ActiveProduct reads indexAudio, so Change must have run for the current piece
                 // before this completion.
                 ActiveProduct();
                 open = true;
@@ -97,7 +97,7 @@ public class UIRewardOpenBox : MonoBehaviour
         switch (isUpgrade == false ? d.index : d.index - 1)
         {
             case 0:
-                indexAdui = 0;
+                indexAudio = 0;
                 // index / 2 is integer division, so index 3 gives offset (0.5, 0.5), the other
                 // cell in the second row.
                 manh.material.SetTextureOffset("_MainTex", new Vector2(index % 2 * .5f, index / 2 * .5f));
@@ -105,32 +105,32 @@ public class UIRewardOpenBox : MonoBehaviour
                 manh.bg.color = GameManager.Instance.frameColor[0];
                 break;
             case 1:
-                indexAdui = 1;
+                indexAudio = 1;
                 manh.material.SetTextureOffset("_MainTex", new Vector2(index % 2 * .5f, index / 2 * .5f));
                 manh.material.SetTextureScale("_MainTex", new Vector2(.5f, .5f));
                 manh.bg.color = GameManager.Instance.frameColor[1];
                 break;
             case 2:
-                indexAdui = 2;
+                indexAudio = 2;
                 // index 5 gives offset (2/3, 1/3): third column, second row of the 3x3 grid.
                 manh.material.SetTextureOffset("_MainTex", new Vector2(index % 3 / 3f, index / 3 / 3f));
                 manh.material.SetTextureScale("_MainTex", new Vector2(.33333334f, .33333334f));
                 manh.bg.color = GameManager.Instance.frameColor[2];
                 break;
             case 3:
-                indexAdui = 3;
+                indexAudio = 3;
                 manh.material.SetTextureOffset("_MainTex", new Vector2(index % 3 / 3f, index / 3 / 3f));
                 manh.material.SetTextureScale("_MainTex", new Vector2(.33333334f, .33333334f));
                 manh.bg.color = GameManager.Instance.frameColor[3];
                 break;
             case 4:
-                indexAdui = 4;
+                indexAudio = 4;
                 manh.material.SetTextureOffset("_MainTex", new Vector2(index % 4 / 4f, index / 4 / 4f));
                 manh.material.SetTextureScale("_MainTex", new Vector2(.25f, .25f));
                 manh.bg.color = GameManager.Instance.frameColor[4];
                 break;
             default:
-                indexAdui = 4;
+                indexAudio = 4;
                 manh.material.SetTextureOffset("_MainTex", new Vector2(index % 4 / 4f, index / 4 / 4f));
                 manh.material.SetTextureScale("_MainTex", new Vector2(.25f, .25f));
                 // Beyond tier 4 the frame colour alternates: odd tiers use colour 5 and even tiers
@@ -146,7 +146,7 @@ public class UIRewardOpenBox : MonoBehaviour
 
     public void ActiveProduct()
     {
-        GameManager.Instance.audioControl.OpenPiece(indexAdui);
+        GameManager.Instance.audioControl.OpenPiece(indexAudio);
     }
 
     public void Close()

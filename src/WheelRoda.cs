@@ -52,7 +52,7 @@ public class WheelRoda : MonoBehaviour
 
     float speed;
 
-    float angel;
+    float angle;
     bool startSpin;
     bool quaySpin;
 
@@ -130,19 +130,19 @@ public class WheelRoda : MonoBehaviour
         // The exact comparison works because MoveTowards lands exactly on its target.
         if (speed == -5)
         {
-            // eulerAngles.z is reported in 0..360, and angel lies in the same range.
-            if (spin.transform.eulerAngles.z >= angel)
+            // eulerAngles.z is reported in 0..360, and angle lies in the same range.
+            if (spin.transform.eulerAngles.z >= angle)
             {
                 startSpin = false;
 
                 if (quaySpin)
                 {
-                    // Lerp by smoothDeltaTime may never reach angel exactly, so timeAutoClaim ends
+                    // Lerp by smoothDeltaTime may never reach angle exactly, so timeAutoClaim ends
                     // the settle phase.
-                    spin.transform.eulerAngles = Vector3.Lerp(spin.transform.eulerAngles, new Vector3(0, 0, angel), Time.smoothDeltaTime);
+                    spin.transform.eulerAngles = Vector3.Lerp(spin.transform.eulerAngles, new Vector3(0, 0, angle), Time.smoothDeltaTime);
                     timeAutoClaim -= Time.deltaTime;
 
-                    if (Mathf.Approximately(spin.transform.eulerAngles.z, angel) || timeAutoClaim <= 0)
+                    if (Mathf.Approximately(spin.transform.eulerAngles.z, angle) || timeAutoClaim <= 0)
                     {
                         quaySpin = false;
                         panelReward.SetActive(true);
@@ -151,7 +151,7 @@ public class WheelRoda : MonoBehaviour
                     }
                     // Pitch follows the remaining offset. At 0.001 or below, Sound stops the spin
                     // audio.
-                    Sound((spin.transform.eulerAngles.z - angel) / 360);
+                    Sound((spin.transform.eulerAngles.z - angle) / 360);
                 }
             }
         }
@@ -323,7 +323,7 @@ public class WheelRoda : MonoBehaviour
 
         // Integer Range excludes the maximum, so slot i gets an angle from 20i+1 to 20i+18, clear
         // of both borders. Slot 3 gives 61..78.
-        angel = UnityEngine.Random.Range(20 * indexSoQuayvao + 1, 20 * (indexSoQuayvao + 1) - 1);
+        angle = UnityEngine.Random.Range(20 * indexSoQuayvao + 1, 20 * (indexSoQuayvao + 1) - 1);
 
         // Slot 0 uses Item[0], and slot i uses Item[18 - i], so the wheel runs in reverse Item
         // order (slot 1 is Item[17]). Item needs at least 18 entries.
