@@ -797,14 +797,14 @@ public partial class GameManager : MonoBehaviour
 		Instantiate(boxFly, transform).GetComponent<BoxFly>().Init(trs.position);
 	}
 
-	public void InitResetObj(Sprite spr, Vector3 pos, bool c = false)
+	public void InitResetObj(Sprite spr, Vector3 pos, bool callBack = false)
 	{
 		if (resetObjControls.Count > 0)
 		{
-			resetObjControls[0].Init(spr, pos, c);
+			resetObjControls[0].Init(spr, pos, callBack);
 			return;
 		}
-		Instantiate(resetObjFly, transform).GetComponent<ResetObjControl>().Init(spr, pos, c);
+		Instantiate(resetObjFly, transform).GetComponent<ResetObjControl>().Init(spr, pos, callBack);
 	}
 
 	public void CollectExp(Transform trs, int value = 5)
