@@ -64,7 +64,7 @@ public partial class GameManager : MonoBehaviour
 			// value.
 			if (offers.Count == 0)
 			{
-				uIControl.saleBt.SetActive(value: false);
+				uIControl.saleBt.SetActive(false);
 				return;
 			}
 			Debug.Log("a.count : " + offers.Count);
@@ -200,7 +200,7 @@ public partial class GameManager : MonoBehaviour
 
 	public void showRate()
 	{
-		popupRate.SetActive(value: true);
+		popupRate.SetActive(true);
 	}
 
 	public void runInitCashLevelUp(Transform _transform)
@@ -248,7 +248,7 @@ public partial class GameManager : MonoBehaviour
 			{
 				InitGem(btnShareFB.transform);
 			}
-			btnShareFB.SetActive(value: false);
+			btnShareFB.SetActive(false);
 		}
 		else
 		{
@@ -268,7 +268,7 @@ public partial class GameManager : MonoBehaviour
 			{
 				InitGem(btnLikeFB.transform);
 			}
-			btnLikeFB.SetActive(value: false);
+			btnLikeFB.SetActive(false);
 		}
 		else
 		{
@@ -288,7 +288,7 @@ public partial class GameManager : MonoBehaviour
 			{
 				InitGem(btnYoutube.transform);
 			}
-			btnYoutube.SetActive(value: false);
+			btnYoutube.SetActive(false);
 		}
 		else
 		{
@@ -303,11 +303,11 @@ public partial class GameManager : MonoBehaviour
 		{
 			if (panel.activeInHierarchy)
 			{
-				panel.SetActive(value: false);
+				panel.SetActive(false);
 			}
 			else
 			{
-				panel.SetActive(value: true);
+				panel.SetActive(true);
 				// If the shop is visible when this panel opens, OpenShop(0) is called.
 				if (shop.activeInHierarchy)
 				{
@@ -319,32 +319,32 @@ public partial class GameManager : MonoBehaviour
 
 	public void hidePanelTrangTri(GameObject panel)
 	{
-		panel.SetActive(value: false);
+		panel.SetActive(false);
 		ChangeActiveAnimationProduct(true);
 		if (!uIControl.obj.activeInHierarchy)
 		{
-			uIControl.obj.SetActive(value: true);
+			uIControl.obj.SetActive(true);
 		}
 		audioControl.OpenButtonBack();
 		if (!uIControl.gameplayObj.activeInHierarchy)
 		{
-			uIControl.gameplayObj.SetActive(value: true);
+			uIControl.gameplayObj.SetActive(true);
 		}
 		if (!uIControl.rainAskObj.activeInHierarchy)
 		{
-			uIControl.rainAskObj.SetActive(value: true);
+			uIControl.rainAskObj.SetActive(true);
 		}
 		if (!uIControl.loaAskObj.activeInHierarchy)
 		{
-			uIControl.loaAskObj.SetActive(value: true);
+			uIControl.loaAskObj.SetActive(true);
 		}
 		if (!uIControl.AirAskObj.activeInHierarchy)
 		{
-			uIControl.AirAskObj.SetActive(value: true);
+			uIControl.AirAskObj.SetActive(true);
 		}
 		if (!uIControl.btnHighObj.activeInHierarchy)
 		{
-			uIControl.btnHighObj.SetActive(value: true);
+			uIControl.btnHighObj.SetActive(true);
 		}
 	}
 
@@ -366,9 +366,9 @@ public partial class GameManager : MonoBehaviour
 			LogEventTop(0.0, 10.0);
 			LogEventIAP("unlockallcommon", 10);
 			audioControl.GoldReach(1);
-			uIControl.thankIap.SetActive(value: true);
+			uIControl.thankIap.SetActive(true);
 		});
-		panelSale.SetActive(value: false);
+		panelSale.SetActive(false);
 	}
 
 	public void unlockAllUncommon()
@@ -388,9 +388,9 @@ public partial class GameManager : MonoBehaviour
 			Instance.LogEventTop(0.0, 10.0);
 			LogEventIAP("unlockalluncommon", 10);
 			audioControl.GoldReach(1);
-			uIControl.thankIap.SetActive(value: true);
+			uIControl.thankIap.SetActive(true);
 		});
-		panelSale.SetActive(value: false);
+		panelSale.SetActive(false);
 	}
 
 	public void buyRemoveAds()
@@ -401,7 +401,7 @@ public partial class GameManager : MonoBehaviour
 			Instance.LogEventTop(0.0, 3.0);
 			LogEventIAP("removeads", 3);
 			audioControl.GoldReach(1);
-			uIControl.thankIap.SetActive(value: true);
+			uIControl.thankIap.SetActive(true);
 		});
 	}
 
@@ -424,9 +424,9 @@ public partial class GameManager : MonoBehaviour
 			Instance.LogEventTop(0.0, 40.0);
 			LogEventIAP("unlockallvip", 40);
 			audioControl.GoldReach(1);
-			uIControl.thankIap.SetActive(value: true);
+			uIControl.thankIap.SetActive(true);
 		});
-		panelSale.SetActive(value: false);
+		panelSale.SetActive(false);
 	}
 
 	public void unlockAllGolden()
@@ -447,9 +447,9 @@ public partial class GameManager : MonoBehaviour
 			Instance.LogEventTop(0.0, 22.0);
 			LogEventIAP("unlockallgoldenplantnew", 22);
 			audioControl.GoldReach(1);
-			uIControl.thankIap.SetActive(value: true);
+			uIControl.thankIap.SetActive(true);
 		});
-		panelSale.SetActive(value: false);
+		panelSale.SetActive(false);
 	}
 
 	public void buyGoldMember()
@@ -485,14 +485,14 @@ public partial class GameManager : MonoBehaviour
 			{
 				InitGem(panelSale.transform);
 			}
-			tuong.SetActive(value: false);
+			tuong.SetActive(false);
 			dataConfig.buyGoldMember = true;
 			LogEventTop(0.0, 20.0);
 			LogEventIAP("buygoldmembernew", 20);
 			audioControl.GoldReach(1);
-			uIControl.thankIap.SetActive(value: true);
+			uIControl.thankIap.SetActive(true);
 		});
-		panelSale.SetActive(value: false);
+		panelSale.SetActive(false);
 	}
 
 	/// <summary>
@@ -520,21 +520,21 @@ public partial class GameManager : MonoBehaviour
 			}
 		}
 		dataConfig.buyFullAds = false;
-		uIControl.khungAvaVip.SetActive(value: false);
-		uIControl.khungAvaVipStats.SetActive(value: false);
+		uIControl.khungAvaVip.SetActive(false);
+		uIControl.khungAvaVipStats.SetActive(false);
 		HideRainBowSub();
 	}
 
 	public void buySubWeekly()
 	{
-		panelSub2.SetActive(value: false);
+		panelSub2.SetActive(false);
 		IapControl.Instance.BuyProductID("vipmember", delegate
 		{
 			ShowRainBowSub();
 			LogEventTop(0.0, 7.0);
 			uIControl.ShowNoti(Instance.uIControl.likeSpr, "Welcome to Vip World", 1);
 			audioControl.GoldReach(1);
-			uIControl.thankIap.SetActive(value: true);
+			uIControl.thankIap.SetActive(true);
 			LogEventIAP("weeklysub", 7);
 			dataConfig.buyVipMember = true;
 			dataConfig.buyFullAds = true;
@@ -558,8 +558,8 @@ public partial class GameManager : MonoBehaviour
 					}
 				}
 			}
-			uIControl.khungAvaVip.SetActive(value: true);
-			uIControl.khungAvaVipStats.SetActive(value: true);
+			uIControl.khungAvaVip.SetActive(true);
+			uIControl.khungAvaVipStats.SetActive(true);
 		});
 	}
 
@@ -601,8 +601,8 @@ public partial class GameManager : MonoBehaviour
 		// The offline popup and the open-game counters are updated only when some earning accrued.
 		if (offlineTime > 0.0)
 		{
-			uIControl.gameplayObj.SetActive(value: false);
-			uIControl.obj.SetActive(value: false);
+			uIControl.gameplayObj.SetActive(false);
+			uIControl.obj.SetActive(false);
 			CloseAllPopUp();
 			getOffline.Init(offlineTime);
 			dataConfig.timeOffline += offlineTime;
@@ -611,10 +611,10 @@ public partial class GameManager : MonoBehaviour
 			listGroundData.timeOpen++;
 			LogEventOpenGame();
 		}
-		panelSub2.SetActive(value: false);
+		panelSub2.SetActive(false);
 		if (panelSale.activeInHierarchy)
 		{
-			panelSale.SetActive(value: false);
+			panelSale.SetActive(false);
 		}
 	}
 }
