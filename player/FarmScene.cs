@@ -180,8 +180,9 @@ public static partial class Scenes
         // What the code fills for a panel sits inside it, so it hides with it: the harvest panel, the market confirm,
         // the season and high summaries, the high offer, the boost asks (a running boost's countdown in its counter),
         // missions, stats, daily bonus, the shop's balances, the box button's offer and badge, and the HUD's seed
-        // (the seed counter that seeds fly to, at the top), gem and profit groups that the level shows.
-        Into(ui.resetObj, ui.totalSeedReset, ui.txtbonusCoin, ui.timeHarvestTxt, gm.btnFree, gm.btnNotFree);
+        // (the seed counter that seeds fly to, at the top), gem and profit groups that the level shows. The harvest's
+        // seed count stays on the canvas: the seed info popup shows it too.
+        Into(ui.resetObj, ui.txtbonusCoin, ui.timeHarvestTxt, gm.btnFree, gm.btnNotFree);
         Into(ui.confirmMarketObj, ui.txtConfirmToMarket);
         Into(ui.endHarvest, ui.txtCountHarvest, ui.txtScaleHarvest.transform.parent);
         Into(ui.endHighObj, ui.txtEndHigh);

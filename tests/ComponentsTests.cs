@@ -85,6 +85,7 @@ public class ComponentsTests : FarmTest
         Assert.True(ui.seedInfo.activeSelf);
         Assert.False(ui.obj.activeSelf);
         Assert.Equal("300", ui.totalSeedReset.text);
+        Assert.True(ui.totalSeedReset.gameObject.activeInHierarchy);
         Input("GameManager.OpenSeedInfo");
         Assert.False(ui.seedInfo.activeSelf);
         Assert.True(ui.obj.activeSelf);
